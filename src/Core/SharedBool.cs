@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TorlaNor.Core
+{
+    [CreateAssetMenu(fileName = "SharedBool", menuName = "SharedValue/SharedBool")]
+    public class SharedBool : SharedValue<bool>
+    {
+    }
+}

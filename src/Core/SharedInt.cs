@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TorlaNor.Core
+{
+    [CreateAssetMenu(fileName = "SharedInt", menuName = "SharedValue/SharedInt")]
+    public class SharedInt : SharedValue<int>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TorlaNor.Core
+{
+    [CreateAssetMenu(fileName = "SharedPosition", menuName = "SharedValue/SharedPosition")]
+    public class SharedPosition : SharedValue<Vector3>
+    {
+    }
+}

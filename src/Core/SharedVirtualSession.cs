@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TorlaNor.Core
+{
+    [CreateAssetMenu(fileName = "SharedVirtualSession", menuName = "SharedValue/SharedVirtualSession")]
+    public class SharedVirtualSession : SharedValue<IVirtualSession>
+    {
+    }
+}

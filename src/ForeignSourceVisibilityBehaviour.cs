@@ -1,0 +1,26 @@
+using TorlaNor.Core;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TorlaNor
+{
+    public class ForeignSourceVisibilityBehaviour : MonoBehaviour
+    {
+        private IForeignSourceVisibilityController foreignSourceVisibilityController_;
+
+        public void Init(IForeignSourceVisibilityController foreignSourceVisibilityController)
+        {
+            foreignSourceVisibilityController_ = foreignSourceVisibilityController;
+        }
+
+        /// <summary>
+        /// The controller's visibility is set to the inverse of the toggle, so a checked toggle
+        /// hides foreign sources.
+        /// </summary>
+        public void OnVisibilityChanged()
+        {
+            Toggle toggle = GetComponent<Toggle>();
+            foreignSourceVisibilityController_.Visible = !toggle.isOn;
+        }
+    }
+}

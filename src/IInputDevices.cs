@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace TorlaNor
+{
+    public interface IInputDevices
+    {
+        /// <summary>
+        /// Queries take the GameObject of a controller and resolve which hand it belongs to.
+        /// </summary>
+        bool ContinuousPressTrigger(GameObject go);
+        bool PressedDownTrigger(GameObject go);
+        bool PressedUpTrigger(GameObject go);
+
+        /// <summary>
+        /// Holds only when both touchpads go down.
+        /// </summary>
+        bool PressedDownBothTouchPads();
+        bool PressedUpAnyTouchPad();
+
+        bool IsLeft(GameObject gameObject);
+        bool IsRight(GameObject gameObject);
+        bool IsEitherLeftOrRight(GameObject gameObject);
+
+        IInputDevice GetLeft();
+        IInputDevice GetRight();
+        /// <summary>
+        /// Resolves the controller that owns the given GameObject.
+        /// </summary>
+        IInputDevice GetDevice(GameObject gameObject);
+        /// <summary>
+        /// Device queries should wait until this returns true.
+        /// </summary>
+        bool IsReady();
+    }
+}

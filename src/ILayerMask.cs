@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace TorlaNor
+{
+    public interface ILayerMask
+    {
+        /// <summary>
+        /// Raycasts against this mask ignore layers it leaves out.
+        /// </summary>
+        LayerMask RayCastLayerMask { get; }
+
+    }
+}

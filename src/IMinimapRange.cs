@@ -1,0 +1,11 @@
+namespace TorlaNor
+{
+    public interface IMinimapRange
+    {
+        /// <summary>
+        /// Int range, the current minimap zoom extent.
+        /// </summary>
+        int Range { get; }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace TorlaNor
+{
+    public interface IPositionControlledNodeFactory
+    {
+        /// <summary>
+        /// The node moves its target through the exclusive controller, so one hand at a time.
+        /// </summary>
+        IInteractionNode Create(IExclusiveResource<IPositionController> exclusivePositionController);
+    }
+}

@@ -1,0 +1,10 @@
+namespace TorlaNor
+{
+    public interface IRoomPresetListFactory
+    {
+        /// <summary>
+        /// Wraps a list view in its logic.
+        /// </summary>
+        IRoomPresetList Create(IRoomPresetListBehaviour behaviour);
+    }
+}

@@ -1,0 +1,11 @@
+namespace TorlaNor
+{
+    public interface IShowableBehaviour
+    {
+        /// <summary>
+        /// Plain visibility contract.
+        /// </summary>
+        void Show();
+        void Hide();
+    }
+}

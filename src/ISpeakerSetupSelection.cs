@@ -1,0 +1,10 @@
+namespace TorlaNor
+{
+    public interface ISpeakerSetupSelection
+    {
+        /// <summary>
+        /// Index into the available speaker layouts.
+        /// </summary>
+        void SetSpeakerSetup(int index);
+    }
+}

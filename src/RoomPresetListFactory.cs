@@ -1,0 +1,10 @@
+namespace TorlaNor
+{
+    public class RoomPresetListFactory : IRoomPresetListFactory
+    {
+        public IRoomPresetList Create(IRoomPresetListBehaviour behaviour)
+        {
+            return new RoomPresetList(behaviour);
+        }
+    }
+}

@@ -28,7 +28,7 @@ namespace TorlaNor.Core
         public void SendValue(T argument)
         {
             // Each send builds a new message from the address fixed at construction.
-            transmitter_.Send(new OscMessage(address_, argument));
+            transmitter_.Send(new OscMessage(address_, new object[] { argument }));
         }
 
         public void Unbind()

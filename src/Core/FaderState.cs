@@ -1,0 +1,11 @@
+namespace TorlaNor.Core
+{
+    /// <summary>
+    /// Touch state sent to the DAW with a fader; FaderControl reads exactly 1 as touched.
+    /// </summary>
+    public enum faderState
+    {
+        NotTouched = 0,
+        Touched = 1
+    }
+}

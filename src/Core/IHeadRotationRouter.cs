@@ -1,0 +1,9 @@
+namespace TorlaNor.Core
+{
+    public interface IHeadRotationRouter
+    {
+        void UpdateHeadTracking();
+
+        void ResetHeadTracking();
+    }
+}

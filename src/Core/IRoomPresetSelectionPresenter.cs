@@ -1,0 +1,6 @@
+namespace TorlaNor.Core
+{
+    public interface IRoomPresetSelectionPresenter
+    {
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent listener lists (runtime
+// listeners only). Own code, written from the project's callers.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized]
+        private List<Delegate> listeners_;
+
+        protected void Add(Delegate listener)
+        {
+            Listeners.Add(listener);
+        }
+
+        protected void Remove(Delegate listener)
+        {
+            Listeners.Remove(listener);
+        }
+
+        protected void Raise(params object[] arguments)
+        {
+            foreach (var listener in Listeners.ToArray())
+            {
+                try
+                {
+                    listener.DynamicInvoke(arguments);
+                }
+                catch (TargetInvocationException exception)
+                {
+                    ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
+                }
+            }
+        }
+
+        private List<Delegate> Listeners
+        {
+            get { return listeners_ ?? (listeners_ = new List<Delegate>()); }
+        }
+
+        public void RemoveAllListeners()
+        {
+            Listeners.Clear();
+        }
+
+        public int GetListenerCount()
+        {
+            return Listeners.Count;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { Add(call); }
+
+        public void RemoveListener(UnityAction call) { Remove(call); }
+
+        public void Invoke() { Raise(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { Add(call); }
+
+        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
+
+        public void Invoke(T0 arg0) { Raise(arg0); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call) { Add(call); }
+
+        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
+
+        public void Invoke(T0 arg0, T1 arg1) { Raise(arg0, arg1); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
+
+        public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { Raise(arg0, arg1, arg2); }
+    }
+}

@@ -30,7 +30,7 @@ namespace TorlaNor
             {
                 // Each direction maps to a default-mode choice or an SKI-mode choice depending on
                 // the session mode.
-                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.DEFAULT)
+                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.None)
                 {
                     selectedAutomationMode_ = AutomationMode.Touch;
                 }
@@ -47,7 +47,7 @@ namespace TorlaNor
 
             node_.UpSelected += (info) => 
             {
-                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.DEFAULT)
+                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.None)
                 {
                     selectedAutomationMode_ = AutomationMode.Trim;
                 }
@@ -63,7 +63,7 @@ namespace TorlaNor
 
             node_.RightSelected += (info) => 
             {
-                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.DEFAULT)
+                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.None)
                 {
                     selectedAutomationMode_ = AutomationMode.Latch;
                 }
@@ -81,7 +81,7 @@ namespace TorlaNor
             {
                 // Down has no SKI mode, so in SKI mode the previous choice is kept while the down
                 // highlight still moves.
-                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.DEFAULT)
+                if(virtualSession_.SessionAutomationMode.Mode == SessionAutomationMode.None)
                 {
                     selectedAutomationMode_ = AutomationMode.Write;
                 }
@@ -148,7 +148,7 @@ namespace TorlaNor
                 if (currentMode_ != virtualSession_.SessionAutomationMode.Mode) 
                 {
                     currentMode_ = virtualSession_.SessionAutomationMode.Mode;
-                    if (currentMode_ == SessionAutomationMode.DEFAULT)
+                    if (currentMode_ == SessionAutomationMode.None)
                     {
                         automationModeTouchpadBehaviour.ShowDefaultAutomationModeLabels();
                         selectedAutomationMode_ = AutomationMode.Trim;

@@ -28,18 +28,18 @@ namespace TorlaNor
         /// </summary>
         public GameObject CameraRig
         {
-            get { return platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr ? SteamVrCameraRig : OvrCameraRig; }
+            get { return platformSelector_.SelectedPlatform == Platform.SteamVR ? SteamVrCameraRig : OvrCameraRig; }
         }
         public Camera VrCamera
         {
-            get { return platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr ? SteamVrCamera : OvrCamera; }
+            get { return platformSelector_.SelectedPlatform == Platform.SteamVR ? SteamVrCamera : OvrCamera; }
         }
 
         public void Init(IPlatformSelector platformSelector)
         {
             platformSelector_ = platformSelector;
 
-            if (platformSelector.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr)
+            if (platformSelector.SelectedPlatform == Platform.SteamVR)
             {
                 SteamVrCameraRig.SetActive(true);
                 OvrCameraRig.SetActive(false);

@@ -16,13 +16,13 @@ namespace TorlaNor
         }
 
         /// <summary>
-        /// Only the Playing status shows a video screen. 2D video keeps the start room around the
+        /// Only the Ready status shows a video screen. 2D video keeps the start room around the
         /// flat screen; any other stereo mode replaces the room with the 360 screen. Every other
         /// status returns to the start room with both screens hidden.
         /// </summary>
         private void VideoPlayerOnVideoStatusChange(VideoStatus status)
         {
-            if (status == VideoStatus.Playing)
+            if (status == VideoStatus.Ready)
             {
                 if (projectSettings_.VideoStereoMode == Stereoscopy.Video2D)
                 {

@@ -114,8 +114,8 @@ namespace TorlaNor
 
             // Linear map of the panel: x of -400..400 becomes azimuth -180..180, so x = 200 gives
             // 90; y of -200..200 becomes elevation -90..90.
-            float azimuth = position.x.Remap(MIN_SCREEN_WIDTH, MAX_SCREEN_WIDTH, MIN_AZIMUTH, MAX_AZIMUTH);
-            float elevation = position.y.Remap(MIN_SCREEN_HEIGHT, MAX_SCREEN_HEIGHT, MIN_ELEVATION, MAX_ELEVATION);
+            float azimuth = MathUtility.Remap(position.x, MIN_SCREEN_WIDTH, MAX_SCREEN_WIDTH, MIN_AZIMUTH, MAX_AZIMUTH);
+            float elevation = MathUtility.Remap(position.y, MIN_SCREEN_HEIGHT, MAX_SCREEN_HEIGHT, MIN_ELEVATION, MAX_ELEVATION);
 
             SphericalChanged(new SphericalCoordinates(azimuth, elevation, distance_));
             // Raised after SphericalChanged so listeners can tell a user move from a position set
@@ -160,13 +160,13 @@ namespace TorlaNor
             {
                 // Inverse of the mapping used while dragging, so azimuth 90 places the marker at x
                 // = 200.
-                transform.localPosition = new Vector3 (  value.Azimuth  .Remap(MIN_AZIMUTH,   MAX_AZIMUTH,  MIN_SCREEN_WIDTH, MAX_SCREEN_WIDTH),
-                                                         value.Elevation.Remap(MIN_ELEVATION, MAX_ELEVATION,  MIN_SCREEN_HEIGHT, MAX_SCREEN_HEIGHT),
+                transform.localPosition = new Vector3 (  MathUtility.Remap(value.Azimuth, MIN_AZIMUTH,   MAX_AZIMUTH,  MIN_SCREEN_WIDTH, MAX_SCREEN_WIDTH),
+                                                         MathUtility.Remap(value.Elevation, MIN_ELEVATION, MAX_ELEVATION,  MIN_SCREEN_HEIGHT, MAX_SCREEN_HEIGHT),
                                                          .0f);
                 // Nearer sources look bigger: distance 1 gives maxScale and 30 gives minScale, so
                 // with the defaults 15.5 gives 0.8.
-                visualRoot.transform.localScale = new Vector3 (value.Distance.Remap( 1, 30, maxScale, minScale ),
-                                                               value.Distance.Remap( 1, 30, maxScale, minScale ),
+                visualRoot.transform.localScale = new Vector3 (MathUtility.Remap(value.Distance, 1, 30, maxScale, minScale ),
+                                                               MathUtility.Remap(value.Distance, 1, 30, maxScale, minScale ),
                                                                1f);
                 // Keeps later scroll steps starting from the distance set here rather than from an
                 // old value.

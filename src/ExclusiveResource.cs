@@ -2,18 +2,6 @@ using System;
 
 namespace TorlaNor
 {
-    public interface IExclusiveResourceFactory
-    {
-        IExclusiveResource<T> Create<T>(T resource);
-    }
-
-    public interface IExclusiveResource<out T>
-    {
-        bool Apply(Guid userGuid, Action<T> action);
-        
-        bool Release(Guid userGuid);
-    }
-
     /// <summary>
     /// Lets only one user at a time act on the wrapped object. Guid.Empty marks it as free, so
     /// Guid.Empty can never be used as a user id.

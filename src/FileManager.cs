@@ -3,13 +3,6 @@ using UnityEngine;
 
 namespace TorlaNor
 {
-    public interface IFileManager
-    {
-        void Save<T>(string path, T data) where T : class;
-        
-        T Load<T>(string path) where T : new();
-    }
-
     public class FileManager : IFileManager
     {
         private readonly IJsonSerializer jsonSerializer_;

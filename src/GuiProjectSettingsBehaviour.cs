@@ -127,13 +127,13 @@ namespace TorlaNor
         }
 
         /// <summary>
-        /// Equirectangular mode shrinks the display and fits it; other modes use unit scale and
+        /// Video2D mode shrinks the display and fits it; other modes use unit scale and
         /// stretch. A background other than Cinema or Studio leaves the equirectangular screen as
         /// it was.
         /// </summary>
         private void SetEquirectangular2dVideoScreen()
         {
-            if (stereoscopyDropdown.value == (int)Stereoscopy.Equirectangular)
+            if (stereoscopyDropdown.value == (int)Stereoscopy.Video2D)
             {
                 switch (backgroundDropdown.value)
                 {
@@ -160,11 +160,11 @@ namespace TorlaNor
         }
 
         /// <summary>
-        /// This does nothing unless the stereoscopy dropdown holds Equirectangular.
+        /// This does nothing unless the stereoscopy dropdown holds Video2D.
         /// </summary>
         private void SetVr2dVideoScreen()
         {
-            if (stereoscopyDropdown.value != (int)Stereoscopy.Equirectangular)
+            if (stereoscopyDropdown.value != (int)Stereoscopy.Video2D)
             {
                 return;
             }

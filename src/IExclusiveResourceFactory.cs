@@ -10,7 +10,7 @@ namespace TorlaNor
         IExclusiveResource<T> Create<T>(T resource);
     }
 
-    public interface IExclusiveResource<T>
+    public interface IExclusiveResource<out T>
     {
         /// <summary>
         /// Returns whether the action ran; a false result means another user holds the resource.

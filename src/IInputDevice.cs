@@ -30,6 +30,10 @@ namespace TorlaNor
 
         ICachedInputAction TouchPadActionState { get; }
         IDeviceInfoBehaviour DeviceInfoBehaviour { get; }
+        IDeviceVisualStateBehaviour VisualStateBehaviour { get; }
+        ITouchpadDescription TouchpadDescription { get; }
+        IAutomationModeTouchpadBehaviour AutomationModeTouchpadBehaviour { get; }
+        GameObject DeviceHandle { get; }
         IHand Hand { get; }
         /// <summary>
         /// Lets callers branch on controller hardware, since touchpad and button layouts differ.
@@ -46,6 +50,8 @@ namespace TorlaNor
 
         void StartHapticFeedback();
         void StopHapticFeedback();
+        void TriggerHapticFeedbackPulse();
+        void SetInteractionHand(InteractionHand whichHand);
         /// <summary>
         /// Tells whether a collider's GameObject belongs to this controller.
         /// </summary>

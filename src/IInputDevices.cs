@@ -1,3 +1,4 @@
+using TorlaNor.Core;
 using UnityEngine;
 
 namespace TorlaNor
@@ -10,6 +11,17 @@ namespace TorlaNor
         bool ContinuousPressTrigger(GameObject go);
         bool PressedDownTrigger(GameObject go);
         bool PressedUpTrigger(GameObject go);
+        bool ContinuousPressGrip(GameObject go);
+        bool ContinuousPressTrigger(InteractionHand hand);
+        bool ContinuousPressTrigger();
+        bool PressedDownTrigger(InteractionHand hand);
+        bool PressedDownTrigger();
+        bool PressedUpTrigger(InteractionHand hand);
+        bool PressedUpGrip(InteractionHand hand);
+        bool PressedUpGrip();
+        bool PressTouchpad(InteractionHand hand);
+        bool PressTouchpad();
+        bool ContinuousPressMenuButton();
 
         /// <summary>
         /// Holds only when both touchpads go down.

@@ -10,45 +10,6 @@ using Hand = TorlaNor.Core.Hand;
 
 namespace TorlaNor
 {
-    public interface IInputDevice
-    {
-        IHand Hand { get; }
-        bool ContinuousPressTrigger { get; }
-        bool PressedDownTrigger { get; }
-        bool PressedUpTrigger { get; }
-        bool ContinuousPressGrip { get; }
-        bool PressedDownGrip { get; }
-        bool PressedUpGrip { get; }
-        bool PressedTouchpad { get; }
-        bool PressedUpTouchpad { get; }
-        bool TouchedTouchpad { get; }
-        bool Ready();
-        bool IsThis(GameObject go);
-        ICachedInputAction TouchPadActionState { get; }
-        IAutomationModeTouchpadBehaviour AutomationModeTouchpadBehaviour { get; }
-        void SetInteractionHand(InteractionHand whichHand);
-        void TriggerHapticFeedbackPulse();
-        void StartHapticFeedback();
-        void StopHapticFeedback();
-        Vector3 ForwardVector { get; }
-        Vector3 Position { get; }
-        IDeviceVisualStateBehaviour VisualStateBehaviour { get; }
-        IDeviceInfoBehaviour DeviceInfoBehaviour { get; }
-        ITouchpadDescription TouchpadDescription { get; }
-        GameObject DeviceHandle { get; }
-        bool ContinuousPressMenuButton { get; }
-        bool PressedDownMenuButton { get; }
-        bool PressedUpMenuButton { get; }
-        Vector2 TriggerAxis { get; }
-        Vector2 Axis { get; }
-    }
-
-    public interface IInputDevicePhysics
-    {
-        Vector3 ForwardVector { get; }
-        Vector3 Position { get; }
-    }
-
     /// <summary>
     /// Represents one SteamVR-tracked controller. Button states come from the SteamVR_Controller
     /// device, while the ray origin, overlay and per-model behaviours follow the detected headset

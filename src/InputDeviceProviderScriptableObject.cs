@@ -26,7 +26,7 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr) { return steamVrLeftInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrLeftInputDevice; }
                 else { return ovrLeftInputDevice; }
             }
         }
@@ -35,7 +35,7 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr) { return steamVrRightInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrRightInputDevice; }
                 else { return ovrRightInputDevice; }
             }
         }
@@ -44,7 +44,7 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr) { return steamVrLeftInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrLeftInputDevice; }
                 else { return ovrLeftInputDevice; }
             }
         }
@@ -53,7 +53,7 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == PlatformSelector.selectedPlatform.steamvr) { return steamVrRightInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrRightInputDevice; }
                 else { return ovrRightInputDevice; }
             }
         }

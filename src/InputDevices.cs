@@ -3,52 +3,6 @@ using UnityEngine;
 
 namespace TorlaNor
 {
-    public interface IInputDevices
-    {
-        bool ContinuousPressTrigger(InteractionHand hand);
-        bool ContinuousPressTrigger(GameObject go);
-        bool ContinuousPressTrigger();
-
-        bool ContinuousPressGrip(GameObject go);
-
-        bool PressedDownTrigger();
-        bool PressedDownTrigger(GameObject go);
-        bool PressedDownTrigger(InteractionHand hand);
-
-        bool PressedUpTrigger(InteractionHand hand);
-        bool PressedUpTrigger(GameObject go);
-
-        bool PressedDownBothTouchPads();
-
-        bool PressedUpAnyTouchPad();
-        
-        bool ContinuousPressMenuButton();
-
-        bool PressedUpGrip(InteractionHand hand);
-        bool PressedUpGrip();
-
-        bool PressTouchpad(InteractionHand hand);
-
-        bool PressTouchpad();
-
-        bool IsLeft(GameObject go);
-        bool IsRight(GameObject go);
-
-        /// <summary>
-        /// check if left OR right is interacting with provided gameobject
-        /// </summary>
-        /// <param name="gameObject"></param>
-        /// <returns>return true if right OR left is interacting</returns>
-        bool IsEitherLeftOrRight(GameObject gameObject);
-
-        IInputDevice GetLeft();
-        IInputDevice GetRight();
-
-        IInputDevice GetDevice(GameObject gameObject);
-
-        bool IsReady();
-    }
-
     /// <summary>
     /// Pairs the left and right controllers. Hand overloads treat any value other than Left as
     /// right; GameObject overloads match by pointer tag.

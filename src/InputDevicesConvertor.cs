@@ -1,5 +1,4 @@
 using TorlaNor.Core;
-using TorlaNor.ObjectSources.Core;
 using UnityEngine;
 
 namespace TorlaNor

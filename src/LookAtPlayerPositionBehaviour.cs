@@ -30,7 +30,7 @@ namespace TorlaNor {
     void FixedUpdate() {
       surfacePositionInteraction_.SetPositionLookAtPlayer(speed, transform, cameraProviderScriptableObject.VrCamera.transform);
       // Only the meterbridge and source list surfaces re-pivot as children change.
-      if (surface != Surface.Meterbridge && surface != Surface.Sources) return;
+      if (surface != Surface.Meterbridge && surface != Surface.SourceList) return;
       // lastChildCount_ starts at 0, so the first step with any children recenters the pivot.
       if (parent.childCount != lastChildCount_) {
         RecenterPivot();

@@ -1,4 +1,3 @@
-using TorlaNor.ObjectSources.MainSpace.Core;
 using UnityEngine;
 
 namespace TorlaNor

@@ -58,9 +58,9 @@ namespace TorlaNor
             // The fader reads its touch state from the fader button's controller, so
             // faderButton.Init has to run first.
             meterbridgeItemFader_ = new MeterbridgeItemFader(
-                fader          : faderBehaviour,
+                faderBehaviour : faderBehaviour,
                 inputDevices   : inputDevices,
-                faderController: faderButton.Controller);
+                fader          : faderButton.Controller);
             // Hides the clipping image before forwarding the reset, so listeners that read
             // IsClipping already see false.
             meterbridgeItemFader_.ClippingReset += () =>

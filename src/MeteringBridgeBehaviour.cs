@@ -6,7 +6,7 @@ namespace TorlaNor
     /// <summary>
     /// Hosts the meter bridge strips. Activation changes only while no one holds SharedRes.
     /// </summary>
-    public class MeteringBridgeBehaviour : MonoBehaviour, IMeterBridgeBehaviour
+    public class MeteringBridgeBehaviour : MonoBehaviour, IMeterBridgeBehaviour, ISurface
     {
         #region Inspector Variables
 

@@ -1,4 +1,3 @@
-using TorlaNor.ObjectSources.Core;
 using System.Linq;
 using UnityEngine;
 

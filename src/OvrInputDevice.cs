@@ -139,6 +139,14 @@ namespace TorlaNor
         }
 
         /// <summary>
+        /// Changes the hand IsThis checks; Hand keeps the value it was created with.
+        /// </summary>
+        public void SetInteractionHand(InteractionHand whichHand)
+        {
+            hand = whichHand;
+        }
+
+        /// <summary>
         /// The continuous clip is as long as the strength value and the pulse clip has capacity
         /// 255. Each clip gets one sample.
         /// </summary>

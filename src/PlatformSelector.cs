@@ -16,7 +16,7 @@ namespace TorlaNor
         {
             SelectedPlatform =
                 XRSettings.loadedDeviceName.Contains("OpenVR")
-                    ? Platform.Steam
+                    ? Platform.SteamVR
                     : Platform.Oculus;
 
             // The providers get this selector, so SelectedPlatform must be set before these calls.

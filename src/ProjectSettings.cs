@@ -29,7 +29,7 @@ namespace TorlaNor
             public string videoPath = string.Empty;
             public float timecodeOffset = 0.0f;
             public float sessionLength = 600;
-            public Stereoscopy videoStereoMode = Stereoscopy.MONO_OFF;
+            public Stereoscopy videoStereoMode = Stereoscopy.None;
             public int background = 0;
             public int speakerSetup = 0;
             public bool highResVr = false;

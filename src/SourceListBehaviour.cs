@@ -7,7 +7,7 @@ namespace TorlaNor
     /// <summary>
     /// Hosts the source list rows. It uses the same SharedRes activation rule as the meter bridge.
     /// </summary>
-    public class SourceListBehaviour : MonoBehaviour, ISourceListBehaviour
+    public class SourceListBehaviour : MonoBehaviour, ISourceListBehaviour, ISurface
     {
         [SerializeField] private SurfaceCursorBehaviour surfaceCursorBehaviour;
         [SerializeField] private GameObject vrSourceEntryPrefab;

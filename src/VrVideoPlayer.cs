@@ -1,4 +1,3 @@
-using TorlaNor.Helpers;
 using UnityEngine;
 
 namespace TorlaNor

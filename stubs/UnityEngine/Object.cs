@@ -125,7 +125,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component && !(pair.Key is Transform))
                 {
-                    Serialization.CopySerializedFields(pair.Key, pair.Value, map);
+                    SerializationRules.CopySerializedFields(pair.Key, pair.Value, map);
                 }
             }
             if (parent != null)
@@ -559,7 +559,7 @@ namespace UnityEngine
     /// Unity's serialization rules, as far as Instantiate and JsonUtility need them: public and
     /// [SerializeField] fields, not [NonSerialized], static, readonly or const.
     /// </summary>
-    public static class Serialization
+    public static class SerializationRules
     {
         public static IEnumerable<FieldInfo> SerializedFields(Type type)
         {

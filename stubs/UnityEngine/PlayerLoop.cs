@@ -33,6 +33,11 @@ namespace UnityEngine
             get { return objects_.Where(o => !o.IsAsset).ToList(); }
         }
 
+        internal static IEnumerable<GameObject> AllObjects
+        {
+            get { return objects_; }
+        }
+
         internal static void Register(GameObject gameObject)
         {
             objects_.Add(gameObject);
@@ -54,7 +59,7 @@ namespace UnityEngine
                 }
             }
             objects_.Clear();
-            coroutines_.Clear();
+            StopCoroutines(c => true);
             awoken_.Clear();
             enabled_.Clear();
             started_.Clear();
@@ -170,6 +175,7 @@ namespace UnityEngine
                 }
             }
             coroutines_.RemoveAll(c => c.Done);
+            Input.EndFrame();
         }
 
         /// <summary>Calls OnApplicationQuit on every running behaviour.</summary>

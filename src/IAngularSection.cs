@@ -1,0 +1,10 @@
+namespace TorlaNor
+{
+    public interface IAngularSection
+    {
+        /// <summary>
+        /// Tells whether a polar point lies inside the section.
+        /// </summary>
+        bool IsInsideSection(PolarCoordinates polarCoordinates);
+    }
+}

@@ -1,0 +1,9 @@
+namespace TorlaNor
+{
+    /// <summary>
+    /// Writes recorded channel automation to files.
+    /// </summary>
+    public interface IAutomationExporter
+    {
+    }
+}

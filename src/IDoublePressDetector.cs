@@ -1,0 +1,13 @@
+using System;
+
+namespace TorlaNor
+{
+    /// <summary>
+    /// Tells two presses in quick succession apart from single ones.
+    /// </summary>
+    public interface IDoublePressDetector
+    {
+        event Action DoublePressed;
+        void Press();
+    }
+}

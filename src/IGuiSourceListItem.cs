@@ -1,0 +1,11 @@
+using System;
+
+namespace TorlaNor
+{
+    /// <summary>
+    /// Disposing should release the row's behaviour and the presenters bound to it.
+    /// </summary>
+    public interface IGuiSourceListItem : IDisposable
+    {
+    }
+}

@@ -1,0 +1,506 @@
+// Stand-in for Unity's UI controls (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable,
+// Button, Toggle, Slider, Dropdown, InputField, ScrollRect, layout groups) and the TextGenerator
+// that Text hands out. Own code, written from the project's callers: the controls keep their state
+// and raise their events; they draw nothing.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>Text layout cache of a UI Text; nothing is laid out here, so there is nothing to drop.</summary>
+    public class TextGenerator
+    {
+        public void Invalidate()
+        {
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    /// <summary>Something drawn on a canvas: a colour and a rectangle.</summary>
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField]
+        private Color color_ = Color.white;
+
+        public Color color
+        {
+            get { return color_; }
+            set { color_ = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        /// <summary>Asks for a new mesh; nothing is drawn here, so there is nothing to rebuild.</summary>
+        public void SetVerticesDirty()
+        {
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField]
+        private string text_ = string.Empty;
+
+        [SerializeField]
+        private Font font_;
+
+        private TextGenerator cachedTextGenerator_;
+
+        /// <summary>The shown string; null is stored as empty.</summary>
+        public string text
+        {
+            get { return text_; }
+            set { text_ = value ?? string.Empty; }
+        }
+
+        public Font font
+        {
+            get { return font_; }
+            set { font_ = value; }
+        }
+
+        public TextGenerator cachedTextGenerator
+        {
+            get { return cachedTextGenerator_ ?? (cachedTextGenerator_ = new TextGenerator()); }
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        [SerializeField]
+        private Sprite sprite_;
+
+        [SerializeField]
+        private float fillAmount_ = 1f;
+
+        public Sprite sprite
+        {
+            get { return sprite_; }
+            set { sprite_ = value; }
+        }
+
+        /// <summary>The filled part, kept within 0..1.</summary>
+        public float fillAmount
+        {
+            get { return fillAmount_; }
+            set { fillAmount_ = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField]
+        private Texture texture_;
+
+        public Texture texture
+        {
+            get { return texture_; }
+            set { texture_ = value; }
+        }
+    }
+
+    /// <summary>A control the pointer can press and the event system can select.</summary>
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField]
+        private bool interactable_ = true;
+
+        public bool interactable
+        {
+            get { return interactable_; }
+            set { interactable_ = value; }
+        }
+
+        /// <summary>Makes this the event system's selected object, when there is an event system.</summary>
+        public void Select()
+        {
+            var eventSystem = EventSystem.current;
+            if (eventSystem != null)
+            {
+                eventSystem.SetSelectedGameObject(gameObject);
+            }
+        }
+
+        /// <summary>A press on an interactable control selects it.</summary>
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (interactable_)
+            {
+                Select();
+            }
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnSelect(BaseEventData eventData)
+        {
+        }
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        // Not serialized: a clone keeps its own event (listeners are never copied).
+        private readonly ButtonClickedEvent onClick_ = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return onClick_; }
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField]
+        private bool isOn_;
+
+        private readonly ToggleEvent onValueChanged_ = new ToggleEvent();
+
+        /// <summary>On or off; a change raises onValueChanged with the new state.</summary>
+        public bool isOn
+        {
+            get { return isOn_; }
+            set
+            {
+                if (isOn_ == value)
+                {
+                    return;
+                }
+                isOn_ = value;
+                onValueChanged_.Invoke(value);
+            }
+        }
+
+        public ToggleEvent onValueChanged
+        {
+            get { return onValueChanged_; }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        [SerializeField]
+        private float minValue_;
+
+        [SerializeField]
+        private float maxValue_ = 1f;
+
+        [SerializeField]
+        private bool wholeNumbers_;
+
+        [SerializeField]
+        private float value_;
+
+        private readonly SliderEvent onValueChanged_ = new SliderEvent();
+
+        // minValue, maxValue and wholeNumbers are set by whoever builds the slider (the scene).
+        public float minValue
+        {
+            get { return minValue_; }
+            set
+            {
+                if (minValue_ != value)
+                {
+                    minValue_ = value;
+                    Set(value_);
+                }
+            }
+        }
+
+        public float maxValue
+        {
+            get { return maxValue_; }
+            set
+            {
+                if (maxValue_ != value)
+                {
+                    maxValue_ = value;
+                    Set(value_);
+                }
+            }
+        }
+
+        public bool wholeNumbers
+        {
+            get { return wholeNumbers_; }
+            set
+            {
+                if (wholeNumbers_ != value)
+                {
+                    wholeNumbers_ = value;
+                    Set(value_);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Kept within minValue..maxValue (rounded when wholeNumbers); a change raises
+        /// onValueChanged with the stored value.
+        /// </summary>
+        public float value
+        {
+            get { return value_; }
+            set { Set(value); }
+        }
+
+        public SliderEvent onValueChanged
+        {
+            get { return onValueChanged_; }
+        }
+
+        private void Set(float input)
+        {
+            var stored = Mathf.Clamp(input, Math.Min(minValue_, maxValue_), Math.Max(minValue_, maxValue_));
+            if (wholeNumbers_)
+            {
+                stored = Mathf.Round(stored);
+            }
+            if (stored == value_)
+            {
+                return;
+            }
+            value_ = stored;
+            onValueChanged_.Invoke(stored);
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            [SerializeField]
+            private string text_;
+
+            public string text
+            {
+                get { return text_; }
+                set { text_ = value; }
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField]
+        private List<OptionData> options_ = new List<OptionData>();
+
+        [SerializeField]
+        private int value_;
+
+        private readonly DropdownEvent onValueChanged_ = new DropdownEvent();
+
+        public List<OptionData> options
+        {
+            get { return options_; }
+        }
+
+        /// <summary>
+        /// The chosen option's index, kept within the options when there are some; a change
+        /// raises onValueChanged with the stored index.
+        /// </summary>
+        public int value
+        {
+            get { return value_; }
+            set
+            {
+                var stored = options_.Count > 0 ? Mathf.Clamp(value, 0, options_.Count - 1) : value;
+                if (stored == value_)
+                {
+                    return;
+                }
+                value_ = stored;
+                onValueChanged_.Invoke(stored);
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return onValueChanged_; }
+        }
+
+        /// <summary>Removes every option; the index goes back to 0 without an event.</summary>
+        public void ClearOptions()
+        {
+            options_.Clear();
+            value_ = 0;
+        }
+
+        /// <summary>Shows the chosen option's caption; nothing is drawn here, so there is nothing to update.</summary>
+        public void RefreshShownValue()
+        {
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum ContentType
+        {
+            Standard,
+            DecimalNumber,
+        }
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        [SerializeField]
+        private string text_ = string.Empty;
+
+        [SerializeField]
+        private ContentType contentType_ = ContentType.Standard;
+
+        [SerializeField]
+        private Text textComponent_ = null;
+
+        // Not serialized: a clone keeps its own events, with what its constructor added to them.
+        private readonly OnChangeEvent onValueChanged_ = new OnChangeEvent();
+        private readonly SubmitEvent onEndEdit_ = new SubmitEvent();
+
+        /// <summary>
+        /// The field's text. A DecimalNumber field keeps only the characters of a decimal number
+        /// (digits, a leading minus, one point); a change raises onValueChanged.
+        /// </summary>
+        public string text
+        {
+            get { return text_; }
+            set
+            {
+                var accepted = Accept(value ?? string.Empty);
+                if (accepted == text_)
+                {
+                    return;
+                }
+                text_ = accepted;
+                onValueChanged_.Invoke(accepted);
+            }
+        }
+
+        public ContentType contentType
+        {
+            get { return contentType_; }
+            set { contentType_ = value; }
+        }
+
+        /// <summary>The Text that shows the field's content.</summary>
+        public Text textComponent
+        {
+            get { return textComponent_; }
+        }
+
+        public OnChangeEvent onValueChanged
+        {
+            get { return onValueChanged_; }
+        }
+
+        /// <summary>Raised by whoever ends an edit (the player's typing, a test); the field never raises it itself.</summary>
+        public SubmitEvent onEndEdit
+        {
+            get { return onEndEdit_; }
+        }
+
+        /// <summary>Opens the field for typing: it becomes the selected object.</summary>
+        public void ActivateInputField()
+        {
+            if (interactable)
+            {
+                Select();
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            ActivateInputField();
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+        }
+
+        private string Accept(string input)
+        {
+            if (contentType_ != ContentType.DecimalNumber)
+            {
+                return input;
+            }
+            var accepted = new StringBuilder();
+            var hasPoint = false;
+            foreach (var c in input)
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    accepted.Append(c);
+                }
+                else if (c == '-' && accepted.Length == 0)
+                {
+                    accepted.Append(c);
+                }
+                else if (c == '.' && !hasPoint)
+                {
+                    hasPoint = true;
+                    accepted.Append(c);
+                }
+            }
+            return accepted.ToString();
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnEndDrag(PointerEventData eventData)
+        {
+        }
+    }
+
+    public abstract class LayoutGroup : UIBehaviour
+    {
+    }
+
+    public class HorizontalLayoutGroup : LayoutGroup
+    {
+    }
+}

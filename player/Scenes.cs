@@ -2,6 +2,8 @@ using System.Reflection;
 using TorlaNor.LicenseManagement;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 namespace TorlaNor.Player
@@ -29,7 +31,33 @@ namespace TorlaNor.Player
 
         private static void BuildMain()
         {
+            SceneFiller.Give("laserPointer", typeof(MeshRenderer));
+            SceneFiller.Give("laserPointerStartTransform", typeof(MeshRenderer));
+            SceneFiller.Give("sliderTransform", typeof(MeshRenderer));
+            SceneFiller.Give("loopInMarkerTransform", typeof(Image));
+            SceneFiller.Give("loopOutMarkerTransform", typeof(Image));
+            SceneFiller.Give("ButtonBehaviour", typeof(BoxCollider));
+            SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
+            SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
+
             new GameObject("Main", typeof(Main));
+            // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
+            // handles; the camera provider activates the one of the platform.
+            var steamVr = new GameObject("steamVrCameraRig");
+            Child(steamVr, "steamVrCamera", typeof(Camera));
+            Child(steamVr, "steamVrLeftInputDevice", typeof(InputDevice));
+            Child(steamVr, "steamVrRightInputDevice", typeof(InputDevice));
+            foreach (var handle in new[] { "leftRiftHandleBehaviour", "rightRiftHandleBehaviour", "leftViveHandleBehaviour", "rightViveHandleBehaviour", "leftQuestHandleBehaviour", "rightQuestHandleBehaviour" })
+            {
+                Child(steamVr, handle, typeof(DeviceHandleBehaviour));
+            }
+            var ovr = new GameObject("ovrCameraRig");
+            Child(ovr, "OvrCamera", typeof(Camera));
+            Child(ovr, "ovrLeftInputDevice", typeof(OvrInputDevice));
+            Child(ovr, "ovrRightInputDevice", typeof(OvrInputDevice));
+            Child(ovr, "leftOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
+            Child(ovr, "rightOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
+
             new GameObject("EventSystem", typeof(EventSystem));
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
             new GameObject("SourceListView", typeof(SourceListBehaviour));
@@ -38,17 +66,28 @@ namespace TorlaNor.Player
             new GameObject("GuiMainbar", typeof(GuiTransportBehaviour));
             new GameObject("GuiSettings", typeof(GuiApplicationSettingsBehaviour), typeof(GuiProjectSettingsBehaviour));
             new GameObject("MarkerView", typeof(MarkerBehaviour));
-            new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
+            var minimap = new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
+            var zoomButtons = Child(minimap, "zoomButtons", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            var zoomButtonBehaviours = new ButtonBehaviour[5];
+            for (int i = 0; i < zoomButtonBehaviours.Length; ++i)
+            {
+                zoomButtonBehaviours[i] = Child(zoomButtons, "zoomButton" + i, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+            }
+            Wire("MinimapView", typeof(MinimapZoomBehaviour), "zoomButtonsBehaviour", zoomButtonBehaviours);
+            Child(Child(minimap, "videoToggle", typeof(SurfaceCursorBehaviour), typeof(BoxCollider)), "videoToggleBehaviour", typeof(ButtonBehaviour), typeof(BoxCollider));
             new GameObject("EquirectangularView", typeof(EquirectangularViewBehaviour), typeof(Canvas));
-            new GameObject("DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
+            var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
-            new GameObject("Dashboard", typeof(SurfaceCursorBehaviour));
             new GameObject("MinimapSourceHooks");
+            var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
+            warning.GetComponent<Text>().text = "Project not found";
+            warning.SetActive(false);
 
             Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", Prefab("Source", typeof(MainSpaceSourceBehaviour)));
             Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", Prefab("MinimapSource", typeof(MinimapSourceBehaviour), typeof(LineRenderer)));
-            Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour)));
-            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour)));
+            Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
+            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
             Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour)));
             Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour)));
             Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour)));
@@ -62,6 +101,13 @@ namespace TorlaNor.Player
         {
             var component = GameObject.Find(objectName).GetComponent(componentType);
             componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        }
+
+        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+        {
+            var child = new GameObject(name, components);
+            child.transform.SetParent(parent.transform, false);
+            return child;
         }
 
         private static GameObject Prefab(string name, params System.Type[] components)

@@ -424,9 +424,9 @@ namespace TorlaNor
             rightInputDeviceConvertor_ = new InputDeviceConvertor(inputDeviceProviderScriptableObject.RightInputDevice, inputDeviceProviderScriptableObject.RightInputDevicePhysics, rightInteractionTree, mainSpaceInteractionCollision, layerMaskBehaviour, null);
             inputDevicesConvertor_ = new InputDevicesConvertor(inputDevices_, inputDeviceProviderScriptableObject.LeftInputDevicePhysics, inputDeviceProviderScriptableObject.RightInputDevicePhysics, leftInteractionTree, rightInteractionTree);
 
-            // On the Oculus platform all six Rift, Vive and Quest handles are initialised. Any
-            // other platform initialises only the OVR pair.
-            if (platformSelector_.SelectedPlatform == Platform.Oculus)
+            // On the SteamVR platform all six Rift, Vive and Quest handles are initialised. The
+            // Oculus platform initialises only the OVR pair.
+            if (platformSelector_.SelectedPlatform == Platform.SteamVR)
             {
                 leftRiftHandleBehaviour.Init(inputDeviceProviderScriptableObject.LeftInputDevice, leftInputDeviceConvertor_, markerController_, loopSelectionController_, timelineUtility_, loopSelectionBehaviour);
                 rightRiftHandleBehaviour.Init(inputDeviceProviderScriptableObject.RightInputDevice, rightInputDeviceConvertor_, markerController_, loopSelectionController_, timelineUtility_, loopSelectionBehaviour);

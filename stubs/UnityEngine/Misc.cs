@@ -493,6 +493,7 @@ namespace UnityEngine.SceneManagement
                 PlayerLoop.Reset();
             }
             PlayerLoop.Loading = true;
+            SceneFiller.Clear();
             try
             {
                 build();

@@ -13,15 +13,32 @@ namespace UnityEngine.SceneManagement
     /// Fills each null [SerializeField] field of a Component, GameObject or ScriptableObject type:
     /// with the built scene object of that type (by the field's name, or the only one), else with
     /// a new object named after the field, a child of the field's owner; and does the same inside
-    /// what it creates. One ScriptableObject asset a type. A UI control gets a child Text.
+    /// what it creates. One ScriptableObject asset a type. A UI control gets a child Text. Null
+    /// strings, arrays, lists and [Serializable] classes become empty ones, as Unity loads them.
     /// </summary>
-    internal static class SceneFiller
+    public static class SceneFiller
     {
         private static readonly Dictionary<Type, ScriptableObject> assets_ = new Dictionary<Type, ScriptableObject>();
+        private static readonly Dictionary<string, Type[]> parts_ = new Dictionary<string, Type[]>();
         private static List<GameObject> built_;
         private static List<GameObject> named_;
 
-        public static void Fill()
+        /// <summary>
+        /// The components that the scene's objects for fields of that name (or of the component
+        /// type of that name) carry beside the field's own type, as their callers take them; for
+        /// the scene being built.
+        /// </summary>
+        public static void Give(string fieldName, params Type[] components)
+        {
+            parts_[fieldName] = components;
+        }
+
+        internal static void Clear()
+        {
+            parts_.Clear();
+        }
+
+        internal static void Fill()
         {
             assets_.Clear();
             var all = PlayerLoop.AllObjects.ToList();
@@ -46,13 +63,27 @@ namespace UnityEngine.SceneManagement
                 {
                     continue;
                 }
-                if (typeof(UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract)
+                if (type == typeof(string))
+                {
+                    field.SetValue(owner, string.Empty);
+                }
+                else if (type.IsArray)
+                {
+                    field.SetValue(owner, Array.CreateInstance(type.GetElementType(), 0));
+                }
+                else if ((type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) || (typeof(UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract))
                 {
                     field.SetValue(owner, Activator.CreateInstance(type));
                 }
+                else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(type))
+                {
+                    var value = Activator.CreateInstance(type, true);
+                    FillFields(value, home);
+                    field.SetValue(owner, value);
+                }
                 else if (type == typeof(GameObject))
                 {
-                    field.SetValue(owner, Named(field.Name, home) ?? NewObject(field.Name, home));
+                    field.SetValue(owner, Named(field.Name, home) ?? NewObject(field.Name, home, true));
                 }
                 else if (typeof(Component).IsAssignableFrom(type))
                 {
@@ -91,7 +122,7 @@ namespace UnityEngine.SceneManagement
             return candidates.Count == 1 ? candidates[0] : null;
         }
 
-        private static GameObject NewObject(string name, GameObject home)
+        private static GameObject NewObject(string name, GameObject home, bool withParts)
         {
             var gameObject = new GameObject(name);
             if (home != null)
@@ -102,7 +133,26 @@ namespace UnityEngine.SceneManagement
             {
                 named_.Add(gameObject);
             }
+            if (withParts && parts_.TryGetValue(name, out var parts))
+            {
+                foreach (var part in parts)
+                {
+                    AddPart(gameObject, part, name);
+                }
+            }
             return gameObject;
+        }
+
+        private static Component AddPart(GameObject gameObject, Type type, string name)
+        {
+            var component = gameObject.AddComponent(type);
+            if (component is Selectable)
+            {
+                var label = new GameObject(name).AddComponent<Text>();
+                label.transform.SetParent(gameObject.transform, false);
+            }
+            FillFields(component, gameObject);
+            return component;
         }
 
         private static Component NewComponent(Type type, string name, GameObject home)
@@ -112,14 +162,18 @@ namespace UnityEngine.SceneManagement
             {
                 return null;
             }
-            var gameObject = NewObject(name, home);
-            var component = gameObject.AddComponent(concrete);
-            if (component is Selectable)
+            var gameObject = NewObject(name, home, false);
+            var component = type == typeof(Transform) || type == typeof(RectTransform) ? gameObject.transform : AddPart(gameObject, concrete, name);
+            foreach (var key in new[] { name, concrete.Name })
             {
-                var label = new GameObject(name).AddComponent<Text>();
-                label.transform.SetParent(gameObject.transform, false);
+                if (parts_.TryGetValue(key, out var parts))
+                {
+                    foreach (var part in parts)
+                    {
+                        AddPart(gameObject, part, name);
+                    }
+                }
             }
-            FillFields(component, gameObject);
             return component;
         }
 

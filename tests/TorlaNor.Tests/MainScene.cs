@@ -25,7 +25,30 @@ namespace TorlaNor.Tests
             SceneManager.LoadScene(Scenes.MAIN);
         }
 
+        /// <summary>
+        /// The main scene with its settings file pointing the DAW and spatializer links at the
+        /// test's sockets on 127.0.0.1, and the DAW's messages at a free port of this machine.
+        /// </summary>
+        public MainScene(OscPeer daw, OscPeer plugin, Action<ApplicationSettings.SerializableSettings> adjust = null)
+            : this(dataPath =>
+            {
+                var settings = new ApplicationSettings.SerializableSettings();
+                settings.oscSendIp = "127.0.0.1";
+                settings.oscSendPort = plugin.Port;
+                settings.oscDawSendPort = daw.Port;
+                settings.oscDawReceivePort = OscPeer.FreePort();
+                adjust?.Invoke(settings);
+                File.WriteAllText(Path.Combine(dataPath, "torlanor_settings.spatcon"), JsonUtility.ToJson(settings));
+            })
+        {
+            var settingsFile = Path.Combine(DataPath, "torlanor_settings.spatcon");
+            ReceivePort = JsonUtility.FromJson<ApplicationSettings.SerializableSettings>(File.ReadAllText(settingsFile)).oscDawReceivePort;
+        }
+
         public string DataPath { get; }
+
+        /// <summary>The port where the scene hears the DAW.</summary>
+        public int ReceivePort { get; private set; }
 
         public StringWriter Errors { get; } = new StringWriter();
 

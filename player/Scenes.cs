@@ -64,6 +64,8 @@ namespace TorlaNor.Player
             new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));
             new GameObject("GuiSources", typeof(GuiSourceListBehaviour));
             new GameObject("GuiMainbar", typeof(GuiTransportBehaviour));
+            // The desktop bar's own timecode text (else its field takes the scene's only Text).
+            Child(GameObject.Find("GuiMainbar"), "timecodeText", typeof(Text));
             new GameObject("GuiSettings", typeof(GuiApplicationSettingsBehaviour), typeof(GuiProjectSettingsBehaviour));
             new GameObject("MarkerView", typeof(MarkerBehaviour));
             var minimap = new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
@@ -78,6 +80,15 @@ namespace TorlaNor.Player
             new GameObject("EquirectangularView", typeof(EquirectangularViewBehaviour), typeof(Canvas));
             var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
+            // The dashboard's timeline: its slider event sets the time; the loop markers on it are
+            // the ones the hands' marker interaction drags.
+            var timeline = Child(GameObject.Find("DashboardView"), "timelineBehaviour", typeof(TimelineBehaviour));
+            var scrub = new Slider.SliderEvent();
+            scrub.AddListener(GameObject.Find("DashboardView").GetComponent<DashboardTransportBehaviour>().UnityEventSetTimecode);
+            Wire("timelineBehaviour", typeof(TimelineBehaviour), "onSliderChangeEvent", scrub);
+            var loopSelection = Child(timeline, "loopSelectionBehaviour", typeof(LoopSelectionBehaviour));
+            Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopInMarkerTransform", Child(loopSelection, "inMarker", typeof(Image), typeof(BoxCollider)).transform);
+            Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopOutMarkerTransform", Child(loopSelection, "outMarker", typeof(Image), typeof(BoxCollider)).transform);
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             new GameObject("MinimapSourceHooks");
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using RenderHeads.Media.AVProVideo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace TorlaNor.Tests
+{
+    /// <summary>
+    /// T1-T4 in the main scene, with the DAW played by a socket, and a project with a video, a
+    /// timecode offset of 10 s and a session of 100 s (timeline position x is time 10 + 100 x).
+    /// </summary>
+    public class TransportTests : IDisposable
+    {
+        private readonly OscPeer daw_ = new OscPeer();
+        private readonly OscPeer plugin_ = new OscPeer();
+        private readonly MainScene scene_;
+
+        public TransportTests()
+        {
+            scene_ = new MainScene(daw_, plugin_, settings =>
+            {
+                var video = Path.Combine(Application.persistentDataPath, "clip.mp4");
+                File.WriteAllText(video, "frames");
+                var project = new ProjectSettings.SerializableSettings { videoPath = video, timecodeOffset = 10f, sessionLength = 100f };
+                File.WriteAllText(settings.RecentProjectsFullPath.Last(), JsonUtility.ToJson(project));
+            });
+            scene_.Frames(10);
+        }
+
+        private GuiTransportBehaviour Gui => scene_.Find("GuiMainbar").GetComponent<GuiTransportBehaviour>();
+
+        private DashboardTransportBehaviour Dashboard => scene_.Find("DashboardView").GetComponent<DashboardTransportBehaviour>();
+
+        private DeviceHandleBehaviour LeftHand => scene_.Find("leftOvrHandleBehaviour").GetComponent<DeviceHandleBehaviour>();
+
+        [Fact]
+        public void TransportCommandsReachTheDawAndItsStateShowsInBothBarsAndTheVideo()
+        {
+            PlayerLoop.Call(Gui, "UnityEventPlay");
+            PlayerLoop.Call(Gui, "UnityEventStop");
+            PlayerLoop.Call(Dashboard, "UnityEventTogglePlayPause");
+            PlayerLoop.Call(Dashboard, "UnityEventTogglePlayPause");
+            PlayerLoop.Call(Dashboard, "UnityEventToggleRepeat");
+            PlayerLoop.Call(Dashboard, "UnityEventStop");
+            SelectRingMenuCentre();
+            Input.SetKeyDown(KeyCode.Space);
+            scene_.Frames(1);
+            Assert.Equal("/play 1 /stop 1 /play 1 /pause 1 /repeat 1 /stop 1 /play 1 /stop 1", Show(Sent()));
+
+            var video = scene_.Find("mediaPlayer").GetComponent<MediaPlayer>();
+            var playState = scene_.Find("playState").GetComponent<Image>();
+            var playPause = scene_.Find("playPauseButtonBehaviour").GetComponent<ButtonBehaviour>().Controller;
+            var repeat = scene_.Find("repeatButtonBehaviour").GetComponent<ButtonBehaviour>().Controller;
+            daw_.Send(scene_.ReceivePort, "/repeat", 0f);
+            daw_.Send(scene_.ReceivePort, "/time", 12.5f);
+            Assert.True(OscPeer.RunUntil(() => scene_.Find("timecodeText").GetComponent<Text>().text == "00:00:12:15"));
+            Assert.Equal("00:00:12:15", scene_.Find("tcText").GetComponent<Text>().text);
+            Assert.False(repeat.IsToggled());
+            Assert.Equal(2.5f, video.Control.GetCurrentTimeMs() / 1000f, 3);
+
+            daw_.Send(scene_.ReceivePort, "/play", 0f);
+            Assert.True(OscPeer.RunUntil(() => !playState.enabled));
+            Assert.False(playPause.IsToggled());
+            daw_.Send(scene_.ReceivePort, "/repeat", 1f);
+            daw_.Send(scene_.ReceivePort, "/play", 1f);
+            Assert.True(OscPeer.RunUntil(() => playState.enabled));
+            Assert.True(playPause.IsToggled());
+            Assert.True(repeat.IsToggled());
+            Assert.True(video.Control.IsPlaying());
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void SliderFrameStepsAndTheVrTimelineSetTheTime()
+        {
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.25f);
+            Assert.Equal(35f, LastTime());
+            PlayerLoop.Call(Gui, "UnityEventScrubByFrameForward");
+            Assert.Equal(35f + 1f / 30f, LastTime(), 4);
+            PlayerLoop.Call(Dashboard, "UnityEventScrubFrameBackward");
+            Assert.Equal(35f, LastTime(), 4);
+
+            var timeline = scene_.Find("timelineBehaviour");
+            var deviceHandle = scene_.Find("ovrLeftInputDevice").GetComponent<OvrInputDevice>().DeviceHandle;
+            deviceHandle.transform.position = timeline.transform.TransformPoint(new Vector3(0.5f, 0f, 0f));
+            timeline.GetComponent<TimelineBehaviour>().SetSliderTransform(deviceHandle);
+            Assert.Equal(60f, LastTime());
+
+            // Frame steps are ignored while playing.
+            PlayerLoop.Call(Gui, "UnityEventPlay");
+            PlayerLoop.Call(Gui, "UnityEventScrubByFrameForward");
+            Assert.Equal("/play 1", Show(Sent()));
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void MarkersAreAddedShownDraggedAndDeleted()
+        {
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.25f);
+            PlayerLoop.Call(scene_.Find("MarkerView").GetComponent<MarkerBehaviour>(), "UnityEventCreateMarker");
+            Assert.Equal("/time 35 /marker/addAt 35", Show(Sent()));
+
+            daw_.Send(scene_.ReceivePort, "/marker/2/number/str", "2");
+            daw_.Send(scene_.ReceivePort, "/marker/2/time", 60f);
+            var marker = PlayerLoop.SceneObjects.Single(o => o.GetComponent<MarkerIdentifier>()?.markerNumber == 1);
+            Assert.True(OscPeer.RunUntil(() => marker.transform.localPosition.x == 0.5f));
+            Assert.True(marker.activeSelf);
+            Assert.Equal("2", marker.GetComponentInChildren<Text>().text);
+
+            Drag(marker, marker.transform.parent.TransformPoint(new Vector3(0.75f, 0f, 0f)));
+            var dragged = Sent();
+            Assert.Equal("/time 60", Show(dragged.Take(1)));
+            Assert.Equal("/marker/2/time 85 /time 85", Show(dragged.Skip(dragged.Count - 2)));
+            Assert.Equal(0.75f, marker.transform.localPosition.x, 4);
+
+            DoublePress(marker);
+            Assert.Contains("/marker/2/delete", Show(Sent()));
+            daw_.Send(scene_.ReceivePort, "/marker/2/number/str", "");
+            Assert.True(OscPeer.RunUntil(() => !marker.activeSelf));
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void LoopPointsAreSetAtThePlayheadShownDraggedAndCleared()
+        {
+            var loop = scene_.Find("loopSelectionBehaviour").GetComponent<LoopSelectionBehaviour>();
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.3f);
+            PlayerLoop.Call(loop, "UnityEventSetLoopInMarker");
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.6f);
+            PlayerLoop.Call(loop, "UnityEventSetLoopOutMarker");
+            Assert.Equal("/time 40 /loop/start/time 40 /time 70 /loop/end/time 70", Show(Sent()));
+
+            var loopIn = scene_.Find("inMarker");
+            var loopOut = scene_.Find("outMarker");
+            daw_.Send(scene_.ReceivePort, "/loop/start/time", 30f);
+            daw_.Send(scene_.ReceivePort, "/loop/end/time", 60f);
+            Assert.True(OscPeer.RunUntil(() => loopOut.transform.localPosition.x == 0.5f));
+            Assert.Equal(0.2f, loopIn.transform.localPosition.x, 4);
+            Assert.Equal(0.3f, scene_.Find("loopFilledSliderTexture").GetComponent<Image>().fillAmount, 4);
+
+            Drag(loopIn, loop.transform.TransformPoint(new Vector3(0.4f, 0f, 0f)));
+            var dragged = Sent();
+            Assert.Equal("/time 30", Show(dragged.Take(1)));
+            Assert.Equal("/loop/start/time 50 /time 50", Show(dragged.Skip(dragged.Count - 2)));
+            Assert.Equal(0.4f, loopIn.transform.localPosition.x, 4);
+
+            DoublePress(loopIn);
+            Assert.Contains("/loop/start/time 0 /loop/end/time 0", Show(Sent()));
+            Assert.False(loopIn.activeSelf);
+            Assert.False(loopOut.activeSelf);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        /// <summary>
+        /// The left hand's menu button as the interaction tree hears it: the first press leaves
+        /// the welcome screen, the second opens the ring menu; the hand moves into the centre item
+        /// and lets go.
+        /// </summary>
+        private void SelectRingMenuCentre()
+        {
+            var main = scene_.Find("Main").GetComponent<Main>();
+            var tree = (InteractionTree)typeof(Main).GetField("leftInteractionTree", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+            var hand = scene_.Find("ovrLeftInputDevice").GetComponent<OvrInputDevice>();
+            var info = new InteractionInfo { InputDevicePhysics = hand };
+            tree.TopNode.MenuDownPress(info);
+            tree.TopNode.MenuUpPress(info);
+            tree.TopNode.MenuDownPress(info);
+            scene_.Frames(2);
+            hand.transform.position += new Vector3(0.003f, 0f, 0f);
+            tree.TopNode.MenuContinuouslyPress(info);
+            tree.TopNode.MenuUpPress(info);
+        }
+
+        /// <summary>The left hand touches the target, holds the trigger, moves to the point and lets go.</summary>
+        private void Drag(GameObject target, Vector3 to)
+        {
+            LeftHand.transform.position = target.transform.position;
+            PlayerLoop.Call(LeftHand, "OnTriggerStay", target.GetComponent<Collider>());
+            OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+            scene_.Frames(1);
+            LeftHand.transform.position = to;
+            scene_.Frames(3);
+            OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+            scene_.Frames(1);
+        }
+
+        /// <summary>Two trigger presses on the target, well after any earlier press.</summary>
+        private void DoublePress(GameObject target)
+        {
+            scene_.Frames(30);
+            for (int i = 0; i < 2; ++i)
+            {
+                PlayerLoop.Call(LeftHand, "OnTriggerStay", target.GetComponent<Collider>());
+                OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+                scene_.Frames(1);
+                OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+                scene_.Frames(1);
+            }
+        }
+
+        /// <summary>What reached the DAW since the last look, less the keep-alive.</summary>
+        private List<Tuple<string, object[]>> Sent()
+        {
+            return daw_.Drain().Where(m => m.Item1 != "/spatcon/connected").ToList();
+        }
+
+        private float LastTime()
+        {
+            return (float)Sent().Last(m => m.Item1 == "/time").Item2[0];
+        }
+
+        private static string Show(IEnumerable<Tuple<string, object[]>> messages)
+        {
+            return string.Join(" ", messages.Select(m => string.Join(" ", new[] { m.Item1 }.Concat(m.Item2.Select(a => a is float f ? f.ToString("0.###", CultureInfo.InvariantCulture) : a.ToString())))));
+        }
+
+        public void Dispose()
+        {
+            OVRInput.ResetState();
+            scene_.Dispose();
+            daw_.Dispose();
+            plugin_.Dispose();
+        }
+    }
+}

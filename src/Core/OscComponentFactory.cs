@@ -81,8 +81,8 @@ namespace TorlaNor.Core
         }
         public IOscControl<int> CreateDawConnectionControl()
         {
-            // Null callback: incoming messages are bound but nothing is invoked for them here.
-            return new OscControlFactory<int>().Create(oscTransmitter_, oscReceiver_, null, "/spatcon/connected");
+            // Incoming messages are bound but nothing is done with them here.
+            return new OscControlFactory<int>().Create(oscTransmitter_, oscReceiver_, value => { }, "/spatcon/connected");
         }
 
         public IOscControl<int> CreateChannelCountControl(System.Action<int> onChannelCountChanged)

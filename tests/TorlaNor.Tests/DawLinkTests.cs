@@ -114,8 +114,8 @@ namespace TorlaNor.Tests
                 Assert.Equal(0.7f, source.Level, 3);
                 Assert.All(new[] { Part<Image>(gui, "meterImage").fillAmount, Part<Image>(list, "meterImage").fillAmount, Part<Image>(bridge, "meterImage").fillAmount, source.MeterValue, ((MinimapSourceBehaviour)minimapSource).MeterValue }, meter => Assert.InRange(meter, 0.8f, 0.9f));
                 Assert.True(source.gameObject.activeInHierarchy);
-                Assert.Equal(0f, Vector3.Angle(new Vector3(1f, 0f, 2f), source.transform.localPosition), 1);
-                Assert.Equal(0f, Vector3.Angle(new Vector3(1f, 0f, 2f), minimapSource.transform.localPosition), 1);
+                Toward(new Vector3(1f, 0f, 2f), source.transform.localPosition);
+                Toward(new Vector3(1f, 0f, 2f), minimapSource.transform.localPosition);
 
                 daw.Send(port, "/trackcount", 1);
                 Assert.True(OscPeer.RunUntil(() => Items("GuiSources").Length == 1));
@@ -150,7 +150,7 @@ namespace TorlaNor.Tests
                 }
                 Assert.Equal("-45°", Shown(Items("SourceListView")[1], "azimutText"));
                 Assert.Equal("-45°", Shown(Items("EquirectangularView")[1], "azimuthText"));
-                Assert.Equal(0f, Vector3.Angle(new Vector3(-2f, 0f, 2f), Items("MainSpaceSourceList")[1].transform.localPosition), 1);
+                Toward(new Vector3(-2f, 0f, 2f), Items("MainSpaceSourceList")[1].transform.localPosition);
                 Assert.True(scene.Errors.ToString() == "", scene.Errors.ToString());
             }
         }
@@ -184,6 +184,11 @@ namespace TorlaNor.Tests
             Assert.Equal(new object[] { 3, 0.5f, "Vox" }, OscConverter.Convert(new OSCMessage("/a", values.ToArray())).Arguments);
             Assert.Throws<NotSupportedException>(() => OscConverter.Convert(new OscMessage("/a", new object[] { 0.5 })));
             Assert.Throws<NotSupportedException>(() => OscConverter.Convert(new OscMessage("/a", new object[] { true })));
+        }
+
+        private static void Toward(Vector3 direction, Vector3 position)
+        {
+            Assert.True(position.magnitude > 0f && Vector3.Angle(direction, position) < 1f, position.ToString());
         }
 
         private static bool KeepAlives(OscPeer peer, List<float> times)

@@ -39,6 +39,7 @@ namespace TorlaNor.Player
             SceneFiller.Give("ButtonBehaviour", typeof(BoxCollider));
             SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
+            SceneFiller.Give("MinimapSourceHighlight", typeof(LineRenderer));
 
             new GameObject("Main", typeof(Main));
             // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
@@ -84,13 +85,24 @@ namespace TorlaNor.Player
             warning.GetComponent<Text>().text = "Project not found";
             warning.SetActive(false);
 
-            Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", Prefab("Source", typeof(MainSpaceSourceBehaviour)));
+            // The source's transform controller places the whole source.
+            var source = Prefab("Source", typeof(MainSpaceSourceBehaviour), typeof(TransformController));
+            Set(source.GetComponent<MainSpaceSourceBehaviour>(), "transformController", source.GetComponent<TransformController>());
+            Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", source);
             Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", Prefab("MinimapSource", typeof(MinimapSourceBehaviour), typeof(LineRenderer)));
             Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
-            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
-            Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour)));
+            var sourceListItem = Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", sourceListItem);
+            var roomPresetListItem = Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour));
+            Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", roomPresetListItem);
+            // Each source list row has its own room preset list of the same items.
+            var itemPresetList = Child(sourceListItem, "roomPresetList", typeof(RoomPresetListBehaviour)).GetComponent<RoomPresetListBehaviour>();
+            Set(itemPresetList, "listItemPrefab", roomPresetListItem);
+            Set(sourceListItem.GetComponent<SourceListItemBehaviour>(), "roomPresetList", itemPresetList);
             Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour)));
-            Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour)));
+            var equirectangularSource = Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour));
+            Set(equirectangularSource.GetComponent<EquirectangularInteractionBehaviour>(), "equirectangularSourceBehaviour", equirectangularSource.GetComponent<EquirectangularSourceBehaviour>());
+            Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", equirectangularSource);
             var marker = Prefab("Marker", typeof(ButtonBehaviour), typeof(BoxCollider), typeof(MarkerIdentifier));
             marker.tag = "marker";
             Wire("MarkerView", typeof(MarkerBehaviour), "markerButtonPrefab", marker);
@@ -101,6 +113,12 @@ namespace TorlaNor.Player
         {
             var component = GameObject.Find(objectName).GetComponent(componentType);
             componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        }
+
+        /// <summary>Sets a serialized field of a prefab's component.</summary>
+        private static void Set(Component component, string field, object value)
+        {
+            component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

@@ -81,6 +81,7 @@ namespace TorlaNor.Player
             Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             new GameObject("MinimapSourceHooks");
+            new GameObject("GuiAutomationRecorder", typeof(GuiAutomationRecorderBehaviour));
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
             warning.GetComponent<Text>().text = "Project not found";
             warning.SetActive(false);

@@ -92,6 +92,7 @@ namespace TorlaNor.Player
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopOutMarkerTransform", Child(loopSelection, "outMarker", typeof(Image), typeof(BoxCollider)).transform);
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             new GameObject("MinimapSourceHooks");
+            new GameObject("GuiAutomationRecorder", typeof(GuiAutomationRecorderBehaviour));
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
             warning.GetComponent<Text>().text = "Project not found";
             warning.SetActive(false);

@@ -9,7 +9,7 @@ namespace TorlaNor.Player
 {
     /// <summary>
     /// Typed input, one command a line: `send object Method [args]`, `type object text`,
-    /// `key KeyCode`, `wait seconds`, `quit`.
+    /// `key KeyCode`, `wait seconds`, `path file`, `quit`.
     /// </summary>
     public class Commands
     {
@@ -36,6 +36,10 @@ namespace TorlaNor.Player
                         break;
                     case "wait":
                         return float.Parse(words[1], CultureInfo.InvariantCulture);
+                    case "path":
+                        // The answer of the next file dialog: the file the user picks there.
+                        SFB.StandaloneFileBrowser.NextPath = line.Trim().Substring(4).Trim();
+                        break;
                     case "quit":
                         Application.Quit();
                         break;

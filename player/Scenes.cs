@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using TorlaNor.LicenseManagement;
 using UnityEngine;
@@ -65,6 +66,26 @@ namespace TorlaNor.Player
             new GameObject("GuiSources", typeof(GuiSourceListBehaviour));
             new GameObject("GuiMainbar", typeof(GuiTransportBehaviour));
             new GameObject("GuiSettings", typeof(GuiApplicationSettingsBehaviour), typeof(GuiProjectSettingsBehaviour));
+            // The field of view slider spans a camera's range. (The transport bar's slider is
+            // built too, so that the filler doesn't take the field of view slider for the scene's
+            // only slider.) The backdrop and speaker setup choices fill the project settings'
+            // dropdowns: one material for each Background, and the speaker setups, one shown.
+            var guiSettings = GameObject.Find("GuiSettings");
+            Child(GameObject.Find("GuiMainbar"), "progressSlider", typeof(Slider), typeof(SliderEventForwarder));
+            var fovSlider = Child(guiSettings, "fovSlider", typeof(Slider)).GetComponent<Slider>();
+            fovSlider.minValue = 1f;
+            fovSlider.maxValue = 179f;
+            new GameObject("backgroundSelection", typeof(BackgroundSelectionBehaviour));
+            Wire("backgroundSelection", typeof(BackgroundSelectionBehaviour), "dropdown", Child(guiSettings, "backgroundDropdown", typeof(Dropdown)).GetComponent<Dropdown>());
+            Wire("backgroundSelection", typeof(BackgroundSelectionBehaviour), "backgroundMaterials", System.Enum.GetNames(typeof(Background)).Select(name => new Material((Shader)null) { name = name }).ToArray());
+            var speakerSetups = new GameObject("speakerSetupSelectionBehaviour", typeof(SpeakerSetupSelectionBehaviour));
+            Wire("speakerSetupSelectionBehaviour", typeof(SpeakerSetupSelectionBehaviour), "dropdown", Child(guiSettings, "speakerSetupDropdown", typeof(Dropdown)).GetComponent<Dropdown>());
+            Wire("speakerSetupSelectionBehaviour", typeof(SpeakerSetupSelectionBehaviour), "speakerSetupPrefabs", new[] { "Stereo", "5.1", "7.1" }.Select((name, i) =>
+            {
+                var setup = Child(speakerSetups, name);
+                setup.SetActive(i == 0);
+                return setup;
+            }).ToArray());
             new GameObject("MarkerView", typeof(MarkerBehaviour));
             var minimap = new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
             var zoomButtons = Child(minimap, "zoomButtons", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));

@@ -128,6 +128,12 @@ namespace extOSC
                     return;
                 }
 
+                if (client != client_)
+                {
+                    // Closed by a new Connect: what its socket still returns is no packet.
+                    return;
+                }
+
                 messages.Clear();
                 if (!OSCCodec.Decode(data, 0, data.Length, messages))
                 {

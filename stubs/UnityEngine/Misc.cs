@@ -56,9 +56,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Null gives the default; an empty text is a parse error, as any other non-JSON.</summary>
         public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json))
+            if (json == null)
             {
                 return default(T);
             }

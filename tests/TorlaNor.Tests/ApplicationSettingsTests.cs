@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using TorlaNor.Player;
@@ -11,8 +12,34 @@ namespace TorlaNor.Tests
     /// P1: the application settings in the desktop window (GuiSettings), with the player's typed
     /// input; and the rules of the settings file under them.
     /// </summary>
-    public class ApplicationSettingsTests
+    public sealed class ApplicationSettingsTests : IDisposable
     {
+        private readonly string dataPath_ = Path.Combine(Path.GetTempPath(), "torlanor-settings-" + Guid.NewGuid().ToString("N"));
+
+        public ApplicationSettingsTests()
+        {
+            Directory.CreateDirectory(dataPath_);
+        }
+
+        private string SettingsFile
+        {
+            get { return Path.Combine(dataPath_, "torlanor_settings.spatcon"); }
+        }
+
+        /// <summary>The settings as Main builds and loads them, from a data folder of the test's.</summary>
+        private ApplicationSettings LoadSettings()
+        {
+            Application.persistentDataPath = dataPath_;
+            var settings = new ApplicationSettings(new FileManager(new JsonSerializer()));
+            settings.Load();
+            return settings;
+        }
+
+        private ApplicationSettings.SerializableSettings Saved()
+        {
+            return JsonUtility.FromJson<ApplicationSettings.SerializableSettings>(File.ReadAllText(SettingsFile));
+        }
+
         private static string Field(string name)
         {
             return GameObject.Find(name).GetComponent<InputField>().text;
@@ -74,6 +101,54 @@ namespace TorlaNor.Tests
                 Assert.Equal(receivePort, saved.oscDawReceivePort);
                 Assert.Equal("127.0.0.1", saved.oscSendIp);
             }
+        }
+
+        [Fact]
+        public void AMissingOrCorruptSettingsFileGivesTheDefaultsAndIsWrittenAnew()
+        {
+            var settings = LoadSettings();
+            Assert.Equal("7001", settings.HeadRotationPort);
+            Assert.Equal(8000, settings.GetDawPort());
+            Assert.Equal(9000, settings.GetSpatConPort());
+            Assert.Equal("127.0.0.1", settings.DawIp);
+            Assert.Equal(ApplicationSettings.GetTempProjectPath(), settings.MostRecentProject());
+            Assert.Equal(8000, Saved().oscDawSendPort);
+
+            foreach (var corrupt in new[] { "{ \"oscDawSendPort\": 8100, ", "" })
+            {
+                File.WriteAllText(SettingsFile, corrupt);
+                settings = LoadSettings();
+                Assert.Equal(8000, settings.GetDawPort());
+                Assert.Equal(8000, Saved().oscDawSendPort);
+            }
+        }
+
+        [Fact]
+        public void HistoryKeepsTheFiveNewestAndAProjectThatIsGoneLeavesTheTempProjectNewest()
+        {
+            var settings = LoadSettings();
+            for (int i = 1; i <= 6; ++i)
+            {
+                settings.AddProjectToHistory(Path.Combine(dataPath_, "p" + i, "song.spatcon"));
+            }
+            Assert.Equal(Path.Combine(dataPath_, "p6", "song.spatcon"), settings.MostRecentProject());
+            Assert.Equal(Path.Combine(dataPath_, "p6"), settings.MostRecentProjectDirectory());
+            Assert.Equal(Path.Combine(dataPath_, "p2"), settings.LeastRecentProjectDirectory());
+            settings.WriteToFile();
+            Assert.Equal(new[] { "p2", "p3", "p4", "p5", "p6" }, Saved().RecentProjectsFullPath.Select(p => Path.GetFileName(Path.GetDirectoryName(p))));
+
+            var project = new ProjectSettings(new FileManager(new JsonSerializer()), settings);
+            var notFound = 0;
+            project.ProjectNotFound += () => ++notFound;
+            project.Load(settings.MostRecentProject());
+            Assert.Equal(1, notFound);
+            Assert.Equal(ApplicationSettings.GetTempProjectPath(), project.ProjectPath);
+            Assert.Equal(ApplicationSettings.GetTempProjectPath(), settings.MostRecentProject());
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dataPath_, true);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TorlaNor.Player;
 using UnityEngine;
+using UnityEngine.XR;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 namespace TorlaNor.Tests
@@ -19,6 +20,7 @@ namespace TorlaNor.Tests
             DataPath = Path.Combine(Path.GetTempPath(), "torlanor-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataPath);
             Application.persistentDataPath = DataPath;
+            FreshProcess();
             prepare?.Invoke(DataPath);
             Console.SetError(Errors);
             Scenes.Register();
@@ -47,6 +49,20 @@ namespace TorlaNor.Tests
 
         public string DataPath { get; }
 
+        /// <summary>What a new process starts with: statics and input state as at launch.</summary>
+        private static void FreshProcess()
+        {
+            UnityInputWrapper.BlockInput = false;
+            Input.Clear();
+            Physics.RaycastHandler = null;
+            Physics.Overlapping.Clear();
+            OVRInput.ResetState();
+            OVRManager.RemoveAllHandlers();
+            OVRPlugin.userPresent = false;
+            SteamVR_Controller.ResetState();
+            SFB.StandaloneFileBrowser.NextPath = null;
+        }
+
         /// <summary>The port where the scene hears the DAW.</summary>
         public int ReceivePort { get; private set; }
 
@@ -68,6 +84,8 @@ namespace TorlaNor.Tests
         public void Dispose()
         {
             PlayerLoop.Reset();
+            XRDevice.isPresent = false;
+            XRSettings.loadedDeviceName = string.Empty;
             Console.SetError(oldError_);
             Directory.Delete(DataPath, true);
         }

@@ -43,7 +43,9 @@ namespace TorlaNor.Player
             new GameObject("Main", typeof(Main));
             // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
             // handles; the camera provider activates the one of the platform.
-            var steamVr = new GameObject("steamVrCameraRig");
+            // The rigs sit under the parent that calibration turns.
+            var rigParent = new GameObject("cameraRigParent");
+            var steamVr = Child(rigParent, "steamVrCameraRig");
             Child(steamVr, "steamVrCamera", typeof(Camera));
             Child(steamVr, "steamVrLeftInputDevice", typeof(InputDevice));
             Child(steamVr, "steamVrRightInputDevice", typeof(InputDevice));
@@ -51,14 +53,26 @@ namespace TorlaNor.Player
             {
                 Child(steamVr, handle, typeof(DeviceHandleBehaviour));
             }
-            var ovr = new GameObject("ovrCameraRig");
+            var ovr = Child(rigParent, "ovrCameraRig");
             Child(ovr, "OvrCamera", typeof(Camera));
             Child(ovr, "ovrLeftInputDevice", typeof(OvrInputDevice));
             Child(ovr, "ovrRightInputDevice", typeof(OvrInputDevice));
             Child(ovr, "leftOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
             Child(ovr, "rightOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
+            Wire("ovrLeftInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.LTouch);
+            Wire("ovrRightInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.RTouch);
+            Wire("ovrRightInputDevice", typeof(OvrInputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
+            // Each hand has its own interaction tree asset.
+            Wire("Main", typeof(Main), "rightInteractionTree", ScriptableObject.CreateInstance<InteractionTree>());
 
             new GameObject("EventSystem", typeof(EventSystem));
+            // The calibration progress canvas has parts of its own, beside the instruction canvas.
+            new GameObject("calibrationCanvasWithInstruction", typeof(CalibrationCanvas));
+            var calibration = new GameObject("calibrationCanvas", typeof(CalibrationCanvas));
+            Wire("calibrationCanvas", typeof(CalibrationCanvas), "fillImage", Child(calibration, "progressFill", typeof(Image)).GetComponent<Image>());
+            Wire("calibrationCanvas", typeof(CalibrationCanvas), "background", Child(calibration, "progressBackground"));
+            Wire("calibrationCanvas", typeof(CalibrationCanvas), "instructionText", Child(calibration, "progressText"));
+            Wire("calibrationCanvas", typeof(CalibrationCanvas), "canvas", Child(calibration, "progressCanvas"));
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
             new GameObject("SourceListView", typeof(SourceListBehaviour));
             new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));

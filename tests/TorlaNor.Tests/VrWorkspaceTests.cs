@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.XR;
+using Xunit;
+using Button = OVRInput.Button;
+using Controller = OVRInput.Controller;
+
+namespace TorlaNor.Tests
+{
+    /// <summary>
+    /// V1-V9: the VR workspace in the main scene, the hands played by the controller stand-in
+    /// (both connected), the trigger callbacks delivered as the physics engine would.
+    /// </summary>
+    public sealed class VrWorkspaceTests : IDisposable
+    {
+        private readonly OscPeer daw_ = new OscPeer();
+        private readonly OscPeer plugin_ = new OscPeer();
+        private readonly MainScene scene_;
+
+        public VrWorkspaceTests()
+        {
+            OVRInput.ResetState();
+            OVRInput.SetConnected(Controller.LTouch, true);
+            OVRInput.SetConnected(Controller.RTouch, true);
+            scene_ = new MainScene(daw_, plugin_);
+            scene_.Frames(2);
+        }
+
+        public void Dispose()
+        {
+            scene_.Dispose();
+            daw_.Dispose();
+            plugin_.Dispose();
+            OVRInput.ResetState();
+            OVRManager.RemoveAllHandlers();
+            XRDevice.isPresent = false;
+            XRSettings.loadedDeviceName = "";
+        }
+
+        [Fact]
+        public void BothPadsHeldCalibrateTheRigAndStoreThePose()
+        {
+            var instruction = scene_.Find("calibrationCanvasWithInstruction");
+            var progress = scene_.Find("calibrationCanvas").GetComponentInChildren<Image>(true);
+            var rig = scene_.Find("ovrCameraRig").transform;
+            var camera = scene_.Find("OvrCamera").transform;
+            camera.localPosition = new Vector3(1f, 1.7f, 2f);
+            camera.localRotation = Quaternion.Euler(0f, 30f, 0f);
+            Assert.True(instruction.activeSelf);
+
+            // Released early: the calibration aborts and the instruction opens again.
+            Pads(OVRInput.Press);
+            scene_.Frames(3);
+            Assert.False(instruction.activeSelf);
+            Assert.True(progress.gameObject.activeInHierarchy);
+            OVRInput.Release(Button.PrimaryThumbstick, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.True(instruction.activeSelf);
+            Assert.False(progress.gameObject.activeInHierarchy);
+            Assert.Equal(new Vector3(0f, -1.85f, 0f), rig.position);
+
+            // Held 1.5 s: the bar runs down, the rig takes the headset's pose.
+            Pads(OVRInput.Release);
+            scene_.Frames(1);
+            Pads(OVRInput.Press);
+            Assert.True(OscPeer.RunUntil(() => progress.fillAmount > 0.1f && progress.fillAmount < 0.9f));
+            Assert.True(OscPeer.RunUntil(() => !progress.gameObject.activeInHierarchy));
+            Assert.False(instruction.activeSelf);
+            Assert.Equal(Vector3.zero, camera.position);
+            Assert.Equal(0f, camera.eulerAngles.y, 1);
+
+            // Later both pads recalibrate; the settings keep the last pose.
+            Pads(OVRInput.Release);
+            camera.localPosition = new Vector3(0f, 1.5f, 0f);
+            scene_.Frames(1);
+            Pads(OVRInput.Press);
+            Assert.True(OscPeer.RunUntil(() => camera.position == Vector3.zero));
+            PlayerLoop.Quit();
+            var settings = JsonUtility.FromJson<ApplicationSettings.SerializableSettings>(File.ReadAllText(Path.Combine(scene_.DataPath, "torlanor_settings.spatcon")));
+            Assert.Equal(new Vector3(0f, -1.5f, 0f), settings.CalibratedPosition);
+            Assert.Equal(330f, settings.CalibratedRotation.eulerAngles.y, 1);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void MenuButtonOnTheWelcomeScreenSkipsCalibration()
+        {
+            var instruction = scene_.Find("calibrationCanvasWithInstruction");
+            var progress = scene_.Find("calibrationCanvas").GetComponentInChildren<Image>(true);
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.False(instruction.activeSelf);
+            Assert.False(progress.gameObject.activeInHierarchy);
+            Assert.Equal(new Vector3(0f, -1.85f, 0f), scene_.Find("ovrCameraRig").transform.position);
+
+            // The workspace is on: both pads now calibrate without the instruction.
+            Pads(OVRInput.Press);
+            scene_.Frames(3);
+            Assert.True(progress.gameObject.activeInHierarchy);
+            Assert.False(instruction.activeSelf);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        private static void Pads(Action<Button, Controller> action)
+        {
+            action(Button.PrimaryThumbstick, Controller.LTouch);
+            action(Button.PrimaryThumbstick, Controller.RTouch);
+        }
+    }
+}

@@ -41,6 +41,9 @@ namespace TorlaNor.Player
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
 
             new GameObject("Main", typeof(Main));
+            // The hands' ring menu core: its radius band is in local units, 1 at its maximal radius.
+            var ringMenuCore = new GameObject("ringMenuCoreBehaviour", typeof(RingMenuCoreBehaviour));
+            ringMenuCore.transform.localScale = Vector3.one * 0.072f;
             // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
             // handles; the camera provider activates the one of the platform.
             // The rigs sit under the parent that calibration turns.
@@ -62,17 +65,17 @@ namespace TorlaNor.Player
             Wire("ovrLeftInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.LTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.RTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
+            // The right hand's ray, panels and touchpad hints are its own.
+            Own("ovrRightInputDevice", typeof(OvrInputDevice), "ovrRight.", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
+            Own("ovrRight.ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), "ovrRight.", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
             // Each hand has its own interaction tree asset.
             Wire("Main", typeof(Main), "rightInteractionTree", ScriptableObject.CreateInstance<InteractionTree>());
 
             new GameObject("EventSystem", typeof(EventSystem));
             // The calibration progress canvas has parts of its own, beside the instruction canvas.
             new GameObject("calibrationCanvasWithInstruction", typeof(CalibrationCanvas));
-            var calibration = new GameObject("calibrationCanvas", typeof(CalibrationCanvas));
-            Wire("calibrationCanvas", typeof(CalibrationCanvas), "fillImage", Child(calibration, "progressFill", typeof(Image)).GetComponent<Image>());
-            Wire("calibrationCanvas", typeof(CalibrationCanvas), "background", Child(calibration, "progressBackground"));
-            Wire("calibrationCanvas", typeof(CalibrationCanvas), "instructionText", Child(calibration, "progressText"));
-            Wire("calibrationCanvas", typeof(CalibrationCanvas), "canvas", Child(calibration, "progressCanvas"));
+            new GameObject("calibrationCanvas", typeof(CalibrationCanvas));
+            Own("calibrationCanvas", typeof(CalibrationCanvas), "progress.", "fillImage", "background", "instructionText", "canvas");
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
             new GameObject("SourceListView", typeof(SourceListBehaviour));
             new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));
@@ -115,6 +118,21 @@ namespace TorlaNor.Player
         {
             var component = GameObject.Find(objectName).GetComponent(componentType);
             componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        }
+
+        /// <summary>
+        /// Gives the component parts of its own (children named prefix + field) where the scene
+        /// loader would hand it the parts of an earlier object with fields of the same names.
+        /// </summary>
+        private static void Own(string objectName, System.Type componentType, string prefix, params string[] fields)
+        {
+            var owner = GameObject.Find(objectName);
+            foreach (var field in fields)
+            {
+                var type = componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FieldType;
+                var part = Child(owner, prefix + field);
+                Wire(objectName, componentType, field, type == typeof(GameObject) ? part : (object)(part.GetComponent(type) ?? part.AddComponent(type)));
+            }
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

@@ -25,7 +25,8 @@ namespace TorlaNor.Tests
             OVRInput.SetConnected(Controller.LTouch, true);
             OVRInput.SetConnected(Controller.RTouch, true);
             scene_ = new MainScene(daw_, plugin_);
-            scene_.Frames(2);
+            // The ring menu fades out at the start.
+            scene_.Frames(30);
         }
 
         public void Dispose()
@@ -101,6 +102,57 @@ namespace TorlaNor.Tests
             Assert.True(progress.gameObject.activeInHierarchy);
             Assert.False(instruction.activeSelf);
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void RingMenuOpensOnMenuAndTheHandsMovePicksTheTool()
+        {
+            Click(Button.Two, Controller.LTouch);
+            var ringMenu = scene_.Find("ringMenuCoreBehaviour").GetComponent<RingMenuCoreBehaviour>();
+            var hand = scene_.Find("ovrRight.ovrRaycastOriginTransform").transform;
+            hand.position = new Vector3(0.2f, 1f, 0.3f);
+            var positionPanel = scene_.Find("ovrRight.positionPanel");
+            var levelPanel = scene_.Find("ovrRight.levelPanel");
+            Assert.False(ringMenu.IsVisible());
+
+            // Up picks the position tool, down the level tool: the hand's panel shows it.
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.True(ringMenu.IsVisible());
+            hand.position += new Vector3(0f, 0.05f, 0f);
+            scene_.Frames(2);
+            OVRInput.Release(Button.Two, Controller.RTouch);
+            scene_.Frames(20);
+            Assert.False(ringMenu.IsVisible());
+            Assert.True(positionPanel.activeSelf);
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            hand.position += new Vector3(0f, -0.05f, 0f);
+            scene_.Frames(2);
+            OVRInput.Release(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.True(levelPanel.activeSelf);
+            Assert.False(positionPanel.activeSelf);
+
+            // The centre plays, and the level tool stays.
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            hand.position += new Vector3(0.003f, 0f, 0f);
+            scene_.Frames(2);
+            OVRInput.Release(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            daw_.Drain();
+            Assert.Single(daw_.Messages("/play"));
+            Assert.True(levelPanel.activeSelf);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        private void Click(Button button, Controller controller)
+        {
+            OVRInput.Press(button, controller);
+            scene_.Frames(2);
+            OVRInput.Release(button, controller);
+            scene_.Frames(2);
         }
 
         private static void Pads(Action<Button, Controller> action)

@@ -39,6 +39,8 @@ namespace TorlaNor.Player
             SceneFiller.Give("ButtonBehaviour", typeof(BoxCollider));
             SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
+            SceneFiller.Give("LookAtPlayerPositionBehaviour", typeof(Rigidbody));
+            SceneFiller.Give("LookFrontPositionBehaviour", typeof(Rigidbody));
 
             new GameObject("Main", typeof(Main));
             // The hands' ring menu core: its radius band is in local units, 1 at its maximal radius.
@@ -62,6 +64,9 @@ namespace TorlaNor.Player
             Child(ovr, "ovrRightInputDevice", typeof(OvrInputDevice));
             Child(ovr, "leftOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
             Child(ovr, "rightOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
+            // Each hand's pointer collider, tagged for the hand.
+            Hand(ovr, "leftOvrHandleBehaviour", "LeftPointer");
+            Hand(ovr, "rightOvrHandleBehaviour", "RightPointer");
             Wire("ovrLeftInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.LTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.RTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
@@ -95,6 +100,19 @@ namespace TorlaNor.Player
             new GameObject("EquirectangularView", typeof(EquirectangularViewBehaviour), typeof(Canvas));
             var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
+            // The dashboard's touch collider, and its buttons calling its toggles.
+            dashboard.tag = "dashboard";
+            var dashboardView = GameObject.Find("DashboardView");
+            var dashboardBehaviour = dashboardView.GetComponent<DashboardBehaviour>();
+            DashboardButton(dashboardView, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
+            DashboardButton(dashboardView, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
+            DashboardButton(dashboardView, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
+            DashboardButton(dashboardView, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
+            DashboardButton(dashboardView, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
+            DashboardButton(dashboardView, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
+            // The minimap's touch collider.
+            minimap.AddComponent<BoxCollider>();
+            minimap.tag = "minimap";
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             new GameObject("MinimapSourceHooks");
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
@@ -133,6 +151,24 @@ namespace TorlaNor.Player
                 var part = Child(owner, prefix + field);
                 Wire(objectName, componentType, field, type == typeof(GameObject) ? part : (object)(part.GetComponent(type) ?? part.AddComponent(type)));
             }
+        }
+
+        /// <summary>A hand's handle: the pointer collider, tagged for the hand.</summary>
+        private static void Hand(GameObject rig, string handle, string tag)
+        {
+            var hand = rig.transform.Find(handle).gameObject;
+            hand.AddComponent<SphereCollider>();
+            hand.tag = tag;
+        }
+
+        /// <summary>A dashboard button whose click calls the toggle, as its event was wired.</summary>
+        private static void DashboardButton(GameObject view, string field, UnityEngine.Events.UnityAction toggle)
+        {
+            var button = Child(view, field, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+            var click = new UnityEngine.Events.UnityEvent();
+            click.AddListener(toggle);
+            typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
+            typeof(DashboardBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view.GetComponent<DashboardBehaviour>(), button);
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

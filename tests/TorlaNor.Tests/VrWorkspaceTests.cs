@@ -147,12 +147,69 @@ namespace TorlaNor.Tests
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
+        [Fact]
+        public void TouchingASurfaceEnablesThatHandsButtonsAndGripMovesItOneHandAtATime()
+        {
+            Click(Button.Two, Controller.LTouch);
+            var right = scene_.Find("rightOvrHandleBehaviour");
+            var left = scene_.Find("leftOvrHandleBehaviour");
+            var dashboard = scene_.Find("Dashboard").GetComponent<BoxCollider>();
+            var minimapButton = scene_.Find("minimapButtonBehaviour").GetComponent<ButtonBehaviour>();
+            var minimap = scene_.Find("MinimapView").transform.Find("minimapMainGameObject").gameObject;
+            var dashboardPosition = scene_.Find("dashboardConsolePositionBehaviour").transform;
+            var minimapPosition = scene_.Find("minimapPositionBehaviour").transform;
+            scene_.Find("ovrRight.ovrRaycastOriginTransform").transform.position = new Vector3(0.5f, 1f, 1f);
+            scene_.Find("ovrLeftInputDevice").transform.Find("ovrRaycastOriginTransform").position = new Vector3(-0.5f, 1f, 1f);
+            Assert.False(minimap.activeSelf);
+
+            // Buttons answer a hand only after it touched their surface.
+            PlayerLoop.Call(minimapButton, "OnTriggerStay", right.GetComponent<Collider>());
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            Assert.False(minimap.activeSelf);
+            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", dashboard);
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            Assert.True(minimap.activeSelf);
+            PlayerLoop.Call(minimapButton, "OnTriggerStay", left.GetComponent<Collider>());
+            Click(Button.PrimaryIndexTrigger, Controller.LTouch);
+            Assert.True(minimap.activeSelf);
+
+            // The right hand grabs the dashboard; the left hand can't take it meanwhile.
+            PlayerLoop.Call(left.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", dashboard);
+            OVRInput.Press(Button.PrimaryHandTrigger, Controller.RTouch);
+            scene_.Frames(60);
+            Near(new Vector3(0.5f, 1f, 1.01f), dashboardPosition.position);
+            Assert.Equal(Quaternion.LookRotation(2f * dashboardPosition.position - scene_.Find("OvrCamera").transform.position), dashboardPosition.rotation);
+            OVRInput.Press(Button.PrimaryHandTrigger, Controller.LTouch);
+            scene_.Frames(60);
+            Near(new Vector3(0.5f, 1f, 1.01f), dashboardPosition.position);
+            OVRInput.Release(Button.PrimaryHandTrigger, Controller.RTouch);
+            OVRInput.Release(Button.PrimaryHandTrigger, Controller.LTouch);
+            scene_.Frames(2);
+            OVRInput.Press(Button.PrimaryHandTrigger, Controller.LTouch);
+            scene_.Frames(60);
+            Near(new Vector3(-0.5f, 1f, 1.01f), dashboardPosition.position);
+            OVRInput.Release(Button.PrimaryHandTrigger, Controller.LTouch);
+
+            // The minimap follows the right hand while the dashboard stays.
+            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", scene_.Find("MinimapView").GetComponent<BoxCollider>());
+            OVRInput.Press(Button.PrimaryHandTrigger, Controller.RTouch);
+            scene_.Frames(60);
+            Near(new Vector3(0.5f, 1f, 1.01f), minimapPosition.position);
+            Near(new Vector3(-0.5f, 1f, 1.01f), dashboardPosition.position);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
         private void Click(Button button, Controller controller)
         {
             OVRInput.Press(button, controller);
             scene_.Frames(2);
             OVRInput.Release(button, controller);
             scene_.Frames(2);
+        }
+
+        private static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
         }
 
         private static void Pads(Action<Button, Controller> action)

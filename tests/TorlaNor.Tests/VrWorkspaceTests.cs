@@ -199,6 +199,46 @@ namespace TorlaNor.Tests
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
+        [Fact]
+        public void DashboardButtonsAndFunctionKeysShowAndHideTheSurfaces()
+        {
+            var minimap = scene_.Find("MinimapView").transform.Find("minimapMainGameObject").gameObject;
+            var meterBridge = SceneObject("MeteringBridgeView");
+            var sourceList = SceneObject("SourceListView");
+            var roomPresets = SceneObject("RoomPresetList");
+            Assert.False(minimap.activeSelf || meterBridge.activeSelf || sourceList.activeSelf || roomPresets.activeSelf);
+
+            foreach (var key in new[] { KeyCode.F1, KeyCode.F2, KeyCode.F3, KeyCode.F4 })
+            {
+                Input.SetKeyDown(key);
+                scene_.Frames(1);
+            }
+            Assert.True(minimap.activeSelf && meterBridge.activeSelf && sourceList.activeSelf && roomPresets.activeSelf);
+
+            // The dashboard's button hides the meter bridge; F3 the source list.
+            Click(Button.Two, Controller.LTouch);
+            var right = scene_.Find("rightOvrHandleBehaviour");
+            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", scene_.Find("Dashboard").GetComponent<BoxCollider>());
+            PlayerLoop.Call(scene_.Find("meterbridgeButtonBehaviour").GetComponent<ButtonBehaviour>(), "OnTriggerStay", right.GetComponent<Collider>());
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            Assert.False(meterBridge.activeSelf);
+            Input.SetKeyDown(KeyCode.F3);
+            scene_.Frames(1);
+            Assert.False(sourceList.activeSelf);
+            Assert.True(minimap.activeSelf && roomPresets.activeSelf);
+
+            // The minimap's choice is saved.
+            PlayerLoop.Quit();
+            var settings = JsonUtility.FromJson<ApplicationSettings.SerializableSettings>(File.ReadAllText(Path.Combine(scene_.DataPath, "torlanor_settings.spatcon")));
+            Assert.True(settings.minimap);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        private static GameObject SceneObject(string name)
+        {
+            return System.Linq.Enumerable.First(PlayerLoop.SceneObjects, o => o.name == name);
+        }
+
         private void Click(Button button, Controller controller)
         {
             OVRInput.Press(button, controller);

@@ -100,19 +100,6 @@ namespace TorlaNor.Player
             new GameObject("EquirectangularView", typeof(EquirectangularViewBehaviour), typeof(Canvas));
             var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
-            // The dashboard's touch collider, and its buttons calling its toggles.
-            dashboard.tag = "dashboard";
-            var dashboardView = GameObject.Find("DashboardView");
-            var dashboardBehaviour = dashboardView.GetComponent<DashboardBehaviour>();
-            DashboardButton(dashboardView, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
-            DashboardButton(dashboardView, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
-            DashboardButton(dashboardView, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
-            DashboardButton(dashboardView, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
-            DashboardButton(dashboardView, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
-            DashboardButton(dashboardView, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
-            // The minimap's touch collider.
-            minimap.AddComponent<BoxCollider>();
-            minimap.tag = "minimap";
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             new GameObject("MinimapSourceHooks");
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
@@ -129,6 +116,28 @@ namespace TorlaNor.Player
             var marker = Prefab("Marker", typeof(ButtonBehaviour), typeof(BoxCollider), typeof(MarkerIdentifier));
             marker.tag = "marker";
             Wire("MarkerView", typeof(MarkerBehaviour), "markerButtonPrefab", marker);
+
+            // The dashboard's touch collider, and its buttons calling its toggles.
+            dashboard.tag = "dashboard";
+            var dashboardView = GameObject.Find("DashboardView");
+            var dashboardBehaviour = dashboardView.GetComponent<DashboardBehaviour>();
+            DashboardButton(dashboardView, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
+            DashboardButton(dashboardView, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
+            DashboardButton(dashboardView, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
+            DashboardButton(dashboardView, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
+            DashboardButton(dashboardView, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
+            DashboardButton(dashboardView, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
+            // The minimap's touch collider.
+            minimap.AddComponent<BoxCollider>();
+            minimap.tag = "minimap";
+            // The minimap's zoom buttons set their ranges, its video toggle shows the 360 video.
+            var ranges = new[] { 3, 6, 12, 21, 30 };
+            for (int i = 0; i < zoomButtonBehaviours.Length; ++i)
+            {
+                var range = ranges[i];
+                OnClick(zoomButtonBehaviours[i], () => minimap.GetComponent<MinimapZoomBehaviour>().UnityEventSetMaxRange(range));
+            }
+            OnClick(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
         }
 
         /// <summary>Sets a serialized field, as the scene's author did in the editor.</summary>
@@ -161,14 +170,20 @@ namespace TorlaNor.Player
             hand.tag = tag;
         }
 
-        /// <summary>A dashboard button whose click calls the toggle, as its event was wired.</summary>
+        /// <summary>A dashboard button whose click calls the toggle.</summary>
         private static void DashboardButton(GameObject view, string field, UnityEngine.Events.UnityAction toggle)
         {
             var button = Child(view, field, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
-            var click = new UnityEngine.Events.UnityEvent();
-            click.AddListener(toggle);
-            typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
+            OnClick(button, toggle);
             typeof(DashboardBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view.GetComponent<DashboardBehaviour>(), button);
+        }
+
+        /// <summary>A button's click event, as its author wired it.</summary>
+        private static void OnClick(ButtonBehaviour button, UnityEngine.Events.UnityAction action)
+        {
+            var click = new UnityEngine.Events.UnityEvent();
+            click.AddListener(action);
+            typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

@@ -234,6 +234,35 @@ namespace TorlaNor.Tests
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
+        [Fact]
+        public void MinimapZoomRelabelsTheRingsAndItsToggleShowsThe360Video()
+        {
+            // The right hand on the minimap presses the 12 m button.
+            Click(Button.Two, Controller.LTouch);
+            var right = scene_.Find("rightOvrHandleBehaviour");
+            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", scene_.Find("MinimapView").GetComponent<BoxCollider>());
+            PlayerLoop.Call(scene_.Find("zoomButton2").GetComponent<ButtonBehaviour>(), "OnTriggerStay", right.GetComponent<Collider>());
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            Assert.Equal("4m", scene_.Find("innerRingDistanceText").GetComponent<TextMesh>().text);
+            Assert.Equal("8m", scene_.Find("middleRingDistanceText").GetComponent<TextMesh>().text);
+            Assert.Equal("12m", scene_.Find("outerRingDistanceText").GetComponent<TextMesh>().text);
+            Assert.True(scene_.Find("zoomButton2").GetComponent<ButtonBehaviour>().Controller.IsToggled());
+            Assert.False(scene_.Find("zoomButton1").GetComponent<ButtonBehaviour>().Controller.IsToggled());
+
+            // With a 360 video loaded its toggle shows, and shows the video in place of the half sphere.
+            var video = scene_.Find("MinimapView").transform.Find("videoToggle").gameObject;
+            var halfSphere = scene_.Find("halfSphere");
+            SFB.StandaloneFileBrowser.NextPath = Path.Combine(scene_.DataPath, "room.mp4");
+            File.WriteAllText(SFB.StandaloneFileBrowser.NextPath, "360");
+            scene_.Find("GuiSettings").GetComponent<GuiProjectSettingsBehaviour>().UnityEventLoadVideo();
+            Assert.True(OscPeer.RunUntil(() => video.activeSelf));
+            PlayerLoop.Call(scene_.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), "OnTriggerStay", right.GetComponent<Collider>());
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            Assert.True(scene_.Find("sphereVideo").activeSelf);
+            Assert.False(halfSphere.activeSelf);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
         private static GameObject SceneObject(string name)
         {
             return System.Linq.Enumerable.First(PlayerLoop.SceneObjects, o => o.name == name);

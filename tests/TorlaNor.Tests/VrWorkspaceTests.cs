@@ -263,6 +263,35 @@ namespace TorlaNor.Tests
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
+        [Fact]
+        public void HelpOverlaysHideAfterFirstUseAndTheHelpSettingShowsOrHidesThemAll()
+        {
+            var camera = scene_.Find("OvrCamera").GetComponent<Camera>();
+            var dashboard = scene_.Find("DashboardView").GetComponent<DashboardBehaviour>();
+            var layers = new[] { "HelpOverlay", "DeviceHelpOverlayLeft", "DeviceHelpOverlayRight", "DeviceHelpOverlayLeftGrip", "DeviceHelpOverlayRightGrip", "DeviceHelpOverlayLeftTrigger", "DeviceHelpOverlayRightTrigger", "DeviceHelpOverlayLeftMode", "DeviceHelpOverlayRightMode" };
+            Func<string, bool> shown = layer => (camera.cullingMask & (1 << LayerMask.NameToLayer(layer))) != 0;
+            Assert.DoesNotContain(layers, layer => shown(layer));
+
+            dashboard.ToggleHelpOverlay();
+            scene_.Frames(1);
+            Assert.All(layers, layer => Assert.True(shown(layer)));
+
+            // Each overlay hides once its button was used.
+            Click(Button.PrimaryHandTrigger, Controller.RTouch);
+            Click(Button.PrimaryIndexTrigger, Controller.LTouch);
+            Click(Button.PrimaryThumbstick, Controller.RTouch);
+            Assert.Equal(new[] { "DeviceHelpOverlayRightGrip", "DeviceHelpOverlayLeftTrigger", "DeviceHelpOverlayRightMode" }, System.Linq.Enumerable.Where(layers, layer => !shown(layer)));
+
+            // The setting hides and shows them all.
+            dashboard.ToggleHelpOverlay();
+            scene_.Frames(1);
+            Assert.DoesNotContain(layers, layer => shown(layer));
+            dashboard.ToggleHelpOverlay();
+            scene_.Frames(1);
+            Assert.All(layers, layer => Assert.True(shown(layer)));
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
         private static GameObject SceneObject(string name)
         {
             return System.Linq.Enumerable.First(PlayerLoop.SceneObjects, o => o.name == name);

@@ -73,6 +73,19 @@ namespace TorlaNor.Player
             // The right hand's ray, panels and touchpad hints are its own.
             Own("ovrRightInputDevice", typeof(OvrInputDevice), "ovrRight.", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
             Own("ovrRight.ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), "ovrRight.", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
+            // The SteamVR hands: their own tracked objects and per-model overlays, each overlay
+            // holding that model's handle of the hand, so one handle a hand runs.
+            Own("steamVrLeftInputDevice", typeof(InputDevice), "steamVrLeft.", "trackedObject", "riftOverlay", "viveOverlay", "questOverlay");
+            Own("steamVrRightInputDevice", typeof(InputDevice), "steamVrRight.", "trackedObject", "riftOverlay", "viveOverlay", "questOverlay");
+            Wire("steamVrRightInputDevice", typeof(InputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
+            foreach (var side in new[] { "Left", "Right" })
+            {
+                foreach (var model in new[] { "Rift", "Vive", "Quest" })
+                {
+                    var overlay = GameObject.Find("steamVr" + side + "." + model.ToLowerInvariant() + "Overlay").transform;
+                    GameObject.Find(side.ToLowerInvariant() + model + "HandleBehaviour").transform.SetParent(overlay, false);
+                }
+            }
             // Each hand has its own interaction tree asset.
             Wire("Main", typeof(Main), "rightInteractionTree", ScriptableObject.CreateInstance<InteractionTree>());
 

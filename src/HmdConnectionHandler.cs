@@ -42,18 +42,17 @@ namespace TorlaNor
         }
 
         /// <summary>
-        /// A connect is reported only for an HMD-class device, but any device disconnecting raises
-        /// HmdNotConnected.
+        /// Only an HMD-class device connecting or disconnecting is reported.
         /// </summary>
         private void OnSteamDeviceConnected(int index, bool connected)
         {
+            var deviceClass = Valve.VR.OpenVR.System.GetTrackedDeviceClass((uint) index);
             if(connected) {
-                var deviceClass = Valve.VR.OpenVR.System.GetTrackedDeviceClass((uint) index);
                 if(deviceClass == Valve.VR.ETrackedDeviceClass.HMD) {
                     HmdConnected();
                 }
             }
-            else {
+            else if(deviceClass == Valve.VR.ETrackedDeviceClass.HMD) {
                 HmdNotConnected();
             }    
         }

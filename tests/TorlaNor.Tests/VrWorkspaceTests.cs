@@ -36,6 +36,10 @@ namespace TorlaNor.Tests
             plugin_.Dispose();
             OVRInput.ResetState();
             OVRManager.RemoveAllHandlers();
+            SteamVR_Events.DeviceConnected.RemoveAllListeners();
+            Valve.VR.OpenVR.System.SetTrackedDeviceClass(0, Valve.VR.ETrackedDeviceClass.Invalid);
+            Valve.VR.OpenVR.System.SetTrackedDeviceClass(3, Valve.VR.ETrackedDeviceClass.Invalid);
+            SteamVR_Controller.ResetState();
             XRDevice.isPresent = false;
             XRSettings.loadedDeviceName = "";
         }
@@ -292,6 +296,36 @@ namespace TorlaNor.Tests
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
+        [Fact]
+        public void HeadsetConnectAndDisconnectSwitchBetweenVrAndTheDesktop3dView()
+        {
+            var screen = scene_.Find("screenCamera");
+            var camera3d = scene_.Find("camera3d").GetComponent<Camera>();
+            var dashboardLayer = 1 << LayerMask.NameToLayer("Dashboard");
+            Func<bool> vr = () => !screen.activeSelf && scene_.Find("OvrCamera") != null && (camera3d.cullingMask & dashboardLayer) != 0;
+            Func<bool> desktop = () => screen.activeSelf && (camera3d.cullingMask & dashboardLayer) == 0;
+            Assert.True(desktop());
+
+            OVRManager.RaiseHMDAcquired();
+            Assert.True(vr());
+            OVRManager.RaiseHMDLost();
+            Assert.True(desktop());
+
+            // Of the SteamVR devices only the headset switches the view.
+            Valve.VR.OpenVR.System.SetTrackedDeviceClass(0, Valve.VR.ETrackedDeviceClass.HMD);
+            Valve.VR.OpenVR.System.SetTrackedDeviceClass(3, Valve.VR.ETrackedDeviceClass.Controller);
+            SteamVR_Events.DeviceConnected.Send(3, true);
+            Assert.True(desktop());
+            SteamVR_Events.DeviceConnected.Send(0, true);
+            Assert.True(vr());
+            SteamVR_Events.DeviceConnected.Send(3, false);
+            Assert.True(vr());
+            SteamVR_Events.DeviceConnected.Send(0, false);
+            Assert.True(desktop());
+            scene_.Frames(2);
+            Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
         private static GameObject SceneObject(string name)
         {
             return System.Linq.Enumerable.First(PlayerLoop.SceneObjects, o => o.name == name);
@@ -314,6 +348,60 @@ namespace TorlaNor.Tests
         {
             action(Button.PrimaryThumbstick, Controller.LTouch);
             action(Button.PrimaryThumbstick, Controller.RTouch);
+        }
+    }
+
+    /// <summary>V7: the platform the XR device name picks, in a main scene of its own.</summary>
+    public sealed class VrPlatformTests
+    {
+        [Fact]
+        public void TheOpenVrDeviceRunsTheSteamVrRigAndItsHands()
+        {
+            XRSettings.loadedDeviceName = "OpenVR";
+            try
+            {
+                using (var daw = new OscPeer())
+                using (var plugin = new OscPeer())
+                using (var steamVr = new MainScene(daw, plugin))
+                {
+                    Assert.NotNull(steamVr.Find("steamVrCameraRig"));
+                    Assert.Null(steamVr.Find("ovrCameraRig"));
+                    // The runtime gives each hand its controller.
+                    steamVr.Find("steamVrLeft.trackedObject").GetComponent<SteamVR_TrackedObject>().index = (SteamVR_TrackedObject.EIndex)1;
+                    steamVr.Find("steamVrRight.trackedObject").GetComponent<SteamVR_TrackedObject>().index = (SteamVR_TrackedObject.EIndex)2;
+                    steamVr.Frames(30);
+                    var pad = Valve.VR.EVRButtonId.k_EButton_SteamVR_Touchpad;
+                    var progress = steamVr.Find("calibrationCanvas").GetComponentInChildren<Image>(true);
+                    SteamVR_Controller.Input(1).Press(pad);
+                    SteamVR_Controller.Input(2).Press(pad);
+                    steamVr.Frames(3);
+                    Assert.True(progress.gameObject.activeInHierarchy);
+                    SteamVR_Controller.Input(1).Release(pad);
+                    SteamVR_Controller.Input(2).Release(pad);
+                    steamVr.Frames(2);
+
+                    // The right hand's menu skips the welcome, then the ring's centre plays once.
+                    var menu = Valve.VR.EVRButtonId.k_EButton_ApplicationMenu;
+                    SteamVR_Controller.Input(2).Press(menu);
+                    steamVr.Frames(2);
+                    SteamVR_Controller.Input(2).Release(menu);
+                    steamVr.Frames(2);
+                    SteamVR_Controller.Input(2).Press(menu);
+                    steamVr.Frames(2);
+                    steamVr.Find("raycastOriginTransformQuest").transform.position += new Vector3(0.003f, 0f, 0f);
+                    steamVr.Frames(2);
+                    SteamVR_Controller.Input(2).Release(menu);
+                    steamVr.Frames(2);
+                    daw.Drain();
+                    Assert.Single(daw.Messages("/play"));
+                    Assert.True(steamVr.Errors.ToString() == "", steamVr.Errors.ToString());
+                }
+            }
+            finally
+            {
+                XRSettings.loadedDeviceName = "";
+                SteamVR_Controller.ResetState();
+            }
         }
     }
 }

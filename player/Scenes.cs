@@ -70,9 +70,12 @@ namespace TorlaNor.Player
             Wire("ovrLeftInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.LTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.RTouch);
             Wire("ovrRightInputDevice", typeof(OvrInputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
-            // The right hand's ray, panels and touchpad hints are its own.
-            Own("ovrRightInputDevice", typeof(OvrInputDevice), "ovrRight.", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
-            Own("ovrRight.ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), "ovrRight.", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
+            // Each hand's ray, panels and touchpad hints are its own.
+            foreach (var side in new[] { "ovrLeft", "ovrRight" })
+            {
+                Own(side + "InputDevice", typeof(OvrInputDevice), side + ".", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
+                Own(side + ".ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), side + ".", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
+            }
             // The SteamVR hands: their own tracked objects and per-model overlays, each overlay
             // holding that model's handle of the hand, so one handle a hand runs.
             Own("steamVrLeftInputDevice", typeof(InputDevice), "steamVrLeft.", "trackedObject", "riftOverlay", "viveOverlay", "questOverlay");
@@ -90,9 +93,10 @@ namespace TorlaNor.Player
             Wire("Main", typeof(Main), "rightInteractionTree", ScriptableObject.CreateInstance<InteractionTree>());
 
             new GameObject("EventSystem", typeof(EventSystem));
-            // The calibration progress canvas has parts of its own, beside the instruction canvas.
+            // The calibration instruction and progress canvases, each with parts of its own.
             new GameObject("calibrationCanvasWithInstruction", typeof(CalibrationCanvas));
             new GameObject("calibrationCanvas", typeof(CalibrationCanvas));
+            Own("calibrationCanvasWithInstruction", typeof(CalibrationCanvas), "instruction.", "fillImage", "background", "instructionText", "canvas");
             Own("calibrationCanvas", typeof(CalibrationCanvas), "progress.", "fillImage", "background", "instructionText", "canvas");
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
             new GameObject("SourceListView", typeof(SourceListBehaviour));
@@ -151,6 +155,12 @@ namespace TorlaNor.Player
                 OnClick(zoomButtonBehaviours[i], () => minimap.GetComponent<MinimapZoomBehaviour>().UnityEventSetMaxRange(range));
             }
             OnClick(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
+            // The source's collider, which the hands' rays hit, leads back to its behaviour.
+            var sourceList = GameObject.Find("MainSpaceSourceList").GetComponent<MainSpaceSourceListBehaviour>();
+            var source = (GameObject)typeof(MainSpaceSourceListBehaviour).GetField("sourcePrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sourceList);
+            var sourceCollider = Child(source, "sourceCollider", typeof(SphereCollider), typeof(MainSpaceSourceReference));
+            sourceCollider.tag = "soundsource";
+            typeof(MainSpaceSourceReference).GetField("behaviour", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sourceCollider.GetComponent<MainSpaceSourceReference>(), source.GetComponent<MainSpaceSourceBehaviour>());
         }
 
         /// <summary>Sets a serialized field, as the scene's author did in the editor.</summary>

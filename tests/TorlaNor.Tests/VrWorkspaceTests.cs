@@ -163,7 +163,7 @@ namespace TorlaNor.Tests
             var dashboardPosition = scene_.Find("dashboardConsolePositionBehaviour").transform;
             var minimapPosition = scene_.Find("minimapPositionBehaviour").transform;
             scene_.Find("ovrRight.ovrRaycastOriginTransform").transform.position = new Vector3(0.5f, 1f, 1f);
-            scene_.Find("ovrLeftInputDevice").transform.Find("ovrRaycastOriginTransform").position = new Vector3(-0.5f, 1f, 1f);
+            scene_.Find("ovrLeft.ovrRaycastOriginTransform").transform.position = new Vector3(-0.5f, 1f, 1f);
             Assert.False(minimap.activeSelf);
 
             // Buttons answer a hand only after it touched their surface.
@@ -324,6 +324,45 @@ namespace TorlaNor.Tests
             Assert.True(desktop());
             scene_.Frames(2);
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+        }
+
+        [Fact]
+        public void TheHandsInfoPanelFollowsItsSelectedChannel()
+        {
+            // A source the spatializer positions shows in the main space.
+            daw_.Send(scene_.ReceivePort, "/trackcount", 1);
+            daw_.Send(scene_.ReceivePort, "/track/1/name", "Lead Vocals Left");
+            daw_.Send(scene_.ReceivePort, "/track/1/solo", 1f);
+            daw_.Send(scene_.ReceivePort, "/track/1/position", 0f, 0f, 2f, 1);
+            var sources = scene_.Find("MainSpaceSourceList").transform;
+            Assert.True(OscPeer.RunUntil(() => sources.GetComponentInChildren<MainSpaceSourceReference>() != null));
+            // (The track mirroring's own faults are its tests' business.)
+            var mirrored = scene_.Errors.ToString().Length;
+            var id = scene_.Find("ovrRight.trackIdText").GetComponent<Text>();
+            var name = scene_.Find("ovrRight.trackNameText").GetComponent<Text>();
+            var solo = scene_.Find("ovrRight.solo");
+            var distance = scene_.Find("ovrRight.distanceText").GetComponent<Text>();
+            Assert.Equal("", id.text);
+
+            // The right hand's position tool points at the source and takes it.
+            Click(Button.Two, Controller.LTouch);
+            var target = sources.GetComponentInChildren<MainSpaceSourceReference>().GetComponent<Collider>();
+            Physics.RaycastHandler = (origin, direction, maxDistance, mask) => new RaycastHit { collider = target, point = target.transform.position };
+            OVRInput.Press(Button.PrimaryIndexTrigger, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.Equal("1", id.text);
+            Assert.Equal("Lead...Left", name.text);
+            Assert.True(solo.activeSelf);
+            Assert.Equal("2.0", distance.text.Trim());
+            Assert.Equal("", scene_.Find("ovrLeft.trackIdText").GetComponent<Text>().text);
+
+            // It follows the channel's changes.
+            daw_.Send(scene_.ReceivePort, "/track/1/name", "Bass");
+            daw_.Send(scene_.ReceivePort, "/track/1/solo", 0f);
+            scene_.Frames(5);
+            Assert.Equal("Bass", name.text);
+            Assert.False(solo.activeSelf);
+            Assert.Equal("", scene_.Errors.ToString().Substring(mirrored));
         }
 
         private static GameObject SceneObject(string name)

@@ -41,6 +41,10 @@ namespace TorlaNor.Player
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
             SceneFiller.Give("LookAtPlayerPositionBehaviour", typeof(Rigidbody));
             SceneFiller.Give("LookFrontPositionBehaviour", typeof(Rigidbody));
+            // The desktop cameras' mouse looks, and the high-res camera following the headset.
+            SceneFiller.Give("screenCamera", typeof(SmoothMouseLook));
+            SceneFiller.Give("camera3d", typeof(SphereMouseLook));
+            SceneFiller.Give("highResCameraObj", typeof(HighResCameraBehaviour));
 
             new GameObject("Main", typeof(Main));
             // The hands' ring menu core: its radius band is in local units, 1 at its maximal radius.

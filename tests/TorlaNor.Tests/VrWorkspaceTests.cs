@@ -365,7 +365,7 @@ namespace TorlaNor.Tests
             Assert.Equal("", scene_.Errors.ToString().Substring(mirrored));
         }
 
-        private static GameObject SceneObject(string name)
+        internal static GameObject SceneObject(string name)
         {
             return System.Linq.Enumerable.First(PlayerLoop.SceneObjects, o => o.name == name);
         }
@@ -378,7 +378,7 @@ namespace TorlaNor.Tests
             scene_.Frames(2);
         }
 
-        private static void Near(Vector3 expected, Vector3 actual)
+        internal static void Near(Vector3 expected, Vector3 actual)
         {
             Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
         }
@@ -440,6 +440,67 @@ namespace TorlaNor.Tests
             {
                 XRSettings.loadedDeviceName = "";
                 SteamVR_Controller.ResetState();
+            }
+        }
+    }
+
+    /// <summary>V9: the desktop cameras, in a main scene whose project has the high-res VR camera on.</summary>
+    public sealed class DesktopCameraTests
+    {
+        [Fact]
+        public void ViewSwitchMouseLooksHighResAndScreenshotCameras()
+        {
+            var project = Path.Combine(Path.GetTempPath(), "torlanor-" + Guid.NewGuid().ToString("N") + ".spatcon");
+            File.WriteAllText(project, JsonUtility.ToJson(new ProjectSettings.SerializableSettings { highResVr = true }));
+            try
+            {
+                using (var daw = new OscPeer())
+                using (var plugin = new OscPeer())
+                using (var scene = new MainScene(daw, plugin, settings => settings.RecentProjectsFullPath = new[] { project }))
+                {
+                    scene.Frames(2);
+                    var views = scene.Find("cameraRigManagerBehaviour").GetComponent<CameraRigManagerBehaviour>();
+                    var screen = scene.Find("screenCamera");
+                    var equirectangular = VrWorkspaceTests.SceneObject("equirectangularVideoScreen");
+                    var headset = scene.Find("OvrCamera").transform;
+                    views.UnityEventUse2d();
+                    Assert.True(equirectangular.activeSelf && !screen.activeSelf);
+                    views.UnityEventUse3d();
+                    Assert.True(screen.activeSelf && !equirectangular.activeSelf);
+                    views.UnityEventUseHmd();
+                    Assert.True(!screen.activeSelf && headset.gameObject.activeSelf);
+                    views.UnityEventUse3d();
+
+                    // The right mouse button turns both mouse looks; the wheel moves the sphere's out.
+                    var sphere = scene.Find("camera3d").transform;
+                    Input.SetMouseButton(1, true);
+                    Input.SetAxis("Mouse X", 1f);
+                    Input.SetAxis("Mouse ScrollWheel", -1f);
+                    scene.Frames(1);
+                    Input.SetAxis("Mouse ScrollWheel", 0f);
+                    scene.Frames(4);
+                    Input.Clear();
+                    scene.Frames(1);
+                    Assert.InRange(screen.transform.localEulerAngles.y, 1f, 90f);
+                    Assert.Equal(10f, sphere.eulerAngles.y, 1);
+                    Assert.Equal(6f, sphere.position.magnitude, 2);
+                    VrWorkspaceTests.Near(-sphere.position.normalized, sphere.forward);
+
+                    // The high-res camera follows the headset; the screenshots are the headset's.
+                    headset.localPosition = new Vector3(1f, 1.7f, 2f);
+                    headset.localRotation = Quaternion.Euler(0f, 30f, 0f);
+                    scene.Frames(1);
+                    var highRes = scene.Find("highResCameraObj").transform;
+                    VrWorkspaceTests.Near(headset.position, highRes.position);
+                    Assert.Equal(headset.rotation, highRes.rotation);
+                    Assert.Same(headset.gameObject, scene.Find("screenshotCompanionCamera").GetComponent<ScreenshotCompanion>().list[0].cam);
+                    Assert.True(scene.Errors.ToString() == "", scene.Errors.ToString());
+                }
+            }
+            finally
+            {
+                Input.Clear();
+                File.Delete(project);
             }
         }
     }

@@ -118,6 +118,10 @@ namespace UnityEngine.SceneManagement
             {
                 return byName;
             }
+            if (type.Assembly == typeof(SceneFiller).Assembly)
+            {
+                return null;
+            }
             var candidates = built_.Select(o => o.GetComponent(type)).Where(c => c != null).ToList();
             return candidates.Count == 1 ? candidates[0] : null;
         }

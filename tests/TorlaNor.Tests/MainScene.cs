@@ -49,17 +49,10 @@ namespace TorlaNor.Tests
 
         public string DataPath { get; }
 
-        /// <summary>What a new process starts with: statics and input state as at launch.</summary>
+        /// <summary>What a new process starts with: its statics as at launch.</summary>
         private static void FreshProcess()
         {
             UnityInputWrapper.BlockInput = false;
-            Input.Clear();
-            Physics.RaycastHandler = null;
-            Physics.Overlapping.Clear();
-            OVRInput.ResetState();
-            OVRManager.RemoveAllHandlers();
-            OVRPlugin.userPresent = false;
-            SteamVR_Controller.ResetState();
             SFB.StandaloneFileBrowser.NextPath = null;
         }
 
@@ -84,8 +77,16 @@ namespace TorlaNor.Tests
         public void Dispose()
         {
             PlayerLoop.Reset();
+            // The devices as the next test finds them: nothing present, pressed or hit.
             XRDevice.isPresent = false;
             XRSettings.loadedDeviceName = string.Empty;
+            Input.Clear();
+            Physics.RaycastHandler = null;
+            Physics.Overlapping.Clear();
+            OVRInput.ResetState();
+            OVRManager.RemoveAllHandlers();
+            OVRPlugin.userPresent = false;
+            SteamVR_Controller.ResetState();
             Console.SetError(oldError_);
             Directory.Delete(DataPath, true);
         }

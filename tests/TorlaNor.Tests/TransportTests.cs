@@ -182,11 +182,11 @@ namespace TorlaNor.Tests
         {
             LeftHand.transform.position = target.transform.position;
             PlayerLoop.Call(LeftHand, "OnTriggerStay", target.GetComponent<Collider>());
-            OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+            OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
             scene_.Frames(1);
             LeftHand.transform.position = to;
             scene_.Frames(3);
-            OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+            OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
             scene_.Frames(1);
         }
 
@@ -197,9 +197,9 @@ namespace TorlaNor.Tests
             for (int i = 0; i < 2; ++i)
             {
                 PlayerLoop.Call(LeftHand, "OnTriggerStay", target.GetComponent<Collider>());
-                OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+                OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
                 scene_.Frames(1);
-                OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.None);
+                OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
                 scene_.Frames(1);
             }
         }

@@ -39,11 +39,23 @@ namespace TorlaNor.Player
             SceneFiller.Give("ButtonBehaviour", typeof(BoxCollider));
             SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
+            SceneFiller.Give("LookAtPlayerPositionBehaviour", typeof(Rigidbody));
+            SceneFiller.Give("LookFrontPositionBehaviour", typeof(Rigidbody));
+            // The desktop cameras' mouse looks, and the high-res camera following the headset.
+            SceneFiller.Give("screenCamera", typeof(SmoothMouseLook));
+            SceneFiller.Give("camera3d", typeof(SphereMouseLook));
+            SceneFiller.Give("highResCameraObj", typeof(HighResCameraBehaviour));
+            SceneFiller.Give("MinimapSourceHighlight", typeof(LineRenderer));
 
             new GameObject("Main", typeof(Main));
+            // The hands' ring menu core: its radius band is in local units, 1 at its maximal radius.
+            var ringMenuCore = new GameObject("ringMenuCoreBehaviour", typeof(RingMenuCoreBehaviour));
+            ringMenuCore.transform.localScale = Vector3.one * 0.072f;
             // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
             // handles; the camera provider activates the one of the platform.
-            var steamVr = new GameObject("steamVrCameraRig");
+            // The rigs sit under the parent that calibration turns.
+            var rigParent = new GameObject("cameraRigParent");
+            var steamVr = Child(rigParent, "steamVrCameraRig");
             Child(steamVr, "steamVrCamera", typeof(Camera));
             Child(steamVr, "steamVrLeftInputDevice", typeof(InputDevice));
             Child(steamVr, "steamVrRightInputDevice", typeof(InputDevice));
@@ -51,14 +63,46 @@ namespace TorlaNor.Player
             {
                 Child(steamVr, handle, typeof(DeviceHandleBehaviour));
             }
-            var ovr = new GameObject("ovrCameraRig");
+            var ovr = Child(rigParent, "ovrCameraRig");
             Child(ovr, "OvrCamera", typeof(Camera));
             Child(ovr, "ovrLeftInputDevice", typeof(OvrInputDevice));
             Child(ovr, "ovrRightInputDevice", typeof(OvrInputDevice));
             Child(ovr, "leftOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
             Child(ovr, "rightOvrHandleBehaviour", typeof(DeviceHandleBehaviour));
+            // Each hand's pointer collider, tagged for the hand.
+            Hand(ovr, "leftOvrHandleBehaviour", "LeftPointer");
+            Hand(ovr, "rightOvrHandleBehaviour", "RightPointer");
+            Wire("ovrLeftInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.LTouch);
+            Wire("ovrRightInputDevice", typeof(OvrInputDevice), "ovrDeviceType", OVRInput.Controller.RTouch);
+            Wire("ovrRightInputDevice", typeof(OvrInputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
+            // Each hand's ray, panels and touchpad hints are its own.
+            foreach (var side in new[] { "ovrLeft", "ovrRight" })
+            {
+                Own(side + "InputDevice", typeof(OvrInputDevice), side + ".", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
+                Own(side + ".ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), side + ".", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
+            }
+            // The SteamVR hands: their own tracked objects and per-model overlays, each overlay
+            // holding that model's handle of the hand, so one handle a hand runs.
+            Own("steamVrLeftInputDevice", typeof(InputDevice), "steamVrLeft.", "trackedObject", "riftOverlay", "viveOverlay", "questOverlay");
+            Own("steamVrRightInputDevice", typeof(InputDevice), "steamVrRight.", "trackedObject", "riftOverlay", "viveOverlay", "questOverlay");
+            Wire("steamVrRightInputDevice", typeof(InputDevice), "hand", TorlaNor.Core.InteractionHand.Right);
+            foreach (var side in new[] { "Left", "Right" })
+            {
+                foreach (var model in new[] { "Rift", "Vive", "Quest" })
+                {
+                    var overlay = GameObject.Find("steamVr" + side + "." + model.ToLowerInvariant() + "Overlay").transform;
+                    GameObject.Find(side.ToLowerInvariant() + model + "HandleBehaviour").transform.SetParent(overlay, false);
+                }
+            }
+            // Each hand has its own interaction tree asset.
+            Wire("Main", typeof(Main), "rightInteractionTree", ScriptableObject.CreateInstance<InteractionTree>());
 
             new GameObject("EventSystem", typeof(EventSystem));
+            // The calibration instruction and progress canvases, each with parts of its own.
+            new GameObject("calibrationCanvasWithInstruction", typeof(CalibrationCanvas));
+            new GameObject("calibrationCanvas", typeof(CalibrationCanvas));
+            Own("calibrationCanvasWithInstruction", typeof(CalibrationCanvas), "instruction.", "fillImage", "background", "instructionText", "canvas");
+            Own("calibrationCanvas", typeof(CalibrationCanvas), "progress.", "fillImage", "background", "instructionText", "canvas");
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
             new GameObject("SourceListView", typeof(SourceListBehaviour));
             new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));
@@ -84,16 +128,55 @@ namespace TorlaNor.Player
             warning.GetComponent<Text>().text = "Project not found";
             warning.SetActive(false);
 
-            Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", Prefab("Source", typeof(MainSpaceSourceBehaviour)));
+            // The source's transform controller places the whole source.
+            var source = Prefab("Source", typeof(MainSpaceSourceBehaviour), typeof(TransformController));
+            Set(source.GetComponent<MainSpaceSourceBehaviour>(), "transformController", source.GetComponent<TransformController>());
+            Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", source);
             Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", Prefab("MinimapSource", typeof(MinimapSourceBehaviour), typeof(LineRenderer)));
             Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
-            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
-            Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour)));
+            var sourceListItem = Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", sourceListItem);
+            var roomPresetListItem = Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour));
+            Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", roomPresetListItem);
+            // Each source list row has its own room preset list of the same items.
+            var itemPresetList = Child(sourceListItem, "roomPresetList", typeof(RoomPresetListBehaviour)).GetComponent<RoomPresetListBehaviour>();
+            Set(itemPresetList, "listItemPrefab", roomPresetListItem);
+            Set(sourceListItem.GetComponent<SourceListItemBehaviour>(), "roomPresetList", itemPresetList);
             Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour)));
-            Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour)));
+            var equirectangularSource = Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour));
+            Set(equirectangularSource.GetComponent<EquirectangularInteractionBehaviour>(), "equirectangularSourceBehaviour", equirectangularSource.GetComponent<EquirectangularSourceBehaviour>());
+            Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", equirectangularSource);
             var marker = Prefab("Marker", typeof(ButtonBehaviour), typeof(BoxCollider), typeof(MarkerIdentifier));
             marker.tag = "marker";
             Wire("MarkerView", typeof(MarkerBehaviour), "markerButtonPrefab", marker);
+
+            // The dashboard's touch collider, and its buttons calling its toggles.
+            dashboard.tag = "dashboard";
+            var dashboardView = GameObject.Find("DashboardView");
+            var dashboardBehaviour = dashboardView.GetComponent<DashboardBehaviour>();
+            DashboardButton(dashboardView, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
+            DashboardButton(dashboardView, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
+            DashboardButton(dashboardView, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
+            DashboardButton(dashboardView, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
+            DashboardButton(dashboardView, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
+            DashboardButton(dashboardView, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
+            // The minimap's touch collider.
+            minimap.AddComponent<BoxCollider>();
+            minimap.tag = "minimap";
+            // The minimap's zoom buttons set their ranges, its video toggle shows the 360 video.
+            var ranges = new[] { 3, 6, 12, 21, 30 };
+            for (int i = 0; i < zoomButtonBehaviours.Length; ++i)
+            {
+                var range = ranges[i];
+                OnClick(zoomButtonBehaviours[i], () => minimap.GetComponent<MinimapZoomBehaviour>().UnityEventSetMaxRange(range));
+            }
+            OnClick(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
+            // The source's collider, which the hands' rays hit, leads back to its behaviour.
+            var sourceList = GameObject.Find("MainSpaceSourceList").GetComponent<MainSpaceSourceListBehaviour>();
+            source = (GameObject)typeof(MainSpaceSourceListBehaviour).GetField("sourcePrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sourceList);
+            var sourceCollider = Child(source, "sourceCollider", typeof(SphereCollider), typeof(MainSpaceSourceReference));
+            sourceCollider.tag = "soundsource";
+            typeof(MainSpaceSourceReference).GetField("behaviour", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sourceCollider.GetComponent<MainSpaceSourceReference>(), source.GetComponent<MainSpaceSourceBehaviour>());
         }
 
         /// <summary>Sets a serialized field, as the scene's author did in the editor.</summary>
@@ -101,6 +184,51 @@ namespace TorlaNor.Player
         {
             var component = GameObject.Find(objectName).GetComponent(componentType);
             componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        }
+
+        /// <summary>
+        /// Gives the component parts of its own (children named prefix + field) where the scene
+        /// loader would hand it the parts of an earlier object with fields of the same names.
+        /// </summary>
+        private static void Own(string objectName, System.Type componentType, string prefix, params string[] fields)
+        {
+            var owner = GameObject.Find(objectName);
+            foreach (var field in fields)
+            {
+                var type = componentType.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FieldType;
+                var part = Child(owner, prefix + field);
+                Wire(objectName, componentType, field, type == typeof(GameObject) ? part : (object)(part.GetComponent(type) ?? part.AddComponent(type)));
+            }
+        }
+
+        /// <summary>A hand's handle: the pointer collider, tagged for the hand.</summary>
+        private static void Hand(GameObject rig, string handle, string tag)
+        {
+            var hand = rig.transform.Find(handle).gameObject;
+            hand.AddComponent<SphereCollider>();
+            hand.tag = tag;
+        }
+
+        /// <summary>A dashboard button whose click calls the toggle.</summary>
+        private static void DashboardButton(GameObject view, string field, UnityEngine.Events.UnityAction toggle)
+        {
+            var button = Child(view, field, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+            OnClick(button, toggle);
+            typeof(DashboardBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view.GetComponent<DashboardBehaviour>(), button);
+        }
+
+        /// <summary>A button's click event, as its author wired it.</summary>
+        private static void OnClick(ButtonBehaviour button, UnityEngine.Events.UnityAction action)
+        {
+            var click = new UnityEngine.Events.UnityEvent();
+            click.AddListener(action);
+            typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
+        }
+
+        /// <summary>Sets a serialized field of a prefab's component.</summary>
+        private static void Set(Component component, string field, object value)
+        {
+            component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

@@ -96,7 +96,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] positions_ = new Vector3[0];
+        private Vector3[] positions_ = new Vector3[2];
 
         public bool useWorldSpace { get; set; } = true;
 

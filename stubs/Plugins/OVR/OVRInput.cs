@@ -19,6 +19,7 @@ public static class OVRInput
         /// <summary>The value of a Controller field that nothing has set.</summary>
         None = 0,
         LTouch = 1,
+        RTouch = 2,
     }
 
     public enum Button

@@ -123,6 +123,25 @@ namespace TorlaNor.Player
             var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Child(dashboard, "DashboardView", typeof(DashboardBehaviour), typeof(DashboardTransportBehaviour));
             new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
+            // The automation tool's touchpad: its direction toggles and labels, each with parts of
+            // their own.
+            var automationTouchpad = new GameObject("automationModeTouchpadBehaviour", typeof(AutomationModeTouchpadBehaviour));
+            foreach (var direction in new[] { "automationModeTouchpad", "up", "right", "down", "left" })
+            {
+                Set(automationTouchpad.GetComponent<AutomationModeTouchpadBehaviour>(), direction, Child(automationTouchpad, "automationModeTouchpad." + direction, typeof(Toggle)).GetComponent<Toggle>());
+            }
+            foreach (var label in new[] { "upLabelLabelerBehaviour_", "rightLabelLabelerBehaviour_", "leftLabelLabelerBehaviour_" })
+            {
+                var labeler = Child(automationTouchpad, label, typeof(ToggleLabelerBehaviour)).GetComponent<ToggleLabelerBehaviour>();
+                Set(labeler, "onLabelText", Child(labeler.gameObject, label + ".on", typeof(Text)).GetComponent<Text>());
+                Set(labeler, "offLabelText", Child(labeler.gameObject, label + ".off", typeof(Text)).GetComponent<Text>());
+                Set(automationTouchpad.GetComponent<AutomationModeTouchpadBehaviour>(), label, labeler);
+            }
+            // The desktop toggle that hides foreign sources, on at the start as they are hidden;
+            // its change calls the behaviour.
+            var foreignSources = new GameObject("foreignSourceVisibilityBehaviour", typeof(ForeignSourceVisibilityBehaviour), typeof(Toggle));
+            foreignSources.GetComponent<Toggle>().isOn = true;
+            foreignSources.GetComponent<Toggle>().onValueChanged.AddListener(isOn => foreignSources.GetComponent<ForeignSourceVisibilityBehaviour>().OnVisibilityChanged());
             new GameObject("MinimapSourceHooks");
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
             warning.GetComponent<Text>().text = "Project not found";
@@ -132,7 +151,13 @@ namespace TorlaNor.Player
             var source = Prefab("Source", typeof(MainSpaceSourceBehaviour), typeof(TransformController));
             Set(source.GetComponent<MainSpaceSourceBehaviour>(), "transformController", source.GetComponent<TransformController>());
             Wire("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour), "sourcePrefab", source);
-            Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", Prefab("MinimapSource", typeof(MinimapSourceBehaviour), typeof(LineRenderer)));
+            var minimapSource = Prefab("MinimapSource", typeof(MinimapSourceBehaviour), typeof(LineRenderer));
+            // The minimap source's collider, which the hand touches, leads back to its behaviour.
+            var minimapSourceCollider = Child(minimapSource, "minimapSourceCollider", typeof(SphereCollider), typeof(MinimapSourceReferenceBehaviour));
+            minimapSourceCollider.tag = "minimapSource";
+            minimapSourceCollider.layer = LayerMask.NameToLayer("MinimapSource");
+            Set(minimapSourceCollider.GetComponent<MinimapSourceReferenceBehaviour>(), "behaviour", minimapSource.GetComponent<MinimapSourceBehaviour>());
+            Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", minimapSource);
             Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
             var sourceListItem = Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", sourceListItem);

@@ -32,7 +32,7 @@ namespace TorlaNor.Core
         public bool TempSolo
         {
             get { return isTempSolo_; }
-            set { isTempSolo_ = CompareSetSolo(value); }
+            set { isTempSolo_ = CompareSetSolo(value) && value; }
         }
 
         bool CompareSetSolo(bool solo)

@@ -55,19 +55,12 @@ namespace UnityEngine.Events
         {
             Listeners.Clear();
         }
-
-        public int GetListenerCount()
-        {
-            return Listeners.Count;
-        }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-
-        public void RemoveListener(UnityAction call) { Remove(call); }
 
         public void Invoke() { Raise(); }
     }
@@ -77,8 +70,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
 
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-
         public void Invoke(T0 arg0) { Raise(arg0); }
     }
 
@@ -86,8 +77,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
 
         public void Invoke(T0 arg0, T1 arg1) { Raise(arg0, arg1); }
     }

@@ -71,7 +71,6 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly object lock_ = new object();
-        private static readonly HashSet<KeyCode> held_ = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down_ = new HashSet<KeyCode>();
         private static readonly HashSet<int> mouseHeld_ = new HashSet<int>();
         private static readonly Dictionary<string, float> axes_ = new Dictionary<string, float>();
@@ -109,7 +108,7 @@ namespace UnityEngine
         {
             lock (lock_)
             {
-                return held_.Contains(key) || down_.Contains(key);
+                return down_.Contains(key);
             }
         }
 
@@ -135,22 +134,6 @@ namespace UnityEngine
             lock (lock_)
             {
                 down_.Add(key);
-            }
-        }
-
-        /// <summary>Test and player hook: holds the key until it is released with false.</summary>
-        public static void SetKey(KeyCode key, bool held)
-        {
-            lock (lock_)
-            {
-                if (held)
-                {
-                    held_.Add(key);
-                }
-                else
-                {
-                    held_.Remove(key);
-                }
             }
         }
 
@@ -184,7 +167,6 @@ namespace UnityEngine
         {
             lock (lock_)
             {
-                held_.Clear();
                 down_.Clear();
                 mouseHeld_.Clear();
                 axes_.Clear();

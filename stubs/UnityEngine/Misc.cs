@@ -515,9 +515,6 @@ namespace UnityEngine.Assertions
     /// <summary>src only imports this namespace; its Assert calls are gone.</summary>
     public class AssertionException : Exception
     {
-        public AssertionException(string message, string userMessage) : base(userMessage == null ? message : message + "\n" + userMessage)
-        {
-        }
     }
 }
 
@@ -527,8 +524,5 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-        }
     }
 }

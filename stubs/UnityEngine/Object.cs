@@ -81,34 +81,14 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float delay)
-        {
-            Destroy(obj);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Clone(original, null, false, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Clone(original, parent, false, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return Clone(original, parent, instantiateInWorldSpace, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Clone(original, null, false, Tuple.Create(position, rotation));
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return Clone(original, parent, false, Tuple.Create(position, rotation));
         }
 
         private static T Clone<T>(T original, Transform parent, bool worldSpace, Tuple<Vector3, Quaternion> pose) where T : Object
@@ -147,10 +127,6 @@ namespace UnityEngine
         internal bool activeSelf_ = true;
         internal bool asset_;
         private readonly Transform transform_;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -292,12 +268,6 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return components_.OfType<T>().ToArray();
@@ -326,19 +296,6 @@ namespace UnityEngine
             {
                 child.gameObject.CollectInChildren(found, includeInactive);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform_; t != null; t = t.parent)
-            {
-                var component = t.gameObject.GetComponent<T>();
-                if (component != null)
-                {
-                    return component;
-                }
-            }
-            return default(T);
         }
 
         /// <summary>The first active scene object of that name.</summary>
@@ -372,35 +329,14 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return gameObject_.tag; }
-            set { gameObject_.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return gameObject_.CompareTag(tag);
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject_.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject_.GetComponent<T>();
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return gameObject_.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject_.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -411,11 +347,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return gameObject_.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return gameObject_.GetComponentInParent<T>();
         }
     }
 
@@ -494,11 +425,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
     {
     }
 

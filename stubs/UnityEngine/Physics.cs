@@ -87,16 +87,7 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         [SerializeField]
-        private Vector3 center_ = Vector3.zero;
-
-        [SerializeField]
         private float radius_ = 0.5f;
-
-        public Vector3 center
-        {
-            get { return center_; }
-            set { center_ = value; }
-        }
 
         /// <summary>The radius in the object's local space.</summary>
         public float radius
@@ -112,7 +103,7 @@ namespace UnityEngine
             {
                 var scale = transform.lossyScale;
                 var worldRadius = radius_ * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z));
-                return new Bounds(transform.TransformPoint(center_), Vector3.one * (2f * worldRadius));
+                return new Bounds(transform.TransformPoint(Vector3.zero), Vector3.one * (2f * worldRadius));
             }
         }
     }
@@ -170,47 +161,15 @@ namespace UnityEngine
 
         private int m_Mask;
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            return new LayerMask { m_Mask = intVal };
         }
 
         /// <summary>The layer's number, or -1 for a name that is not a layer.</summary>
         public static int NameToLayer(string layerName)
         {
             return Array.IndexOf(names_, layerName);
-        }
-
-        /// <summary>The layer's name, or "" for a number without one.</summary>
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names_.Length && names_[layer] != null ? names_[layer] : string.Empty;
-        }
-
-        /// <summary>The mask of the named layers; names that are not layers are left out.</summary>
-        public static int GetMask(params string[] layerNames)
-        {
-            var mask = 0;
-            foreach (var layerName in layerNames)
-            {
-                var layer = NameToLayer(layerName);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
 
         private static string[] BuildNames()

@@ -351,11 +351,7 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-
         public static float smoothDeltaTime { get; private set; }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static int frameCount { get; private set; }
 
@@ -402,8 +398,6 @@ namespace UnityEngine
 
         public static string version { get; set; } = "1.0";
 
-        public static bool isPlaying { get { return true; } }
-
         public static string OpenedUrl { get; private set; }
 
         public static void OpenURL(string url)
@@ -419,16 +413,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.Error.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);

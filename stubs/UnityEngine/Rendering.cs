@@ -106,11 +106,6 @@ namespace UnityEngine
             set { System.Array.Resize(ref positions_, value); }
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return positions_[index];
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             positions_[index] = position;
@@ -122,14 +117,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Stores colours, floats, textures, keywords and the render queue; shades nothing.</summary>
+    /// <summary>Stores colours, textures, keywords and the render queue; shades nothing.</summary>
     public class Material : Object
     {
         private static readonly int colorId_ = Shader.PropertyToID("_Color");
         private static readonly int mainTextureId_ = Shader.PropertyToID("_MainTex");
 
         private readonly Dictionary<int, Color> colors_ = new Dictionary<int, Color>();
-        private readonly Dictionary<int, float> floats_ = new Dictionary<int, float>();
         private readonly Dictionary<int, Texture> textures_ = new Dictionary<int, Texture>();
         private readonly HashSet<string> keywords_ = new HashSet<string>();
 
@@ -149,7 +143,6 @@ namespace UnityEngine
             name = source.name;
             renderQueue = source.renderQueue;
             colors_ = new Dictionary<int, Color>(source.colors_);
-            floats_ = new Dictionary<int, float>(source.floats_);
             textures_ = new Dictionary<int, Texture>(source.textures_);
             keywords_ = new HashSet<string>(source.keywords_);
         }
@@ -171,19 +164,9 @@ namespace UnityEngine
             set { textures_[mainTextureId_] = value; }
         }
 
-        public void SetColor(string name, Color value)
-        {
-            SetColor(Shader.PropertyToID(name), value);
-        }
-
         public void SetColor(int nameID, Color value)
         {
             colors_[nameID] = value;
-        }
-
-        public Color GetColor(string name)
-        {
-            return GetColor(Shader.PropertyToID(name));
         }
 
         public Color GetColor(int nameID)
@@ -191,54 +174,18 @@ namespace UnityEngine
             return colors_.TryGetValue(nameID, out var value) ? value : new Color(0f, 0f, 0f, 0f);
         }
 
-        public void SetFloat(string name, float value)
-        {
-            SetFloat(Shader.PropertyToID(name), value);
-        }
-
-        public void SetFloat(int nameID, float value)
-        {
-            floats_[nameID] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return GetFloat(Shader.PropertyToID(name));
-        }
-
-        public float GetFloat(int nameID)
-        {
-            return floats_.TryGetValue(nameID, out var value) ? value : 0f;
-        }
-
         public void EnableKeyword(string keyword)
         {
             keywords_.Add(keyword);
         }
-
-        public void DisableKeyword(string keyword)
-        {
-            keywords_.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return keywords_.Contains(keyword);
-        }
     }
 
-    /// <summary>Property ids and the global shader values, stored so that they can be read back.</summary>
+    /// <summary>Property ids, and the global shader values stored as they are given.</summary>
     public class Shader : Object
     {
         private static readonly Dictionary<string, int> ids_ = new Dictionary<string, int>();
-        private static readonly Dictionary<string, Shader> shaders_ = new Dictionary<string, Shader>();
         private static readonly Dictionary<int, float> globalFloats_ = new Dictionary<int, float>();
         private static readonly Dictionary<int, Vector4> globalVectors_ = new Dictionary<int, Vector4>();
-
-        private Shader(string name)
-        {
-            this.name = name;
-        }
 
         /// <summary>The same id for the same name, for as long as the process runs.</summary>
         public static int PropertyToID(string name)
@@ -254,38 +201,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A shader of that name; every name is found.</summary>
-        public static Shader Find(string name)
-        {
-            lock (shaders_)
-            {
-                if (!shaders_.TryGetValue(name, out var shader))
-                {
-                    shader = new Shader(name);
-                    shaders_[name] = shader;
-                }
-                return shader;
-            }
-        }
-
         public static void SetGlobalFloat(string name, float value)
         {
             globalFloats_[PropertyToID(name)] = value;
         }
 
-        public static float GetGlobalFloat(string name)
-        {
-            return globalFloats_.TryGetValue(PropertyToID(name), out var value) ? value : 0f;
-        }
-
         public static void SetGlobalVector(string name, Vector4 value)
         {
             globalVectors_[PropertyToID(name)] = value;
-        }
-
-        public static Vector4 GetGlobalVector(string name)
-        {
-            return globalVectors_.TryGetValue(PropertyToID(name), out var value) ? value : Vector4.zero;
         }
     }
 
@@ -501,11 +424,6 @@ namespace UnityEngine
         {
             get { return (Keyframe[])keys_.Clone(); }
             set { keys_ = (value ?? new Keyframe[0]).OrderBy(k => k.time).ToArray(); }
-        }
-
-        public int length
-        {
-            get { return keys_.Length; }
         }
     }
 

@@ -38,11 +38,6 @@ namespace UnityEngine
             return children_.ToArray().GetEnumerator();
         }
 
-        public int GetSiblingIndex()
-        {
-            return parent_ == null ? 0 : parent_.children_.IndexOf(this);
-        }
-
         public void SetAsLastSibling()
         {
             if (parent_ != null)
@@ -52,30 +47,9 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsFirstSibling()
-        {
-            if (parent_ != null)
-            {
-                parent_.children_.Remove(this);
-                parent_.children_.Insert(0, this);
-            }
-        }
-
         public Transform Find(string childName)
         {
             return children_.Find(c => c.name == childName);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.parent_)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public void SetParent(Transform newParent)
@@ -192,30 +166,10 @@ namespace UnityEngine
             return worldToLocalMatrix.MultiplyPoint3x4(point);
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.position = position;
             this.rotation = rotation;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            localPosition += localRotation_ * translation;
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            localRotation = localRotation_ * Quaternion.Euler(eulerAngles);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -237,11 +191,6 @@ namespace UnityEngine
             {
                 rotation = Quaternion.LookRotation(direction, worldUp);
             }
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
         }
 
         internal virtual void CopyFrom(Transform other)

@@ -153,18 +153,6 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        // Not serialized: a clone keeps its own event (listeners are never copied).
-        private readonly ButtonClickedEvent onClick_ = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return onClick_; }
-        }
     }
 
     public class Toggle : Selectable
@@ -214,14 +202,11 @@ namespace UnityEngine.UI
         private float maxValue_ = 1f;
 
         [SerializeField]
-        private bool wholeNumbers_;
-
-        [SerializeField]
         private float value_;
 
         private readonly SliderEvent onValueChanged_ = new SliderEvent();
 
-        // minValue, maxValue and wholeNumbers are set by whoever builds the slider (the scene).
+        // minValue and maxValue are set by whoever builds the slider (the scene).
         public float minValue
         {
             get { return minValue_; }
@@ -248,22 +233,8 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return wholeNumbers_; }
-            set
-            {
-                if (wholeNumbers_ != value)
-                {
-                    wholeNumbers_ = value;
-                    Set(value_);
-                }
-            }
-        }
-
         /// <summary>
-        /// Kept within minValue..maxValue (rounded when wholeNumbers); a change raises
-        /// onValueChanged with the stored value.
+        /// Kept within minValue..maxValue; a change raises onValueChanged with the stored value.
         /// </summary>
         public float value
         {
@@ -279,10 +250,6 @@ namespace UnityEngine.UI
         private void Set(float input)
         {
             var stored = Mathf.Clamp(input, Math.Min(minValue_, maxValue_), Math.Max(minValue_, maxValue_));
-            if (wholeNumbers_)
-            {
-                stored = Mathf.Round(stored);
-            }
             if (stored == value_)
             {
                 return;
@@ -307,49 +274,25 @@ namespace UnityEngine.UI
             }
         }
 
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         [SerializeField]
         private List<OptionData> options_ = new List<OptionData>();
 
         [SerializeField]
         private int value_;
 
-        private readonly DropdownEvent onValueChanged_ = new DropdownEvent();
-
         public List<OptionData> options
         {
             get { return options_; }
         }
 
-        /// <summary>
-        /// The chosen option's index, kept within the options when there are some; a change
-        /// raises onValueChanged with the stored index.
-        /// </summary>
+        /// <summary>The chosen option's index, kept within the options when there are some.</summary>
         public int value
         {
             get { return value_; }
-            set
-            {
-                var stored = options_.Count > 0 ? Mathf.Clamp(value, 0, options_.Count - 1) : value;
-                if (stored == value_)
-                {
-                    return;
-                }
-                value_ = stored;
-                onValueChanged_.Invoke(stored);
-            }
+            set { value_ = options_.Count > 0 ? Mathf.Clamp(value, 0, options_.Count - 1) : value; }
         }
 
-        public DropdownEvent onValueChanged
-        {
-            get { return onValueChanged_; }
-        }
-
-        /// <summary>Removes every option; the index goes back to 0 without an event.</summary>
+        /// <summary>Removes every option; the index goes back to 0.</summary>
         public void ClearOptions()
         {
             options_.Clear();

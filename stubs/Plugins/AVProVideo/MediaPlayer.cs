@@ -105,12 +105,6 @@ namespace RenderHeads.Media.AVProVideo
             get { return videoPath_; }
         }
 
-        /// <summary>Whether the last path opened as a video.</summary>
-        public bool IsOpen
-        {
-            get { return open_; }
-        }
-
         /// <summary>True when the path opened; its events follow in the next Update.</summary>
         public bool OpenVideoFromFile(FileLocation location, string path, bool autoPlay)
         {

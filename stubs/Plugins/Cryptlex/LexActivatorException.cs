@@ -8,12 +8,6 @@ namespace Cryptlex
 {
     public class LexActivatorException : Exception
     {
-        public LexActivatorException(int code)
-            : base("LexActivator error " + code)
-        {
-            Code = code;
-        }
-
         public int Code { get; private set; }
     }
 }

@@ -35,17 +35,7 @@ public class OVRHapticsClip
         samples_ = new byte[capacity < 0 ? 0 : capacity];
     }
 
-    public int Capacity
-    {
-        get { return samples_.Length; }
-    }
-
     public int Count { get; private set; }
-
-    public byte[] Samples
-    {
-        get { return samples_; }
-    }
 
     /// <summary>Appends a sample; a full clip ignores it.</summary>
     public void WriteSample(byte sample)

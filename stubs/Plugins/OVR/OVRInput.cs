@@ -53,8 +53,6 @@ public static class OVRInput
     }
 
     private static readonly Dictionary<(Button, Controller), ButtonState> buttons_ = new Dictionary<(Button, Controller), ButtonState>();
-    private static readonly HashSet<(Touch, Controller)> touches_ = new HashSet<(Touch, Controller)>();
-    private static readonly Dictionary<(Axis1D, Controller), float> axes1D_ = new Dictionary<(Axis1D, Controller), float>();
     private static readonly Dictionary<(Axis2D, Controller), Vector2> axes2D_ = new Dictionary<(Axis2D, Controller), Vector2>();
     private static readonly HashSet<Controller> connected_ = new HashSet<Controller>();
 
@@ -75,12 +73,12 @@ public static class OVRInput
 
     public static bool Get(Touch touch, Controller controller)
     {
-        return touches_.Contains((touch, controller));
+        return false;
     }
 
     public static float Get(Axis1D axis, Controller controller)
     {
-        return axes1D_.TryGetValue((axis, controller), out var value) ? value : 0f;
+        return 0f;
     }
 
     public static Vector2 Get(Axis2D axis, Controller controller)
@@ -128,25 +126,6 @@ public static class OVRInput
         }
     }
 
-    /// <summary>Test and player hook: a finger on or off a touch sensor.</summary>
-    public static void SetTouch(Touch touch, Controller controller, bool touched)
-    {
-        if (touched)
-        {
-            touches_.Add((touch, controller));
-        }
-        else
-        {
-            touches_.Remove((touch, controller));
-        }
-    }
-
-    /// <summary>Test and player hook: a trigger's value, 0 to 1.</summary>
-    public static void SetAxis(Axis1D axis, Controller controller, float value)
-    {
-        axes1D_[(axis, controller)] = value;
-    }
-
     /// <summary>Test and player hook: a thumbstick's position, -1 to 1 on each axis.</summary>
     public static void SetAxis(Axis2D axis, Controller controller, Vector2 value)
     {
@@ -157,8 +136,6 @@ public static class OVRInput
     public static void ResetState()
     {
         buttons_.Clear();
-        touches_.Clear();
-        axes1D_.Clear();
         axes2D_.Clear();
         connected_.Clear();
     }

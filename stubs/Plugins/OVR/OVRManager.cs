@@ -23,18 +23,6 @@ public static class OVRManager
         HMDLost?.Invoke();
     }
 
-    /// <summary>Test and player hook: the headset was put on.</summary>
-    public static void RaiseHMDMounted()
-    {
-        HMDMounted?.Invoke();
-    }
-
-    /// <summary>Test and player hook: the headset was taken off.</summary>
-    public static void RaiseHMDUnmounted()
-    {
-        HMDUnmounted?.Invoke();
-    }
-
     /// <summary>Test hook: forgets every handler, e.g. between scene loads in tests.</summary>
     public static void RemoveAllHandlers()
     {

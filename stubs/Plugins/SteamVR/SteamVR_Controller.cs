@@ -1,7 +1,7 @@
 // Stand-in for the SteamVR plug-in's SteamVR_Controller: controller input by device index. No
 // device is read: every button is up, untouched and at rest, unless the player's typed input or a
-// test sets a Device's state with Press, Release, SetTouch and SetAxis. Haptic pulses are only
-// counted. Own code, written from the project's callers.
+// test sets a Device's state with Press and Release. Haptic pulses are only counted. Own code,
+// written from the project's callers.
 
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,8 +46,6 @@ public static class SteamVR_Controller
         }
 
         private readonly Dictionary<EVRButtonId, ButtonState> buttons_ = new Dictionary<EVRButtonId, ButtonState>();
-        private readonly HashSet<EVRButtonId> touches_ = new HashSet<EVRButtonId>();
-        private readonly Dictionary<EVRButtonId, Vector2> axes_ = new Dictionary<EVRButtonId, Vector2>();
 
         internal Device(uint index)
         {
@@ -79,13 +77,13 @@ public static class SteamVR_Controller
 
         public bool GetTouch(EVRButtonId buttonId)
         {
-            return touches_.Contains(buttonId);
+            return false;
         }
 
         /// <summary>The axis' position: the touchpad's x and y, or the trigger's value in x.</summary>
         public Vector2 GetAxis(EVRButtonId buttonId)
         {
-            return axes_.TryGetValue(buttonId, out var value) ? value : Vector2.zero;
+            return Vector2.zero;
         }
 
         public void TriggerHapticPulse(ushort durationMicroSec, EVRButtonId buttonId)
@@ -116,30 +114,9 @@ public static class SteamVR_Controller
             }
         }
 
-        /// <summary>Test and player hook: a finger on or off the button's touch sensor.</summary>
-        public void SetTouch(EVRButtonId buttonId, bool touched)
-        {
-            if (touched)
-            {
-                touches_.Add(buttonId);
-            }
-            else
-            {
-                touches_.Remove(buttonId);
-            }
-        }
-
-        /// <summary>Test and player hook: an axis' position.</summary>
-        public void SetAxis(EVRButtonId buttonId, Vector2 value)
-        {
-            axes_[buttonId] = value;
-        }
-
         internal void ResetState()
         {
             buttons_.Clear();
-            touches_.Clear();
-            axes_.Clear();
             HapticPulseCount = 0;
             LastHapticPulse = 0;
         }

@@ -16,11 +16,6 @@ public static class SteamVR_Events
             AddListener(action);
         }
 
-        public void Remove(UnityAction<T0, T1> action)
-        {
-            RemoveListener(action);
-        }
-
         /// <summary>Calls every listener with the arguments.</summary>
         public void Send(T0 arg0, T1 arg1)
         {

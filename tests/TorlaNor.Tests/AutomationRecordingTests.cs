@@ -41,7 +41,7 @@ namespace TorlaNor.Tests
                 Assert.True(OscPeer.RunUntil(() => Distance(0) == "2.0"));
                 GameObject.Find("GuiAutomationRecorder").GetComponent<GuiAutomationRecorderBehaviour>().UnityEventToggleRecording();
 
-                Assert.Single(daw.Drain().Where(m => m.Item1 == "/stop"));
+                Assert.Single(daw.Drain(), m => m.Item1 == "/stop");
                 Assert.False(recordingImage.enabled);
                 var keys = Read(scene, "project_temp_01_Vox.dear");
                 Assert.Equal(new[] { 0f, 2.5f, 2.5f }, keys.Select(k => k.Timecode));

@@ -159,6 +159,7 @@ namespace UnityEngine
     {
         private static readonly string[] names_ = BuildNames();
 
+        [SerializeField]
         private int m_Mask;
 
         public static implicit operator int(LayerMask mask)

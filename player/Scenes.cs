@@ -132,6 +132,44 @@ namespace TorlaNor.Player
                 setup.SetActive(i == 0);
                 return setup;
             }).ToArray());
+            // The desktop window's fields, toggles, dropdowns and sliders call their handlers; the
+            // three view toggles are one group, turning one on picks its view.
+            var applicationSettings = guiSettings.GetComponent<GuiApplicationSettingsBehaviour>();
+            var projectSettings = guiSettings.GetComponent<GuiProjectSettingsBehaviour>();
+            Control<InputField>(guiSettings, "dawPortInputField").onEndEdit.AddListener(applicationSettings.UnityEventSetDawPort);
+            Control<InputField>(guiSettings, "dawIpInputField").onEndEdit.AddListener(applicationSettings.UnityEventDawIp);
+            Control<InputField>(guiSettings, "spatConPortInputField").onEndEdit.AddListener(applicationSettings.UnityEventSetSpatConPort);
+            Control<InputField>(guiSettings, "headRotationPortInputField").onEndEdit.AddListener(applicationSettings.UnityEventSetHeadRotationPort);
+            Control<InputField>(guiSettings, "sessionLengthInputField").onEndEdit.AddListener(projectSettings.UnityEventSetSessionLength);
+            Control<InputField>(guiSettings, "videoOffsetInputField").onEndEdit.AddListener(projectSettings.UnityEventSetVideoOffset);
+            Control<Toggle>(guiSettings, "sendHeadRotationRalvaRaToggle").onValueChanged.AddListener(projectSettings.UnityEventSetSendingHeadRotationToRalvaRa);
+            fovSlider.onValueChanged.AddListener(projectSettings.UnityEventSetFov);
+            Control<Dropdown>(guiSettings, "stereoscopyDropdown").onValueChanged.AddListener(projectSettings.UnityEventSetVideoStereoscopy);
+            Control<Dropdown>(guiSettings, "backgroundDropdown").onValueChanged.AddListener(projectSettings.UnityEventSetBackground);
+            Control<Dropdown>(guiSettings, "speakerSetupDropdown").onValueChanged.AddListener(projectSettings.UnityEventSetSpeakerSetup);
+            var views = guiSettings.AddComponent<ToggleGroup>();
+            var cameraRigManager = new GameObject("cameraRigManagerBehaviour", typeof(CameraRigManagerBehaviour)).GetComponent<CameraRigManagerBehaviour>();
+            var viewHandlers = new UnityEngine.Events.UnityAction[] { cameraRigManager.UnityEventUseHmd, cameraRigManager.UnityEventUse2d, cameraRigManager.UnityEventUse3d };
+            var viewToggles = new[] { "vrToggle", "equirectangularViewToggle", "camera3dViewToggle" };
+            for (int i = 0; i < viewToggles.Length; ++i)
+            {
+                var toggle = Control<Toggle>(guiSettings, viewToggles[i]);
+                var useView = viewHandlers[i];
+                toggle.group = views;
+                toggle.onValueChanged.AddListener(isOn =>
+                {
+                    if (isOn)
+                    {
+                        useView();
+                    }
+                });
+            }
+            // The desktop bar's progress slider forwards the user's drags to the scrub.
+            var progressSlider = GameObject.Find("progressSlider");
+            Wire("progressSlider", typeof(SliderEventForwarder), "slider", progressSlider.GetComponent<Slider>());
+            var scrubTime = new Slider.SliderEvent();
+            scrubTime.AddListener(GameObject.Find("GuiMainbar").GetComponent<GuiTransportBehaviour>().UnityEventScrubTimeSlider);
+            Wire("progressSlider", typeof(SliderEventForwarder), "onValueChange", scrubTime);
             new GameObject("MarkerView", typeof(MarkerBehaviour));
             var minimap = new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
             var zoomButtons = Child(minimap, "zoomButtons", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
@@ -175,7 +213,9 @@ namespace TorlaNor.Player
             foreignSources.GetComponent<Toggle>().isOn = true;
             foreignSources.GetComponent<Toggle>().onValueChanged.AddListener(isOn => foreignSources.GetComponent<ForeignSourceVisibilityBehaviour>().OnVisibilityChanged());
             new GameObject("MinimapSourceHooks");
-            new GameObject("GuiAutomationRecorder", typeof(GuiAutomationRecorderBehaviour));
+            // The record indicator is off until a take starts.
+            var recorder = new GameObject("GuiAutomationRecorder", typeof(GuiAutomationRecorderBehaviour));
+            Child(recorder, "recordingState", typeof(Image)).GetComponent<Image>().enabled = false;
             var warning = new GameObject("projectNotFoundWarning", typeof(ProjectNotFoundWarningBehaviour), typeof(Text));
             warning.GetComponent<Text>().text = "Project not found";
             warning.SetActive(false);
@@ -200,7 +240,13 @@ namespace TorlaNor.Player
             var itemPresetList = Child(sourceListItem, "roomPresetList", typeof(RoomPresetListBehaviour)).GetComponent<RoomPresetListBehaviour>();
             Set(itemPresetList, "listItemPrefab", roomPresetListItem);
             Set(sourceListItem.GetComponent<SourceListItemBehaviour>(), "roomPresetList", itemPresetList);
-            Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour)));
+            // Each desktop source list row's toggles call its handlers.
+            var guiSourceListItem = Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour));
+            var guiSourceListItemBehaviour = guiSourceListItem.GetComponent<GuiSourceListItemBehaviour>();
+            PrefabToggle(guiSourceListItemBehaviour, "tglSolo", guiSourceListItemBehaviour.UnityEventToggleSolo);
+            PrefabToggle(guiSourceListItemBehaviour, "tglMute", guiSourceListItemBehaviour.UnityEventToggleMute);
+            PrefabToggle(guiSourceListItemBehaviour, "tglVisibility", guiSourceListItemBehaviour.UnityEventToggleVisibilty);
+            Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", guiSourceListItem);
             var equirectangularSource = Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour));
             Set(equirectangularSource.GetComponent<EquirectangularInteractionBehaviour>(), "equirectangularSourceBehaviour", equirectangularSource.GetComponent<EquirectangularSourceBehaviour>());
             Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", equirectangularSource);
@@ -285,6 +331,21 @@ namespace TorlaNor.Player
             var click = new UnityEngine.Events.UnityEvent();
             click.AddListener(action);
             typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
+        }
+
+        /// <summary>A prefab part's toggle, in its field, whose change calls the part's handler in each clone.</summary>
+        private static void PrefabToggle(Component part, string field, UnityEngine.Events.UnityAction handler)
+        {
+            var toggle = Child(part.gameObject, field, typeof(Toggle)).GetComponent<Toggle>();
+            toggle.onValueChanged.AddPersistentListener(handler);
+            Set(part, field, toggle);
+        }
+
+        /// <summary>The parent's UI control of that name, made where the scene holds none yet.</summary>
+        private static T Control<T>(GameObject parent, string name) where T : Component
+        {
+            var control = parent.transform.Find(name);
+            return (control != null ? control.gameObject : Child(parent, name, typeof(T))).GetComponent<T>();
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent listener lists (runtime
-// listeners only). Own code, written from the project's callers.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent listener lists: runtime
+// listeners, and the persistent ones that a scene's author wires in the editor (serialized, so that
+// a clone calls its own copy of the target). Own code, written from the project's callers.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,11 +16,34 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
+    /// <summary>A listener wired in the editor: a method of a scene object or prefab part, by name.</summary>
+    [Serializable]
+    internal class PersistentCall
+    {
+        [SerializeField]
+        internal Object target;
+
+        [SerializeField]
+        internal string methodName;
+    }
+
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized]
         private List<Delegate> listeners_;
+
+        [SerializeField]
+        private List<PersistentCall> persistentCalls_ = new List<PersistentCall>();
+
+        /// <summary>
+        /// What the editor wires: the call's target (a UnityEngine.Object) and method by name. The
+        /// method takes the event's arguments, or none.
+        /// </summary>
+        public void AddPersistentListener(Delegate call)
+        {
+            persistentCalls_.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name });
+        }
 
         protected void Add(Delegate listener)
         {
@@ -33,6 +57,18 @@ namespace UnityEngine.Events
 
         protected void Raise(params object[] arguments)
         {
+            foreach (var call in persistentCalls_.ToArray())
+            {
+                var method = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                try
+                {
+                    method.Invoke(call.target, method.GetParameters().Length == 0 ? null : arguments);
+                }
+                catch (TargetInvocationException exception)
+                {
+                    ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
+                }
+            }
             foreach (var listener in Listeners.ToArray())
             {
                 try

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI controls (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable,
-// Button, Toggle, Slider, Dropdown, InputField, ScrollRect, layout groups) and the TextGenerator
-// that Text hands out. Own code, written from the project's callers: the controls keep their state
+// Button, Toggle, ToggleGroup, Slider, Dropdown, InputField, ScrollRect, layout groups) and the
+// TextGenerator that Text hands out. Own code, written from the project's callers: the controls keep their state
 // and raise their events; they draw nothing.
 using System;
 using System.Collections.Generic;
@@ -165,9 +165,16 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool isOn_;
 
-        private readonly ToggleEvent onValueChanged_ = new ToggleEvent();
+        private ToggleGroup group_;
 
-        /// <summary>On or off; a change raises onValueChanged with the new state.</summary>
+        // Serialized, so that a prefab's clone keeps the persistent listeners wired in the editor.
+        [SerializeField]
+        private ToggleEvent onValueChanged_ = new ToggleEvent();
+
+        /// <summary>
+        /// On or off; a change raises onValueChanged with the new state. Turning on a toggle of a
+        /// group turns the group's other toggles off.
+        /// </summary>
         public bool isOn
         {
             get { return isOn_; }
@@ -178,13 +185,45 @@ namespace UnityEngine.UI
                     return;
                 }
                 isOn_ = value;
+                if (value && group_ != null)
+                {
+                    group_.TurnOthersOff(this);
+                }
                 onValueChanged_.Invoke(value);
+            }
+        }
+
+        public ToggleGroup group
+        {
+            get { return group_; }
+            set
+            {
+                group_?.toggles_.Remove(this);
+                group_ = value;
+                group_?.toggles_.Add(this);
             }
         }
 
         public ToggleEvent onValueChanged
         {
             get { return onValueChanged_; }
+        }
+    }
+
+    /// <summary>The toggles whose group it is: one of them on at a time.</summary>
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles_ = new List<Toggle>();
+
+        internal void TurnOthersOff(Toggle on)
+        {
+            foreach (var toggle in toggles_.ToArray())
+            {
+                if (toggle != on)
+                {
+                    toggle.isOn = false;
+                }
+            }
         }
     }
 
@@ -262,6 +301,11 @@ namespace UnityEngine.UI
     public class Dropdown : Selectable
     {
         [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [Serializable]
         public class OptionData
         {
             [SerializeField]
@@ -280,16 +324,35 @@ namespace UnityEngine.UI
         [SerializeField]
         private int value_;
 
+        private readonly DropdownEvent onValueChanged_ = new DropdownEvent();
+
         public List<OptionData> options
         {
             get { return options_; }
         }
 
-        /// <summary>The chosen option's index, kept within the options when there are some.</summary>
+        /// <summary>
+        /// The chosen option's index, kept within the options when there are some; a change raises
+        /// onValueChanged with the stored index.
+        /// </summary>
         public int value
         {
             get { return value_; }
-            set { value_ = options_.Count > 0 ? Mathf.Clamp(value, 0, options_.Count - 1) : value; }
+            set
+            {
+                var stored = options_.Count > 0 ? Mathf.Clamp(value, 0, options_.Count - 1) : value;
+                if (stored == value_)
+                {
+                    return;
+                }
+                value_ = stored;
+                onValueChanged_.Invoke(stored);
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return onValueChanged_; }
         }
 
         /// <summary>Removes every option; the index goes back to 0.</summary>

@@ -69,29 +69,29 @@ namespace TorlaNor.Tests
                 Assert.Equal(scene.ReceivePort.ToString(), Field("spatConPortInputField"));
                 Assert.Equal("127.0.0.1", Field("dawIpInputField"));
 
-                commands.Run("send GuiSettings UnityEventSetDawPort " + newDaw.Port);
-                commands.Run("send GuiSettings UnityEventSetHeadRotationPort " + newPlugin.Port);
+                commands.Run("type dawPortInputField " + newDaw.Port);
+                commands.Run("type headRotationPortInputField " + newPlugin.Port);
                 Assert.True(KeepAliveArrives(scene, newDaw));
                 Assert.True(KeepAliveArrives(scene, newPlugin));
                 Assert.False(KeepAliveArrives(scene, daw) || KeepAliveArrives(scene, plugin));
 
                 var receivePort = OscPeer.FreePort();
-                commands.Run("send GuiSettings UnityEventSetSpatConPort " + receivePort);
+                commands.Run("type spatConPortInputField " + receivePort);
                 var playState = GameObject.Find("playState").GetComponent<Image>();
                 newDaw.Send(receivePort, "/play", 0f);
                 Assert.True(OscPeer.RunUntil(() => !playState.enabled));
                 Assert.True(scene.Errors.ToString() == "", scene.Errors.ToString());
 
                 // With no host the links print that they can't send; they send again once it is back.
-                PlayerLoop.Call(GameObject.Find("GuiSettings").GetComponent<GuiApplicationSettingsBehaviour>(), "UnityEventDawIp", "");
+                commands.Run("type dawIpInputField");
                 Assert.False(KeepAliveArrives(scene, newDaw));
                 Assert.Contains("cannot send", scene.Errors.ToString());
-                commands.Run("send GuiSettings UnityEventDawIp 127.0.0.1");
+                commands.Run("type dawIpInputField 127.0.0.1");
                 Assert.True(KeepAliveArrives(scene, newDaw));
                 Assert.True(KeepAliveArrives(scene, newPlugin));
 
                 // Text that is no port leaves the port as it was.
-                commands.Run("send GuiSettings UnityEventSetDawPort 80a");
+                commands.Run("type dawPortInputField 80a");
                 Assert.True(KeepAliveArrives(scene, newDaw));
 
                 commands.Run("send GuiSettings UnityEventSaveSettings");

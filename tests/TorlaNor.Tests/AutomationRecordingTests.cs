@@ -29,11 +29,12 @@ namespace TorlaNor.Tests
                 daw.Send(scene.ReceivePort, "/track/1/position", 0f, 0f, 1f, 1);
                 Assert.True(OscPeer.RunUntil(() => Distance(0) == "1.0"));
                 daw.Drain();
+                var recordingImage = GameObject.Find("recordingState").GetComponent<Image>();
+                Assert.False(recordingImage.enabled);
 
                 Input.SetKeyDown(KeyCode.R);
                 scene.Frames(1);
                 Assert.Equal(new object[] { 1f }, daw.Drain().Single(m => m.Item1 == "/play").Item2);
-                var recordingImage = GameObject.Find("recordingState").GetComponent<Image>();
                 Assert.True(recordingImage.enabled);
 
                 daw.Send(scene.ReceivePort, "/time", 12.5f);

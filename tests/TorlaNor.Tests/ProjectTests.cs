@@ -65,7 +65,7 @@ namespace TorlaNor.Tests
             using (var scene = Scene())
             {
                 scene.Frames(2);
-                commands_.Run("send GuiSettings UnityEventSetFov 95");
+                commands_.Run("send fovSlider set_value 95");
                 commands_.Run("path " + song);
                 commands_.Run("send GuiSettings UnityEventSaveProjectAs");
                 scene.Frames(2);
@@ -123,15 +123,15 @@ namespace TorlaNor.Tests
                 Assert.True(GameObject.Find("highResCameraObj").activeInHierarchy);
                 Assert.Equal(50f, GameObject.Find("highResCamera").GetComponent<Camera>().fieldOfView);
 
-                commands_.Run("send GuiSettings UnityEventSetVideoOffset 00:00:10:15");
+                commands_.Run("type videoOffsetInputField 00:00:10:15");
                 // Text that is no timecode keeps the offset.
-                commands_.Run("send GuiSettings UnityEventSetVideoOffset 10s");
-                commands_.Run("send GuiSettings UnityEventSetSessionLength 00:05:00:00");
-                commands_.Run("send GuiSettings UnityEventSetVideoStereoscopy 2");
-                commands_.Run("send GuiSettings UnityEventSetBackground 2");
-                commands_.Run("send GuiSettings UnityEventSetSpeakerSetup 1");
-                commands_.Run("send GuiSettings UnityEventSetFov 95");
-                commands_.Run("send GuiSettings UnityEventSetSendingHeadRotationToRalvaRa False");
+                commands_.Run("type videoOffsetInputField 10s");
+                commands_.Run("type sessionLengthInputField 00:05:00:00");
+                commands_.Run("send stereoscopyDropdown set_value 2");
+                commands_.Run("send backgroundDropdown set_value 2");
+                commands_.Run("send speakerSetupDropdown set_value 1");
+                commands_.Run("send fovSlider set_value 95");
+                commands_.Run("send sendHeadRotationRalvaRaToggle set_isOn False");
                 commands_.Run("path " + saved);
                 commands_.Run("send GuiSettings UnityEventSaveProjectAs");
                 scene.Frames(2);
@@ -165,6 +165,11 @@ namespace TorlaNor.Tests
                 Assert.Equal(1, GameObject.Find("speakerSetupDropdown").GetComponent<Dropdown>().value);
                 Assert.Equal(95f, Fov());
                 Assert.False(GameObject.Find("sendHeadRotationRalvaRaToggle").GetComponent<Toggle>().isOn);
+                // The opened project's backdrop, speaker setup and stereoscopy reach the scene.
+                Assert.Equal("Studio", GameObject.Find("backgroundRenderer").GetComponent<Renderer>().sharedMaterial.name);
+                Assert.True(GameObject.Find("5.1").activeSelf);
+                Assert.Null(GameObject.Find("Stereo"));
+                Assert.Equal(RenderHeads.Media.AVProVideo.StereoPacking.TopBottom, GameObject.Find("mediaPlayer").GetComponent<RenderHeads.Media.AVProVideo.MediaPlayer>().m_StereoPacking);
                 Assert.True(scene.Errors.ToString() == "", scene.Errors.ToString());
             }
         }

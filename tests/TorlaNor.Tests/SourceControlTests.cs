@@ -309,8 +309,8 @@ namespace TorlaNor.Tests
 
             // The desktop list's toggles send their new state.
             var vox = View<GuiSourceListItemBehaviour>("Vox");
-            Toggle(vox, "tglSolo", "UnityEventToggleSolo");
-            Toggle(vox, "tglMute", "UnityEventToggleMute");
+            Toggle(vox, "tglSolo");
+            Toggle(vox, "tglMute");
             Assert.Equal(new[] { "/track/1/solo 1", "/track/1/mute 1" }, Sent());
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
@@ -405,12 +405,11 @@ namespace TorlaNor.Tests
             return list.GetComponentsInChildren<RoomPresetListItemBehaviour>(true).Single(i => i.transform.Find("presetNameText").GetComponent<Text>().text == name);
         }
 
-        /// <summary>A click on a desktop list toggle: it flips, and its change calls the method.</summary>
-        private static void Toggle(Component item, string toggle, string method)
+        /// <summary>A click on a desktop list toggle: it flips, and the scene wires its change.</summary>
+        private static void Toggle(Component item, string toggle)
         {
             var control = item.transform.Find(toggle).GetComponent<Toggle>();
             control.isOn = !control.isOn;
-            PlayerLoop.Call(item, method);
         }
 
         /// <summary>A double click opens the field; the typed text ends the edit.</summary>

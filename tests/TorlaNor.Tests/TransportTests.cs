@@ -63,6 +63,7 @@ namespace TorlaNor.Tests
             Assert.Equal("00:00:12:15", scene_.Find("tcText").GetComponent<Text>().text);
             Assert.False(repeat.IsToggled());
             Assert.Equal(2.5f, video.Control.GetCurrentTimeMs() / 1000f, 3);
+            Assert.Equal(0.025f, scene_.Find("progressSlider").GetComponent<Slider>().value, 3);
 
             daw_.Send(scene_.ReceivePort, "/play", 0f);
             Assert.True(OscPeer.RunUntil(() => !playState.enabled));
@@ -79,7 +80,7 @@ namespace TorlaNor.Tests
         [Fact]
         public void SliderFrameStepsAndTheVrTimelineSetTheTime()
         {
-            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.25f);
+            scene_.Find("progressSlider").GetComponent<Slider>().value = 0.25f;
             Assert.Equal(35f, LastTime());
             PlayerLoop.Call(Gui, "UnityEventScrubByFrameForward");
             Assert.Equal(35f + 1f / 30f, LastTime(), 4);

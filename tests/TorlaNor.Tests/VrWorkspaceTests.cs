@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.XR;
@@ -304,12 +305,19 @@ namespace TorlaNor.Tests
             var dashboardLayer = 1 << LayerMask.NameToLayer("Dashboard");
             Func<bool> vr = () => !screen.activeSelf && scene_.Find("OvrCamera") != null && (camera3d.cullingMask & dashboardLayer) != 0;
             Func<bool> desktop = () => screen.activeSelf && (camera3d.cullingMask & dashboardLayer) == 0;
-            Assert.True(desktop());
+            // The desktop window's view toggles (VR, 2D, 3D) follow, one on at a time.
+            var views = new[] { "vrToggle", "equirectangularViewToggle", "camera3dViewToggle" }.Select(name => scene_.Find(name).GetComponent<Toggle>()).ToArray();
+            Func<string> on = () => string.Concat(views.Select(view => view.isOn ? "+" : "-"));
+            Assert.True(desktop() && on() == "--+");
 
             OVRManager.RaiseHMDAcquired();
-            Assert.True(vr());
+            Assert.True(vr() && on() == "+--");
+            views[2].isOn = true;
+            Assert.True(screen.activeSelf && on() == "--+");
+            views[0].isOn = true;
+            Assert.True(vr() && on() == "+--");
             OVRManager.RaiseHMDLost();
-            Assert.True(desktop());
+            Assert.True(desktop() && on() == "--+");
 
             // Of the SteamVR devices only the headset switches the view.
             Valve.VR.OpenVR.System.SetTrackedDeviceClass(0, Valve.VR.ETrackedDeviceClass.HMD);
@@ -459,17 +467,13 @@ namespace TorlaNor.Tests
                 using (var scene = new MainScene(daw, plugin, settings => settings.RecentProjectsFullPath = new[] { project }))
                 {
                     scene.Frames(2);
-                    var views = scene.Find("cameraRigManagerBehaviour").GetComponent<CameraRigManagerBehaviour>();
                     var screen = scene.Find("screenCamera");
                     var equirectangular = VrWorkspaceTests.SceneObject("equirectangularVideoScreen");
                     var headset = scene.Find("OvrCamera").transform;
-                    views.UnityEventUse2d();
+                    scene.Find("equirectangularViewToggle").GetComponent<Toggle>().isOn = true;
                     Assert.True(equirectangular.activeSelf && !screen.activeSelf);
-                    views.UnityEventUse3d();
+                    scene.Find("camera3dViewToggle").GetComponent<Toggle>().isOn = true;
                     Assert.True(screen.activeSelf && !equirectangular.activeSelf);
-                    views.UnityEventUseHmd();
-                    Assert.True(!screen.activeSelf && headset.gameObject.activeSelf);
-                    views.UnityEventUse3d();
 
                     // The right mouse button turns both mouse looks; the wheel moves the sphere's out.
                     var sphere = scene.Find("camera3d").transform;

@@ -20,14 +20,15 @@ namespace TorlaNor
         
         public void SetRigPosition(Vector3 position)
         {
-            // The rig ends exactly at position; earlier offsets are discarded.
-            cameraProviderScriptableObject.CameraRig.transform.position = new Vector3(0f, 0f, 0f);
-            cameraProviderScriptableObject.CameraRig.transform.position += position;
+            // The rig ends exactly at position in its parent's space, so a stored position holds
+            // whatever turn the parent takes; earlier offsets are discarded.
+            cameraProviderScriptableObject.CameraRig.transform.localPosition = new Vector3(0f, 0f, 0f);
+            cameraProviderScriptableObject.CameraRig.transform.localPosition += position;
         }
         
         public Vector3 GetRigPosition()
         {
-            return cameraProviderScriptableObject.CameraRig.transform.position;
+            return cameraProviderScriptableObject.CameraRig.transform.localPosition;
         }
         
         public void SetRotationFromCurrentCameraRotation()

@@ -55,8 +55,7 @@ namespace TorlaNor
 
         /// <summary>
         /// Sets the path before loading. On failure it falls back to defaults and a temp project
-        /// path, records that path in history and raises ProjectNotFound instead of the changed
-        /// event.
+        /// path, records that path in history and raises the changed event and ProjectNotFound.
         /// </summary>
         public void Load(string path)
         {
@@ -72,6 +71,7 @@ namespace TorlaNor
                 settings_ = new SerializableSettings();
                 ProjectPath = ApplicationSettings.GetTempProjectPath();
                 applicationSettings_.AddProjectToHistory(ProjectPath);
+                NotifyUpdate();
                 ProjectNotFound();
             }
         }

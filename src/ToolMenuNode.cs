@@ -28,6 +28,8 @@ namespace TorlaNor
         {
             Action select = parent.AddChild(node_);
             IInputDevicePhysics inputDevicePhysics = null;
+            // The tool active at the last menu press, the one a release over no item goes back to.
+            Action selectPrev = parent.GetCurrentSelector();
 
             parent.MenuContinuouslyPressed += (info) =>
             {
@@ -45,7 +47,7 @@ namespace TorlaNor
 
                 // Grabbed before select() replaces it, so Play/Pause can go back to the tool that
                 // was active.
-                var selectPrev = parent.GetCurrentSelector();
+                selectPrev = parent.GetCurrentSelector();
                 // Play/Pause is reassigned on every press so it captures the current previous
                 // selector.
                 ringMenu_.AssignItemTriggerAction(
@@ -64,7 +66,10 @@ namespace TorlaNor
                 inputDevicePhysics = info.InputDevicePhysics;
                 inputDevicePhysics.StopHapticFeedback();
 
-                // The item the cursor is over when the button is released is the one triggered.
+                // The item the cursor is over when the button is released is the one triggered. Over
+                // no item the tool that was active comes back; an item's switch replaces this one,
+                // since only the last switch asked for during the press runs on its release.
+                selectPrev();
                 ringMenu_.Select();
 
                 return NodeTransition.Policy.Release;

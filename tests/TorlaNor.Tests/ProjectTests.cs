@@ -91,6 +91,16 @@ namespace TorlaNor.Tests
                 commands_.Run("send GuiSettings UnityEventLoadProject");
                 Assert.Equal("song", Text("projectNameText"));
 
+                // A broken file leaves the temp project with the defaults, and a save goes there.
+                var broken = Path.Combine(folder_, "broken.spatcon");
+                File.WriteAllText(broken, "{ \"cameraFov\": ");
+                commands_.Run("path " + broken);
+                commands_.Run("send GuiSettings UnityEventLoadProject");
+                commands_.Run("send GuiSettings UnityEventSaveProject");
+                Assert.Equal(95f, ReadProject(song + ".spatcon").cameraFov);
+                Assert.Equal("project_temp", Text("projectNameText"));
+                Assert.Equal(80f, Fov());
+
                 commands_.Run("path " + other);
                 commands_.Run("send GuiSettings UnityEventLoadProject");
                 scene.Frames(2);

@@ -76,17 +76,29 @@ namespace TorlaNor.Tests
             Assert.Equal(Vector3.zero, camera.position);
             Assert.Equal(0f, camera.eulerAngles.y, 1);
 
-            // Later both pads recalibrate; the settings keep the last pose.
+            // Later both pads recalibrate a turned and moved headset; the next start on the same
+            // settings puts the rig back where that calibration left it.
             Pads(OVRInput.Release);
-            camera.localPosition = new Vector3(0f, 1.5f, 0f);
+            var pose = new Vector3(0.5f, 1.5f, -0.3f);
+            camera.localPosition = pose;
+            camera.localRotation = Quaternion.Euler(0f, 60f, 0f);
             scene_.Frames(1);
             Pads(OVRInput.Press);
             Assert.True(OscPeer.RunUntil(() => camera.position == Vector3.zero));
             PlayerLoop.Quit();
-            var settings = JsonUtility.FromJson<ApplicationSettings.SerializableSettings>(File.ReadAllText(Path.Combine(scene_.DataPath, "torlanor_settings.spatcon")));
-            Assert.Equal(new Vector3(0f, -1.5f, 0f), settings.CalibratedPosition);
-            Assert.Equal(330f, settings.CalibratedRotation.eulerAngles.y, 1);
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
+            var settings = Path.Combine(scene_.DataPath, "torlanor_settings.spatcon");
+            PlayerLoop.Reset();
+            using (var restart = new MainScene(dataPath => File.Copy(settings, Path.Combine(dataPath, "torlanor_settings.spatcon"))))
+            {
+                restart.Frames(1);
+                var headset = restart.Find("OvrCamera").transform;
+                headset.localPosition = pose;
+                headset.localRotation = Quaternion.Euler(0f, 60f, 0f);
+                Near(Vector3.zero, headset.position);
+                Assert.Equal(0f, headset.eulerAngles.y, 1);
+                Assert.True(restart.Errors.ToString() == "", restart.Errors.ToString());
+            }
         }
 
         [Fact]
@@ -148,6 +160,15 @@ namespace TorlaNor.Tests
             daw_.Drain();
             Assert.Single(daw_.Messages("/play"));
             Assert.True(levelPanel.activeSelf);
+
+            // A release over no item picks nothing, and the next press opens the ring again.
+            Click(Button.Two, Controller.RTouch);
+            scene_.Frames(20);
+            Assert.DoesNotContain(daw_.Drain(), m => m.Item1 == "/play" || m.Item1 == "/pause");
+            Assert.False(ringMenu.IsVisible());
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.True(ringMenu.IsVisible());
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 

@@ -34,15 +34,11 @@ namespace TorlaNor.Player
         {
             SceneFiller.Give("laserPointer", typeof(MeshRenderer));
             SceneFiller.Give("laserPointerStartTransform", typeof(MeshRenderer));
-            SceneFiller.Give("sliderTransform", typeof(MeshRenderer));
             SceneFiller.Give("loopInMarkerTransform", typeof(Image));
             SceneFiller.Give("loopOutMarkerTransform", typeof(Image));
-            SceneFiller.Give("ButtonBehaviour", typeof(BoxCollider));
             SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
             SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
             SceneFiller.Give("MinimapSourceHighlight", typeof(LineRenderer));
-            SceneFiller.Give("LookAtPlayerPositionBehaviour", typeof(Rigidbody));
-            SceneFiller.Give("LookFrontPositionBehaviour", typeof(Rigidbody));
             // The desktop cameras' mouse looks, and the high-res camera following the headset.
             SceneFiller.Give("screenCamera", typeof(SmoothMouseLook));
             SceneFiller.Give("camera3d", typeof(SphereMouseLook));
@@ -52,6 +48,14 @@ namespace TorlaNor.Player
             // The hands' ring menu core: its radius band is in local units, 1 at its maximal radius.
             var ringMenuCore = new GameObject("ringMenuCoreBehaviour", typeof(RingMenuCoreBehaviour));
             ringMenuCore.transform.localScale = Vector3.one * 0.072f;
+            // The hands' ring menu layer: each item with a label of its own.
+            new GameObject("layerBehaviour", typeof(RingMenuLayerBehaviour));
+            var ringMenuItems = new[] { "topMenuItemBehaviour", "rightMenuItemBehaviour", "bottomMenuItemBehaviour", "leftMenuItemBehaviour", "centerMenuItemBehaviour" };
+            Own("layerBehaviour", typeof(RingMenuLayerBehaviour), "", ringMenuItems);
+            foreach (var item in ringMenuItems)
+            {
+                Own(item, typeof(RingMenuItemBehaviour), item + ".", "textsMesh");
+            }
             // The SteamVR and the Oculus rigs, each with its camera, input devices and hand
             // handles; the camera provider activates the one of the platform.
             // The rigs sit under the parent that calibration turns.
@@ -81,6 +85,10 @@ namespace TorlaNor.Player
             {
                 Own(side + "InputDevice", typeof(OvrInputDevice), side + ".", "ovrVisualBehaviour", "ovrDeviceInfoBehaviour", "ovrTouchpadDesc", "ovrRaycastOriginTransform", "ovrDeviceHandle");
                 Own(side + ".ovrDeviceInfoBehaviour", typeof(DeviceInfoBehaviour), side + ".", "positionPanel", "levelPanel", "soloMutePanel", "automationPanel", "trackIdText", "trackNameText", "phiText", "thetaText", "distanceText", "levelText", "automationText", "solo", "mute", "soloMute");
+                Own(side + ".ovrTouchpadDesc", typeof(TouchpadDescription), side + ".", "levelTouchpadBehaviour", "positionTouchpadBehaviour", "soloMuteTouchpadBehaviour");
+                Own(side + ".levelTouchpadBehaviour", typeof(LevelTouchpadBehaviour), side + ".hint.", "levelTouchpad");
+                Own(side + ".positionTouchpadBehaviour", typeof(PositionTouchpadBehaviour), side + ".hint.", "positionTouchpad", "furtherDistance", "closerDistance");
+                Own(side + ".soloMuteTouchpadBehaviour", typeof(SoloMuteTouchpadBehaviour), side + ".hint.", "soloMuteTouchpad", "solo", "mute");
             }
             // The SteamVR hands: their own tracked objects and per-model overlays, each overlay
             // holding that model's handle of the hand, so one handle a hand runs.
@@ -105,8 +113,8 @@ namespace TorlaNor.Player
             Own("calibrationCanvasWithInstruction", typeof(CalibrationCanvas), "instruction.", "fillImage", "background", "instructionText", "canvas");
             Own("calibrationCanvas", typeof(CalibrationCanvas), "progress.", "fillImage", "background", "instructionText", "canvas");
             new GameObject("MainSpaceSourceList", typeof(MainSpaceSourceListBehaviour));
-            new GameObject("SourceListView", typeof(SourceListBehaviour));
-            new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));
+            var sourceList = new GameObject("SourceListView", typeof(SourceListBehaviour));
+            var meterBridge = new GameObject("MeteringBridgeView", typeof(MeteringBridgeBehaviour));
             new GameObject("GuiSources", typeof(GuiSourceListBehaviour));
             new GameObject("GuiMainbar", typeof(GuiTransportBehaviour));
             // The desktop bar's own timecode text (else its field takes the scene's only Text).
@@ -141,6 +149,12 @@ namespace TorlaNor.Player
                 zoomButtonBehaviours[i] = Child(zoomButtons, "zoomButton" + i, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
             }
             Wire("MinimapView", typeof(MinimapZoomBehaviour), "zoomButtonsBehaviour", zoomButtonBehaviours);
+            // The ring labels show the 6 m step that the zoom starts at.
+            var ringTexts = new[] { "innerRingDistanceText", "middleRingDistanceText", "outerRingDistanceText" };
+            for (int i = 0; i < ringTexts.Length; ++i)
+            {
+                Child(minimap, ringTexts[i], typeof(TextMesh)).GetComponent<TextMesh>().text = 2 * (i + 1) + "m";
+            }
             Child(Child(minimap, "videoToggle", typeof(SurfaceCursorBehaviour), typeof(BoxCollider)), "videoToggleBehaviour", typeof(ButtonBehaviour), typeof(BoxCollider));
             new GameObject("EquirectangularView", typeof(EquirectangularViewBehaviour), typeof(Canvas));
             var dashboard = new GameObject("Dashboard", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
@@ -154,7 +168,12 @@ namespace TorlaNor.Player
             var loopSelection = Child(timeline, "loopSelectionBehaviour", typeof(LoopSelectionBehaviour));
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopInMarkerTransform", Child(loopSelection, "inMarker", typeof(Image), typeof(BoxCollider)).transform);
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopOutMarkerTransform", Child(loopSelection, "outMarker", typeof(Image), typeof(BoxCollider)).transform);
-            new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
+            // The timeline's slider handle, which the playhead moves and the loop buttons read;
+            // the timeline's collider, which the hands drag the slider on.
+            Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "sliderHandleTransform", Child(timeline, "sliderTransform", typeof(MeshRenderer)).transform);
+            timeline.AddComponent<BoxCollider>();
+            timeline.tag = "timelineSlider";
+            var roomPresets = new GameObject("RoomPresetList", typeof(RoomPresetListBehaviour));
             // The automation tool's touchpad: its direction toggles and labels, each with parts of
             // their own.
             var automationTouchpad = new GameObject("automationModeTouchpadBehaviour", typeof(AutomationModeTouchpadBehaviour));
@@ -191,11 +210,30 @@ namespace TorlaNor.Player
             minimapSourceCollider.layer = LayerMask.NameToLayer("MinimapSource");
             Set(minimapSourceCollider.GetComponent<MinimapSourceReferenceBehaviour>(), "behaviour", minimapSource.GetComponent<MinimapSourceBehaviour>());
             Wire("MinimapView", typeof(MinimapBehaviour), "minimapSourcePrefab", minimapSource);
-            Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider)));
+            var meterBridgeItem = Prefab("MeterBridgeItem", typeof(MeterBridgeItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            Wire("MeteringBridgeView", typeof(MeteringBridgeBehaviour), "vrSourceEntryPrefab", meterBridgeItem);
+            // The meter bridge item's collider, which the fader node takes, and its buttons.
+            meterBridgeItem.tag = "meterbridgeItem";
+            var strip = meterBridgeItem.GetComponent<MeterBridgeItemBehaviour>();
+            OwnButton(strip, "faderButton", strip.UnityEventFaderInteraction);
+            OwnButton(strip, "soloButton", strip.UnityEventToggleSolo);
+            OwnButton(strip, "muteButton", strip.UnityEventToggleMute);
             var sourceListItem = Prefab("SourceListItem", typeof(SourceListItemBehaviour), typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             Wire("SourceListView", typeof(SourceListBehaviour), "vrSourceEntryPrefab", sourceListItem);
+            // The source list row's buttons.
+            var row = sourceListItem.GetComponent<SourceListItemBehaviour>();
+            OwnButton(row, "visibilityToggle", row.UnityEventToggleVisibilty);
+            OwnButton(row, "soloToggle", row.UnityEventToggleSolo);
+            OwnButton(row, "muteToggle", row.UnityEventToggleMute);
+            OwnButton(row, "selectionButton", row.UnityEventSelectSource);
+            Button(sourceListItem, "roomPresetButton", row.UnityEventRoompresetList);
             var roomPresetListItem = Prefab("RoomPresetListItem", typeof(RoomPresetListItemBehaviour));
             Wire("RoomPresetList", typeof(RoomPresetListBehaviour), "listItemPrefab", roomPresetListItem);
+            // The room preset item's button, on the surface cursor that the list starts.
+            var preset = roomPresetListItem.GetComponent<RoomPresetListItemBehaviour>();
+            var presetCursor = Child(roomPresetListItem, "surfaceCursor", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            Set(preset, "surfaceCursor", presetCursor.GetComponent<SurfaceCursorBehaviour>());
+            Button(presetCursor, "presetButton", preset.UnityEventSelectPreset);
             // Each source list row has its own room preset list of the same items.
             var itemPresetList = Child(sourceListItem, "roomPresetList", typeof(RoomPresetListBehaviour)).GetComponent<RoomPresetListBehaviour>();
             Set(itemPresetList, "listItemPrefab", roomPresetListItem);
@@ -206,18 +244,30 @@ namespace TorlaNor.Player
             Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", equirectangularSource);
             var marker = Prefab("Marker", typeof(ButtonBehaviour), typeof(BoxCollider), typeof(MarkerIdentifier));
             marker.tag = "marker";
+            // Markers that the DAW hasn't set are hidden, as a deleted one is.
+            marker.SetActive(false);
             Wire("MarkerView", typeof(MarkerBehaviour), "markerButtonPrefab", marker);
 
             // The dashboard's touch collider, and its buttons calling its toggles.
             dashboard.tag = "dashboard";
             var dashboardView = GameObject.Find("DashboardView");
             var dashboardBehaviour = dashboardView.GetComponent<DashboardBehaviour>();
-            DashboardButton(dashboardView, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
-            DashboardButton(dashboardView, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
-            DashboardButton(dashboardView, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
-            DashboardButton(dashboardView, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
-            DashboardButton(dashboardView, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
-            DashboardButton(dashboardView, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
+            OwnButton(dashboardBehaviour, "minimapButtonBehaviour", dashboardBehaviour.ToggleMinimap);
+            OwnButton(dashboardBehaviour, "meterbridgeButtonBehaviour", dashboardBehaviour.ToggleMeterbridge);
+            OwnButton(dashboardBehaviour, "sourceListButtonBehaviour", dashboardBehaviour.ToggleSourceList);
+            OwnButton(dashboardBehaviour, "roompresetListButtonBehaviour", dashboardBehaviour.ToggleRoompresetList);
+            OwnButton(dashboardBehaviour, "gridButtonBehaviour", dashboardBehaviour.ToggleGrid);
+            OwnButton(dashboardBehaviour, "helpOverlayButtonBehaviour", dashboardBehaviour.ToggleHelpOverlay);
+            // Its transport, marker and loop buttons.
+            var dashboardTransport = dashboardView.GetComponent<DashboardTransportBehaviour>();
+            OwnButton(dashboardTransport, "playPauseButtonBehaviour", dashboardTransport.UnityEventTogglePlayPause);
+            OwnButton(dashboardTransport, "repeatButtonBehaviour", dashboardTransport.UnityEventToggleRepeat);
+            Button(dashboardView, "stopButtonBehaviour", dashboardTransport.UnityEventStop);
+            Button(dashboardView, "frameBackwardButtonBehaviour", dashboardTransport.UnityEventScrubFrameBackward);
+            Button(dashboardView, "frameForwardButtonBehaviour", dashboardTransport.UnityEventScrubFrameForward);
+            Button(dashboardView, "addMarkerButtonBehaviour", GameObject.Find("MarkerView").GetComponent<MarkerBehaviour>().UnityEventCreateMarker);
+            Button(dashboardView, "loopInButtonBehaviour", loopSelection.GetComponent<LoopSelectionBehaviour>().UnityEventSetLoopInMarker);
+            Button(dashboardView, "loopOutButtonBehaviour", loopSelection.GetComponent<LoopSelectionBehaviour>().UnityEventSetLoopOutMarker);
             // The minimap's touch collider.
             minimap.AddComponent<BoxCollider>();
             minimap.tag = "minimap";
@@ -233,6 +283,22 @@ namespace TorlaNor.Player
             var sourceCollider = Child(source, "sourceCollider", typeof(SphereCollider), typeof(MainSpaceSourceReference));
             sourceCollider.tag = "soundsource";
             Set(sourceCollider.GetComponent<MainSpaceSourceReference>(), "behaviour", source.GetComponent<MainSpaceSourceBehaviour>());
+
+            // The meter bridge's, source list's and room preset list's touch colliders.
+            meterBridge.AddComponent<BoxCollider>();
+            meterBridge.tag = "meterbridge";
+            sourceList.AddComponent<BoxCollider>();
+            sourceList.tag = "sourceList";
+            roomPresets.AddComponent<BoxCollider>();
+            roomPresets.tag = "roomPresetList";
+            // Each surface sits under its own position behaviour, which moves it when grabbed.
+            // The behaviour's parent holds the colliders that a drag turns off; the meter
+            // bridge's and the source list's are their rows, which they centre on.
+            Set(Mover("dashboardConsolePositionBehaviour", typeof(LookAtPlayerPositionBehaviour), dashboard, dashboard.transform), "surface", Surface.Dashboard);
+            Set(Mover("vrMeterBridgeConsolePositionBehaviour", typeof(LookAtPlayerPositionBehaviour), meterBridge, Child(meterBridge, "vrMeterbridgeParent").transform), "surface", Surface.Meterbridge);
+            Set(Mover("vrSourceListConsolePositionBehaviour", typeof(LookAtPlayerPositionBehaviour), sourceList, Child(sourceList, "vrSourcesListParent").transform), "surface", Surface.SourceList);
+            Set(Mover("roomPresetListPositionBehaviour", typeof(LookAtPlayerPositionBehaviour), roomPresets, roomPresets.transform), "surface", Surface.Roompresetlist);
+            Mover("minimapPositionBehaviour", typeof(LookFrontPositionBehaviour), minimap, minimap.transform);
         }
 
         /// <summary>Sets a serialized field, as the scene's author did in the editor.</summary>
@@ -271,20 +337,49 @@ namespace TorlaNor.Player
             hand.tag = tag;
         }
 
-        /// <summary>A dashboard button whose click calls the toggle.</summary>
-        private static void DashboardButton(GameObject view, string field, UnityEngine.Events.UnityAction toggle)
+        /// <summary>A button with its collider, whose click calls the action.</summary>
+        private static ButtonBehaviour Button(GameObject parent, string name, UnityEngine.Events.UnityAction action)
         {
-            var button = Child(view, field, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
-            OnClick(button, toggle);
-            typeof(DashboardBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view.GetComponent<DashboardBehaviour>(), button);
+            var button = Child(parent, name, typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+            OnClick(button, action);
+            return button;
         }
 
-        /// <summary>A button's click event, as its author wired it.</summary>
+        /// <summary>The component's button in that field, a child of its own, whose click calls the action.</summary>
+        private static void OwnButton(Component owner, string field, UnityEngine.Events.UnityAction action)
+        {
+            Set(owner, field, Button(owner.gameObject, field, action));
+        }
+
+        /// <summary>
+        /// A button's click event, as its author wired it. A call of a component's method is kept
+        /// as the editor keeps it, so that a prefab's clone calls its own component.
+        /// </summary>
         private static void OnClick(ButtonBehaviour button, UnityEngine.Events.UnityAction action)
         {
-            var click = new UnityEngine.Events.UnityEvent();
-            click.AddListener(action);
+            UnityEngine.Events.UnityEvent click;
+            if (action.Target is Component target)
+            {
+                click = new ComponentCall(target, action.Method.Name);
+            }
+            else
+            {
+                click = new UnityEngine.Events.UnityEvent();
+                click.AddListener(action);
+            }
             typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
+        }
+
+        /// <summary>
+        /// A surface's position behaviour, which the surface sits under, with the parent whose
+        /// colliders a drag turns off.
+        /// </summary>
+        private static Component Mover(string name, System.Type type, GameObject surface, Transform parent)
+        {
+            var mover = new GameObject(name, type, typeof(Rigidbody));
+            surface.transform.SetParent(mover.transform, false);
+            Set(mover.GetComponent(type), "parent", parent);
+            return mover.GetComponent(type);
         }
 
         private static GameObject Child(GameObject parent, string name, params System.Type[] components)
@@ -297,6 +392,29 @@ namespace TorlaNor.Player
         private static GameObject Prefab(string name, params System.Type[] components)
         {
             return PlayerLoop.MakeAsset(new GameObject(name, components));
+        }
+
+        /// <summary>
+        /// An event's call of a component's method as the editor keeps it: the component and the
+        /// method's name, which Instantiate points at the clone's component.
+        /// </summary>
+        [System.Serializable]
+        private class ComponentCall : UnityEngine.Events.UnityEvent
+        {
+            [SerializeField] private Component target;
+            [SerializeField] private string method;
+
+            private ComponentCall()
+            {
+                AddListener(() => ((UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target, method))());
+            }
+
+            public ComponentCall(Component target, string method)
+                : this()
+            {
+                this.target = target;
+                this.method = method;
+            }
         }
     }
 }

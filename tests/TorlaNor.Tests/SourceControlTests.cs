@@ -174,14 +174,11 @@ namespace TorlaNor.Tests
         {
             Input.SetKeyDown(KeyCode.F2);
             scene_.Frames(2);
-            var bass = View<MeterBridgeItemBehaviour>("Bass");
-            var pointer = scene_.Find("rightOvrHandleBehaviour").GetComponent<Collider>();
             hand_.position = new Vector3(0f, 1f, 0f);
-            PlayerLoop.Call(bass, "OnTriggerStay", pointer);
+            Touch("MeteringBridgeView", View<MeterBridgeItemBehaviour>("Bass"), "faderButton");
 
             // The fader button's click starts the drag; the level follows the hand up the fader.
             OVRInput.Press(Button.PrimaryIndexTrigger, Controller.RTouch);
-            PlayerLoop.Call(bass, "UnityEventFaderInteraction");
             scene_.Frames(2);
             hand_.position = new Vector3(0f, 1.05f, 0f);
             scene_.Frames(2);
@@ -194,14 +191,13 @@ namespace TorlaNor.Tests
             for (int i = 0; i < 2; ++i)
             {
                 OVRInput.Press(Button.PrimaryIndexTrigger, Controller.RTouch);
-                PlayerLoop.Call(bass, "UnityEventFaderInteraction");
                 scene_.Frames(1);
                 OVRInput.Release(Button.PrimaryIndexTrigger, Controller.RTouch);
                 scene_.Frames(2);
             }
             Assert.Equal(new[]
             {
-                "/track/2/volume/touch 1", "/track/2/volume 0.73", "/track/2/volume 0.73", "/track/2/volume/touch 0",
+                "/track/2/volume/touch 1", "/track/2/volume 0.73", "/track/2/volume/touch 0",
                 "/track/2/volume/touch 1", "/track/2/volume/touch 0", "/track/2/volume/reset"
             }, Sent());
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
@@ -282,17 +278,17 @@ namespace TorlaNor.Tests
 
             // The meter bridge's buttons ask for the state they don't show.
             var bass = View<MeterBridgeItemBehaviour>("Bass");
-            PlayerLoop.Call(bass, "UnityEventToggleSolo");
+            Press("MeteringBridgeView", bass, "soloButton");
             Daw("/track/2/solo", 1f);
             Assert.True(OscPeer.RunUntil(() => View<MainSpaceSourceBehaviour>("Bass").Solo));
-            PlayerLoop.Call(bass, "UnityEventToggleSolo");
-            PlayerLoop.Call(bass, "UnityEventToggleMute");
+            Press("MeteringBridgeView", bass, "soloButton");
+            Press("MeteringBridgeView", bass, "muteButton");
             Assert.Equal(new[] { "/track/2/solo 1", "/track/2/solo 0", "/track/2/mute 1" }, Sent());
 
             // So do the VR source list's, and its footer sets all tracks.
             var keys = View<SourceListItemBehaviour>("Keys");
-            PlayerLoop.Call(keys, "UnityEventToggleSolo");
-            PlayerLoop.Call(keys, "UnityEventToggleMute");
+            Press("SourceListView", keys, "soloToggle");
+            Press("SourceListView", keys, "muteToggle");
             var list = scene_.Find("SourceListView").GetComponent<SourceListBehaviour>();
             PlayerLoop.Call(list, "UnityEventSetAllSourcesSolo", true);
             PlayerLoop.Call(list, "UnityEventSetAllSourcesMute", false);
@@ -352,10 +348,10 @@ namespace TorlaNor.Tests
 
             // A source's own list opens from its row and closes on the pick.
             var vox = View<SourceListItemBehaviour>("Vox");
-            PlayerLoop.Call(vox, "UnityEventRoompresetList");
+            Press("SourceListView", vox, "roomPresetButton");
             var voxList = vox.GetComponentInChildren<RoomPresetListBehaviour>(true);
             Assert.True(voxList.IsActive);
-            PlayerLoop.Call(Preset(voxList, "Cathedral"), "UnityEventSelectPreset");
+            Press("SourceListView", Preset(voxList, "Cathedral"), "presetButton");
             Assert.False(voxList.IsActive);
             Assert.Equal(new[] { "/track/1/roompreset 8" }, Sent());
 
@@ -363,7 +359,7 @@ namespace TorlaNor.Tests
             Input.SetKeyDown(KeyCode.F4);
             scene_.Frames(2);
             var global = scene_.Find("RoomPresetList").GetComponent<RoomPresetListBehaviour>();
-            PlayerLoop.Call(Preset(global, "Church"), "UnityEventSelectPreset");
+            Press("RoomPresetList", Preset(global, "Church"), "presetButton");
             Assert.Equal(new[] { "/track/1/roompreset 9", "/track/3/roompreset 9" }, Sent());
             var highlighted = global.GetComponentsInChildren<RoomPresetListItemBehaviour>(true).Where(i => i.transform.Find("activePresetObj").gameObject.activeSelf);
             Assert.Equal(new[] { Preset(global, "Church") }, highlighted);
@@ -493,6 +489,32 @@ namespace TorlaNor.Tests
             scene_.Frames(2);
             OVRInput.Release(Button.Two, Controller.RTouch);
             scene_.Frames(20);
+        }
+
+        /// <summary>
+        /// The right hand touches the surface and the item on it, and rests on the item's button;
+        /// each collider's trigger callbacks delivered as the physics engine would.
+        /// </summary>
+        private ButtonBehaviour Touch(string surface, Component item, string button)
+        {
+            var hand = scene_.Find("rightOvrHandleBehaviour").GetComponent<DeviceHandleBehaviour>();
+            foreach (var collider in new[] { scene_.Find(surface).GetComponent<Collider>(), item.GetComponent<Collider>() }.Where(c => c != null))
+            {
+                PlayerLoop.Call(hand, "OnTriggerEnter", collider);
+                PlayerLoop.Call(hand, "OnTriggerStay", collider);
+            }
+            var target = item.GetComponentsInChildren<ButtonBehaviour>(true).Single(b => b.name == button);
+            PlayerLoop.Call(item, "OnTriggerStay", hand.GetComponent<Collider>());
+            PlayerLoop.Call(target, "OnTriggerStay", hand.GetComponent<Collider>());
+            return target;
+        }
+
+        /// <summary>The right hand presses the item's button on the surface with the trigger and moves off.</summary>
+        private void Press(string surface, Component item, string button)
+        {
+            var target = Touch(surface, item, button);
+            Click(Button.PrimaryIndexTrigger, Controller.RTouch);
+            PlayerLoop.Call(target, "OnTriggerExit", scene_.Find("rightOvrHandleBehaviour").GetComponent<Collider>());
         }
 
         /// <summary>The right hand's pointer enters a collider.</summary>

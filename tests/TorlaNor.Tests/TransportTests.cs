@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,11 +30,14 @@ namespace TorlaNor.Tests
                 File.WriteAllText(settings.RecentProjectsFullPath.Last(), JsonUtility.ToJson(project));
             });
             scene_.Frames(10);
+            // The left hand's menu button leaves the welcome screen.
+            OVRInput.Press(OVRInput.Button.Two, OVRInput.Controller.LTouch);
+            scene_.Frames(2);
+            OVRInput.Release(OVRInput.Button.Two, OVRInput.Controller.LTouch);
+            scene_.Frames(2);
         }
 
         private GuiTransportBehaviour Gui => scene_.Find("GuiMainbar").GetComponent<GuiTransportBehaviour>();
-
-        private DashboardTransportBehaviour Dashboard => scene_.Find("DashboardView").GetComponent<DashboardTransportBehaviour>();
 
         private DeviceHandleBehaviour LeftHand => scene_.Find("leftOvrHandleBehaviour").GetComponent<DeviceHandleBehaviour>();
 
@@ -44,10 +46,10 @@ namespace TorlaNor.Tests
         {
             PlayerLoop.Call(Gui, "UnityEventPlay");
             PlayerLoop.Call(Gui, "UnityEventStop");
-            PlayerLoop.Call(Dashboard, "UnityEventTogglePlayPause");
-            PlayerLoop.Call(Dashboard, "UnityEventTogglePlayPause");
-            PlayerLoop.Call(Dashboard, "UnityEventToggleRepeat");
-            PlayerLoop.Call(Dashboard, "UnityEventStop");
+            Press("playPauseButtonBehaviour");
+            Press("playPauseButtonBehaviour");
+            Press("repeatButtonBehaviour");
+            Press("stopButtonBehaviour");
             SelectRingMenuCentre();
             Input.SetKeyDown(KeyCode.Space);
             scene_.Frames(1);
@@ -83,13 +85,18 @@ namespace TorlaNor.Tests
             Assert.Equal(35f, LastTime());
             PlayerLoop.Call(Gui, "UnityEventScrubByFrameForward");
             Assert.Equal(35f + 1f / 30f, LastTime(), 4);
-            PlayerLoop.Call(Dashboard, "UnityEventScrubFrameBackward");
+            Press("frameBackwardButtonBehaviour");
             Assert.Equal(35f, LastTime(), 4);
 
+            // The left hand on the dashboard's timeline drags its slider to the middle.
             var timeline = scene_.Find("timelineBehaviour");
-            var deviceHandle = scene_.Find("ovrLeftInputDevice").GetComponent<OvrInputDevice>().DeviceHandle;
-            deviceHandle.transform.position = timeline.transform.TransformPoint(new Vector3(0.5f, 0f, 0f));
-            timeline.GetComponent<TimelineBehaviour>().SetSliderTransform(deviceHandle);
+            PlayerLoop.Call(LeftHand, "OnTriggerEnter", scene_.Find("Dashboard").GetComponent<Collider>());
+            PlayerLoop.Call(LeftHand, "OnTriggerEnter", timeline.GetComponent<Collider>());
+            scene_.Find("ovrLeft.ovrDeviceHandle").transform.position = timeline.transform.TransformPoint(new Vector3(0.5f, 0f, 0f));
+            OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
+            scene_.Frames(10);
+            OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
+            scene_.Frames(1);
             Assert.Equal(60f, LastTime());
 
             // Frame steps are ignored while playing.
@@ -103,14 +110,14 @@ namespace TorlaNor.Tests
         public void MarkersAreAddedShownDraggedAndDeleted()
         {
             PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.25f);
-            PlayerLoop.Call(scene_.Find("MarkerView").GetComponent<MarkerBehaviour>(), "UnityEventCreateMarker");
+            Press("addMarkerButtonBehaviour");
             Assert.Equal("/time 35 /marker/addAt 35", Show(Sent()));
 
             daw_.Send(scene_.ReceivePort, "/marker/2/number/str", "2");
             daw_.Send(scene_.ReceivePort, "/marker/2/time", 60f);
             var marker = PlayerLoop.SceneObjects.Single(o => o.GetComponent<MarkerIdentifier>()?.markerNumber == 1);
             Assert.True(OscPeer.RunUntil(() => marker.transform.localPosition.x == 0.5f));
-            Assert.True(marker.activeSelf);
+            Assert.Equal(new[] { marker }, PlayerLoop.SceneObjects.Where(o => o.GetComponent<MarkerIdentifier>() != null && o.activeSelf));
             Assert.Equal("2", marker.GetComponentInChildren<Text>().text);
 
             Drag(marker, marker.transform.parent.TransformPoint(new Vector3(0.75f, 0f, 0f)));
@@ -130,14 +137,21 @@ namespace TorlaNor.Tests
         public void LoopPointsAreSetAtThePlayheadShownDraggedAndCleared()
         {
             var loop = scene_.Find("loopSelectionBehaviour").GetComponent<LoopSelectionBehaviour>();
-            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.3f);
-            PlayerLoop.Call(loop, "UnityEventSetLoopInMarker");
-            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.6f);
-            PlayerLoop.Call(loop, "UnityEventSetLoopOutMarker");
-            Assert.Equal("/time 40 /loop/start/time 40 /time 70 /loop/end/time 70", Show(Sent()));
-
             var loopIn = scene_.Find("inMarker");
             var loopOut = scene_.Find("outMarker");
+            // The DAW reports the playhead where the desktop slider put it.
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.3f);
+            daw_.Send(scene_.ReceivePort, "/time", 40f);
+            Assert.True(OscPeer.RunUntil(() => scene_.Find("tcText").GetComponent<Text>().text == "00:00:40:00"));
+            Press("loopInButtonBehaviour");
+            PlayerLoop.Call(Gui, "UnityEventScrubTimeSlider", 0.6f);
+            daw_.Send(scene_.ReceivePort, "/time", 70f);
+            Assert.True(OscPeer.RunUntil(() => scene_.Find("tcText").GetComponent<Text>().text == "00:01:10:00"));
+            Press("loopOutButtonBehaviour");
+            Assert.Equal("/time 40 /loop/start/time 40 /time 70 /loop/end/time 70", Show(Sent()));
+            Assert.Equal(0.3f, loopIn.transform.localPosition.x, 4);
+            Assert.Equal(0.6f, loopOut.transform.localPosition.x, 4);
+
             daw_.Send(scene_.ReceivePort, "/loop/start/time", 30f);
             daw_.Send(scene_.ReceivePort, "/loop/end/time", 60f);
             Assert.True(OscPeer.RunUntil(() => loopOut.transform.localPosition.x == 0.5f));
@@ -158,23 +172,35 @@ namespace TorlaNor.Tests
         }
 
         /// <summary>
-        /// The left hand's menu button as the interaction tree hears it: the first press leaves
-        /// the welcome screen, the second opens the ring menu; the hand moves into the centre item
+        /// The right hand's menu button opens the ring menu; the hand moves into the centre item
         /// and lets go.
         /// </summary>
         private void SelectRingMenuCentre()
         {
-            var main = scene_.Find("Main").GetComponent<Main>();
-            var tree = (InteractionTree)typeof(Main).GetField("leftInteractionTree", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-            var hand = scene_.Find("ovrLeftInputDevice").GetComponent<OvrInputDevice>();
-            var info = new InteractionInfo { InputDevicePhysics = hand };
-            tree.TopNode.MenuDownPress(info);
-            tree.TopNode.MenuUpPress(info);
-            tree.TopNode.MenuDownPress(info);
+            OVRInput.Press(OVRInput.Button.Two, OVRInput.Controller.RTouch);
             scene_.Frames(2);
-            hand.transform.position += new Vector3(0.003f, 0f, 0f);
-            tree.TopNode.MenuContinuouslyPress(info);
-            tree.TopNode.MenuUpPress(info);
+            scene_.Find("ovrRightInputDevice").transform.position += new Vector3(0.003f, 0f, 0f);
+            scene_.Frames(2);
+            OVRInput.Release(OVRInput.Button.Two, OVRInput.Controller.RTouch);
+            scene_.Frames(2);
+        }
+
+        /// <summary>
+        /// The left hand touches the dashboard, presses the button on it with the trigger and
+        /// moves off.
+        /// </summary>
+        private void Press(string button)
+        {
+            var target = scene_.Find(button).GetComponent<ButtonBehaviour>();
+            var dashboard = scene_.Find("Dashboard").GetComponent<Collider>();
+            PlayerLoop.Call(LeftHand, "OnTriggerEnter", dashboard);
+            PlayerLoop.Call(target, "OnTriggerStay", LeftHand.GetComponent<Collider>());
+            OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
+            scene_.Frames(2);
+            OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
+            scene_.Frames(1);
+            PlayerLoop.Call(target, "OnTriggerExit", LeftHand.GetComponent<Collider>());
+            PlayerLoop.Call(LeftHand, "OnTriggerExit", dashboard);
         }
 
         /// <summary>The left hand touches the target, holds the trigger, moves to the point and lets go.</summary>

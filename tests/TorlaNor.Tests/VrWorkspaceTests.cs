@@ -200,6 +200,14 @@ namespace TorlaNor.Tests
             scene_.Frames(60);
             Near(new Vector3(0.5f, 1f, 1.01f), minimapPosition.position);
             Near(new Vector3(-0.5f, 1f, 1.01f), dashboardPosition.position);
+
+            // Meanwhile the left hand moves the meter bridge.
+            Input.SetKeyDown(KeyCode.F2);
+            scene_.Frames(1);
+            PlayerLoop.Call(left.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", scene_.Find("MeteringBridgeView").GetComponent<BoxCollider>());
+            OVRInput.Press(Button.PrimaryHandTrigger, Controller.LTouch);
+            scene_.Frames(60);
+            Near(new Vector3(-0.5f, 1f, 1.01f), scene_.Find("MeteringBridgeView").transform.position);
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 

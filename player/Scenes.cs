@@ -345,6 +345,9 @@ namespace TorlaNor.Player
             Set(Mover("vrSourceListConsolePositionBehaviour", typeof(LookAtPlayerPositionBehaviour), sourceList, Child(sourceList, "vrSourcesListParent").transform), "surface", Surface.SourceList);
             Set(Mover("roomPresetListPositionBehaviour", typeof(LookAtPlayerPositionBehaviour), roomPresets, roomPresets.transform), "surface", Surface.Roompresetlist);
             Mover("minimapPositionBehaviour", typeof(LookFrontPositionBehaviour), minimap, minimap.transform);
+            // Leaving one of the surfaces' colliders takes the hand back to the main space.
+            var surfaces = new[] { dashboard, minimap, meterBridge, sourceList, roomPresets }.Select(surface => surface.GetComponent<Collider>()).ToArray();
+            Set(new GameObject("nodeColliderBehaviour", typeof(NodeColliderBehaviour)).GetComponent<NodeColliderBehaviour>(), "nodeColliders", surfaces);
         }
 
         /// <summary>Sets a serialized field, as the scene's author did in the editor.</summary>

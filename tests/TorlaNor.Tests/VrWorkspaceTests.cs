@@ -230,6 +230,13 @@ namespace TorlaNor.Tests
             OVRInput.Press(Button.PrimaryHandTrigger, Controller.LTouch);
             scene_.Frames(60);
             Near(new Vector3(-0.5f, 1f, 1.01f), scene_.Find("MeteringBridgeView").transform.position);
+
+            // A hand that leaves its surface has its ring menu again.
+            OVRInput.Release(Button.PrimaryHandTrigger, Controller.RTouch);
+            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerExit", scene_.Find("MinimapView").GetComponent<BoxCollider>());
+            OVRInput.Press(Button.Two, Controller.RTouch);
+            scene_.Frames(2);
+            Assert.True(scene_.Find("ringMenuCoreBehaviour").GetComponent<RingMenuCoreBehaviour>().IsVisible());
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 

@@ -37,7 +37,6 @@ namespace TorlaNor.Player
             SceneFiller.Give("loopInMarkerTransform", typeof(Image));
             SceneFiller.Give("loopOutMarkerTransform", typeof(Image));
             SceneFiller.Give("SurfaceCursorBehaviour", typeof(BoxCollider));
-            SceneFiller.Give("progressSlider", typeof(SliderEventForwarder));
             SceneFiller.Give("MinimapSourceHighlight", typeof(LineRenderer));
             // The desktop cameras' mouse looks, and the high-res camera following the headset.
             SceneFiller.Give("screenCamera", typeof(SmoothMouseLook));
@@ -173,11 +172,11 @@ namespace TorlaNor.Player
                 });
             }
             // The desktop bar's progress slider forwards the user's drags to the scrub.
-            var progressSlider = GameObject.Find("progressSlider");
-            Wire("progressSlider", typeof(SliderEventForwarder), "slider", progressSlider.GetComponent<Slider>());
+            var forwarder = GameObject.Find("progressSlider").GetComponent<SliderEventForwarder>();
+            Set(forwarder, "slider", forwarder.GetComponent<Slider>());
             var scrubTime = new Slider.SliderEvent();
             scrubTime.AddListener(GameObject.Find("GuiMainbar").GetComponent<GuiTransportBehaviour>().UnityEventScrubTimeSlider);
-            Wire("progressSlider", typeof(SliderEventForwarder), "onValueChange", scrubTime);
+            Set(forwarder, "onValueChange", scrubTime);
             new GameObject("MarkerView", typeof(MarkerBehaviour));
             var minimap = new GameObject("MinimapView", typeof(MinimapBehaviour), typeof(MinimapVideoBehaviour), typeof(MinimapZoomBehaviour));
             var zoomButtons = Child(minimap, "zoomButtons", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
@@ -281,9 +280,9 @@ namespace TorlaNor.Player
             // Each desktop source list row's toggles call its handlers.
             var guiSourceListItem = Prefab("GuiSourceListItem", typeof(GuiSourceListItemBehaviour));
             var guiSourceListItemBehaviour = guiSourceListItem.GetComponent<GuiSourceListItemBehaviour>();
-            PrefabToggle(guiSourceListItemBehaviour, "tglSolo", guiSourceListItemBehaviour.UnityEventToggleSolo);
-            PrefabToggle(guiSourceListItemBehaviour, "tglMute", guiSourceListItemBehaviour.UnityEventToggleMute);
-            PrefabToggle(guiSourceListItemBehaviour, "tglVisibility", guiSourceListItemBehaviour.UnityEventToggleVisibilty);
+            OwnToggle(guiSourceListItemBehaviour, "tglSolo", guiSourceListItemBehaviour.UnityEventToggleSolo);
+            OwnToggle(guiSourceListItemBehaviour, "tglMute", guiSourceListItemBehaviour.UnityEventToggleMute);
+            OwnToggle(guiSourceListItemBehaviour, "tglVisibility", guiSourceListItemBehaviour.UnityEventToggleVisibilty);
             Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", guiSourceListItem);
             var equirectangularSource = Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour));
             Set(equirectangularSource.GetComponent<EquirectangularInteractionBehaviour>(), "equirectangularSourceBehaviour", equirectangularSource.GetComponent<EquirectangularSourceBehaviour>());
@@ -418,12 +417,12 @@ namespace TorlaNor.Player
             typeof(ButtonBehaviour).GetField("onClickEvent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, click);
         }
 
-        /// <summary>A prefab part's toggle, in its field, whose change calls the part's handler in each clone.</summary>
-        private static void PrefabToggle(Component part, string field, UnityEngine.Events.UnityAction handler)
+        /// <summary>The component's toggle in that field, a child of its own, whose change calls the action.</summary>
+        private static void OwnToggle(Component owner, string field, UnityEngine.Events.UnityAction action)
         {
-            var toggle = Child(part.gameObject, field, typeof(Toggle)).GetComponent<Toggle>();
-            toggle.onValueChanged.AddPersistentListener(handler);
-            Set(part, field, toggle);
+            var toggle = Child(owner.gameObject, field, typeof(Toggle)).GetComponent<Toggle>();
+            toggle.onValueChanged.AddPersistentListener(action);
+            Set(owner, field, toggle);
         }
 
         /// <summary>The parent's UI control of that name, made where the scene holds none yet.</summary>

@@ -55,30 +55,29 @@ namespace UnityEngine.Events
             Listeners.Remove(listener);
         }
 
+        /// <summary>Persistent listeners first, then runtime ones; a listener's exception reaches the caller.</summary>
         protected void Raise(params object[] arguments)
         {
             foreach (var call in persistentCalls_.ToArray())
             {
                 var method = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                try
-                {
-                    method.Invoke(call.target, method.GetParameters().Length == 0 ? null : arguments);
-                }
-                catch (TargetInvocationException exception)
-                {
-                    ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
-                }
+                Invoke(() => method.Invoke(call.target, method.GetParameters().Length == 0 ? null : arguments));
             }
             foreach (var listener in Listeners.ToArray())
             {
-                try
-                {
-                    listener.DynamicInvoke(arguments);
-                }
-                catch (TargetInvocationException exception)
-                {
-                    ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
-                }
+                Invoke(() => listener.DynamicInvoke(arguments));
+            }
+        }
+
+        private static void Invoke(Func<object> call)
+        {
+            try
+            {
+                call();
+            }
+            catch (TargetInvocationException exception)
+            {
+                ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI controls (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable,
 // Button, Toggle, ToggleGroup, Slider, Dropdown, InputField, ScrollRect, layout groups) and the
-// TextGenerator that Text hands out. Own code, written from the project's callers: the controls keep their state
-// and raise their events; they draw nothing.
+// TextGenerator that Text hands out. Own code, written from the project's callers: the controls
+// keep their state and raise their events; they draw nothing.
 using System;
 using System.Collections.Generic;
 using System.Text;

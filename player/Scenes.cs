@@ -284,6 +284,14 @@ namespace TorlaNor.Player
             OwnToggle(guiSourceListItemBehaviour, "tglMute", guiSourceListItemBehaviour.UnityEventToggleMute);
             OwnToggle(guiSourceListItemBehaviour, "tglVisibility", guiSourceListItemBehaviour.UnityEventToggleVisibilty);
             Wire("GuiSources", typeof(GuiSourceListBehaviour), "sourceEntryPrefab", guiSourceListItem);
+            // The desktop list's header toggles set all tracks; all visible at the start, as the
+            // rows are.
+            var guiSources = GameObject.Find("GuiSources").GetComponent<GuiSourceListBehaviour>();
+            var allVisible = Control<Toggle>(guiSources.gameObject, "tglAllVisibility");
+            allVisible.isOn = true;
+            allVisible.onValueChanged.AddListener(guiSources.UnityEventSetAllSourcesVisible);
+            Control<Toggle>(guiSources.gameObject, "tglAllSolo").onValueChanged.AddListener(guiSources.UnityEventSetAllSourcesSolo);
+            Control<Toggle>(guiSources.gameObject, "tglAllMute").onValueChanged.AddListener(guiSources.UnityEventSetAllSourcesMute);
             var equirectangularSource = Prefab("EquirectangularSource", typeof(EquirectangularSourceBehaviour), typeof(EquirectangularInteractionBehaviour));
             Set(equirectangularSource.GetComponent<EquirectangularInteractionBehaviour>(), "equirectangularSourceBehaviour", equirectangularSource.GetComponent<EquirectangularSourceBehaviour>());
             Wire("EquirectangularView", typeof(EquirectangularViewBehaviour), "equirectangularSourcePrefab", equirectangularSource);
@@ -334,6 +342,29 @@ namespace TorlaNor.Player
             meterBridge.tag = "meterbridge";
             sourceList.AddComponent<BoxCollider>();
             sourceList.tag = "sourceList";
+            // The source list's footer, the list's own surface cursor: for each of visible, solo
+            // and mute a button whose press turns all tracks on (its active event) and one that
+            // turns them off (its inactive event).
+            var footer = Child(sourceList, "footer", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
+            var list = sourceList.GetComponent<SourceListBehaviour>();
+            Set(list, "footer", footer.transform);
+            Set(list, "surfaceCursorBehaviour", footer.GetComponent<SurfaceCursorBehaviour>());
+            var setAll = new (string, UnityEngine.Events.UnityAction<bool>)[]
+            {
+                ("Visible", list.UnityEventSetAllSourcesVisible),
+                ("Solo", list.UnityEventSetAllSourcesSolo),
+                ("Mute", list.UnityEventSetAllSourcesMute),
+            };
+            foreach (var (what, setAllSources) in setAll)
+            {
+                foreach (var (turn, buttonEvent) in new[] { ("On", "onActiveButton"), ("Off", "onInactiveButton") })
+                {
+                    var button = Child(footer, "all" + what + turn + "Button", typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+                    var pressed = new Toggle.ToggleEvent();
+                    pressed.AddListener(setAllSources);
+                    Set(button, buttonEvent, pressed);
+                }
+            }
             roomPresets.AddComponent<BoxCollider>();
             roomPresets.tag = "roomPresetList";
             // Each surface sits under its own position behaviour, which moves it when grabbed.
@@ -344,6 +375,11 @@ namespace TorlaNor.Player
             Set(Mover("vrSourceListConsolePositionBehaviour", typeof(LookAtPlayerPositionBehaviour), sourceList, Child(sourceList, "vrSourcesListParent").transform), "surface", Surface.SourceList);
             Set(Mover("roomPresetListPositionBehaviour", typeof(LookAtPlayerPositionBehaviour), roomPresets, roomPresets.transform), "surface", Surface.Roompresetlist);
             Mover("minimapPositionBehaviour", typeof(LookFrontPositionBehaviour), minimap, minimap.transform);
+            // Each surface cursor shows touch cursors of its own.
+            foreach (var cursor in new[] { "zoomButtons", "videoToggle", "Dashboard", "footer" })
+            {
+                Own(cursor, typeof(SurfaceCursorBehaviour), cursor + ".", "touchCursorLeft", "touchCursorRight", "touchCursorPlane");
+            }
             // Leaving one of the surfaces' colliders takes the hand back to the main space.
             var surfaces = new[] { dashboard, minimap, meterBridge, sourceList, roomPresets }.Select(surface => surface.GetComponent<Collider>()).ToArray();
             Set(new GameObject("nodeColliderBehaviour", typeof(NodeColliderBehaviour)).GetComponent<NodeColliderBehaviour>(), "nodeColliders", surfaces);
@@ -377,11 +413,12 @@ namespace TorlaNor.Player
             }
         }
 
-        /// <summary>A hand's handle: the pointer collider, tagged for the hand.</summary>
+        /// <summary>A hand's handle: the pointer collider, tagged for the hand, and the hand's model.</summary>
         private static void Hand(GameObject rig, string handle, string tag)
         {
             var hand = rig.transform.Find(handle).gameObject;
             hand.AddComponent<SphereCollider>();
+            hand.AddComponent<MeshRenderer>();
             hand.tag = tag;
         }
 

@@ -173,14 +173,14 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// On or off; a change raises onValueChanged with the new state. Turning on a toggle of a
-        /// group turns the group's other toggles off.
+        /// group turns the group's other toggles off; the group's last toggle on stays on.
         /// </summary>
         public bool isOn
         {
             get { return isOn_; }
             set
             {
-                if (isOn_ == value)
+                if (isOn_ == value || (!value && group_ != null && !group_.AnyOtherOn(this)))
                 {
                     return;
                 }
@@ -210,10 +210,17 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>The toggles whose group it is: one of them on at a time.</summary>
+    /// <summary>
+    /// The toggles whose group it is: one of them on at a time, and none switched off by itself.
+    /// </summary>
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles_ = new List<Toggle>();
+
+        internal bool AnyOtherOn(Toggle toggle)
+        {
+            return toggles_.Exists(other => other != toggle && other.isOn);
+        }
 
         internal void TurnOthersOff(Toggle on)
         {

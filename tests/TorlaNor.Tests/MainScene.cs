@@ -66,6 +66,22 @@ namespace TorlaNor.Tests
             return GameObject.Find(name);
         }
 
+        /// <summary>
+        /// A trigger callback between the hand's collider and another, delivered as the physics
+        /// engine delivers it: to every behaviour on both sides, each with the other's collider.
+        /// </summary>
+        public static void Trigger(string callback, Collider hand, Collider other)
+        {
+            foreach (var behaviour in hand.gameObject.GetComponents<MonoBehaviour>())
+            {
+                PlayerLoop.Call(behaviour, callback, other);
+            }
+            foreach (var behaviour in other.gameObject.GetComponents<MonoBehaviour>())
+            {
+                PlayerLoop.Call(behaviour, callback, hand);
+            }
+        }
+
         public void Frames(int count)
         {
             for (int i = 0; i < count; ++i)

@@ -285,29 +285,36 @@ namespace TorlaNor.Tests
             Press("MeteringBridgeView", bass, "muteButton");
             Assert.Equal(new[] { "/track/2/solo 1", "/track/2/solo 0", "/track/2/mute 1" }, Sent());
 
-            // So do the VR source list's, and its footer sets all tracks.
+            // So do the VR source list's, and its footer's buttons set all tracks on and off.
             var keys = View<SourceListItemBehaviour>("Keys");
             Press("SourceListView", keys, "soloToggle");
             Press("SourceListView", keys, "muteToggle");
-            var list = scene_.Find("SourceListView").GetComponent<SourceListBehaviour>();
-            PlayerLoop.Call(list, "UnityEventSetAllSourcesSolo", true);
-            PlayerLoop.Call(list, "UnityEventSetAllSourcesMute", false);
-            Assert.Equal(new[]
+            Assert.Equal(new[] { "/track/3/solo 1", "/track/3/mute 1" }, Sent());
+            var footer = scene_.Find("footer").GetComponent<SurfaceCursorBehaviour>();
+            foreach (var all in new[] { "Solo", "Mute" })
             {
-                "/track/3/solo 1", "/track/3/mute 1",
-                "/track/1/solo 1", "/track/2/solo 1", "/track/3/solo 1",
-                "/track/1/mute 0", "/track/2/mute 0", "/track/3/mute 0"
-            }, Sent());
-            PlayerLoop.Call(list, "UnityEventSetAllSourcesVisible", false);
+                Press("SourceListView", footer, "all" + all + "OnButton");
+                Press("SourceListView", footer, "all" + all + "OffButton");
+                Assert.Equal(new[] { 1, 0 }.SelectMany(state => new[] { 1, 2, 3 }.Select(n => "/track/" + n + "/" + all.ToLowerInvariant() + " " + state)), Sent());
+            }
+            Press("SourceListView", footer, "allVisibleOffButton");
             scene_.Frames(1);
             Assert.All(Names, name => Assert.False(View<MainSpaceSourceBehaviour>(name).IsVisible));
             Assert.All(Names, name => Assert.False(View<GuiSourceListItemBehaviour>(name).IsVisible));
+            Press("SourceListView", footer, "allVisibleOnButton");
+            scene_.Frames(1);
+            Assert.All(Names, name => Assert.True(View<MainSpaceSourceBehaviour>(name).IsVisible));
 
-            // The desktop list's toggles send their new state.
+            // The desktop list's toggles send their new state; its header's toggles set all tracks.
             var vox = View<GuiSourceListItemBehaviour>("Vox");
             Toggle(vox, "tglSolo");
             Toggle(vox, "tglMute");
             Assert.Equal(new[] { "/track/1/solo 1", "/track/1/mute 1" }, Sent());
+            Toggle(scene_.Find("GuiSources").transform, "tglAllSolo");
+            Assert.Equal(new[] { "/track/1/solo 1", "/track/2/solo 1", "/track/3/solo 1" }, Sent());
+            Toggle(scene_.Find("GuiSources").transform, "tglAllVisibility");
+            scene_.Frames(1);
+            Assert.All(Names, name => Assert.False(View<GuiSourceListItemBehaviour>(name).IsVisible));
             Assert.True(scene_.Errors.ToString() == "", scene_.Errors.ToString());
         }
 
@@ -496,15 +503,14 @@ namespace TorlaNor.Tests
         /// </summary>
         private ButtonBehaviour Touch(string surface, Component item, string button)
         {
-            var hand = scene_.Find("rightOvrHandleBehaviour").GetComponent<DeviceHandleBehaviour>();
+            var hand = scene_.Find("rightOvrHandleBehaviour").GetComponent<Collider>();
             foreach (var collider in new[] { scene_.Find(surface).GetComponent<Collider>(), item.GetComponent<Collider>() }.Where(c => c != null))
             {
-                PlayerLoop.Call(hand, "OnTriggerEnter", collider);
-                PlayerLoop.Call(hand, "OnTriggerStay", collider);
+                MainScene.Trigger("OnTriggerEnter", hand, collider);
+                MainScene.Trigger("OnTriggerStay", hand, collider);
             }
             var target = item.GetComponentsInChildren<ButtonBehaviour>(true).Single(b => b.name == button);
-            PlayerLoop.Call(item, "OnTriggerStay", hand.GetComponent<Collider>());
-            PlayerLoop.Call(target, "OnTriggerStay", hand.GetComponent<Collider>());
+            MainScene.Trigger("OnTriggerStay", hand, target.GetComponent<Collider>());
             return target;
         }
 
@@ -513,7 +519,7 @@ namespace TorlaNor.Tests
         {
             var target = Touch(surface, item, button);
             Click(Button.PrimaryIndexTrigger, Controller.RTouch);
-            PlayerLoop.Call(target, "OnTriggerExit", scene_.Find("rightOvrHandleBehaviour").GetComponent<Collider>());
+            MainScene.Trigger("OnTriggerExit", scene_.Find("rightOvrHandleBehaviour").GetComponent<Collider>(), target.GetComponent<Collider>());
         }
 
         /// <summary>The right hand's pointer enters a collider.</summary>

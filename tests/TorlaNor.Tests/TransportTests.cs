@@ -195,16 +195,18 @@ namespace TorlaNor.Tests
         /// </summary>
         private void Press(string button)
         {
-            var target = scene_.Find(button).GetComponent<ButtonBehaviour>();
+            var target = scene_.Find(button).GetComponent<Collider>();
             var dashboard = scene_.Find("Dashboard").GetComponent<Collider>();
-            PlayerLoop.Call(LeftHand, "OnTriggerEnter", dashboard);
-            PlayerLoop.Call(target, "OnTriggerStay", LeftHand.GetComponent<Collider>());
+            var hand = LeftHand.GetComponent<Collider>();
+            MainScene.Trigger("OnTriggerEnter", hand, dashboard);
+            MainScene.Trigger("OnTriggerStay", hand, dashboard);
+            MainScene.Trigger("OnTriggerStay", hand, target);
             OVRInput.Press(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
             scene_.Frames(2);
             OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
             scene_.Frames(1);
-            PlayerLoop.Call(target, "OnTriggerExit", LeftHand.GetComponent<Collider>());
-            PlayerLoop.Call(LeftHand, "OnTriggerExit", dashboard);
+            MainScene.Trigger("OnTriggerExit", hand, target);
+            MainScene.Trigger("OnTriggerExit", hand, dashboard);
         }
 
         /// <summary>The left hand touches the target, holds the trigger, moves to the point and lets go.</summary>

@@ -184,15 +184,19 @@ namespace TorlaNor.Tests
             var minimap = scene_.Find("MinimapView").transform.Find("minimapMainGameObject").gameObject;
             var dashboardPosition = scene_.Find("dashboardConsolePositionBehaviour").transform;
             var minimapPosition = scene_.Find("minimapPositionBehaviour").transform;
+            var cursor = SceneObject("Dashboard.touchCursorRight");
             scene_.Find("ovrRight.ovrRaycastOriginTransform").transform.position = new Vector3(0.5f, 1f, 1f);
             scene_.Find("ovrLeft.ovrRaycastOriginTransform").transform.position = new Vector3(-0.5f, 1f, 1f);
             Assert.False(minimap.activeSelf);
 
-            // Buttons answer a hand only after it touched their surface.
+            // Buttons answer a hand only after it touched their surface; the hand's touch cursor
+            // shows on the surface while it stays.
             PlayerLoop.Call(minimapButton, "OnTriggerStay", right.GetComponent<Collider>());
             Click(Button.PrimaryIndexTrigger, Controller.RTouch);
             Assert.False(minimap.activeSelf);
-            PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", dashboard);
+            MainScene.Trigger("OnTriggerEnter", right.GetComponent<Collider>(), dashboard);
+            MainScene.Trigger("OnTriggerStay", right.GetComponent<Collider>(), dashboard);
+            Assert.True(cursor.activeSelf);
             Click(Button.PrimaryIndexTrigger, Controller.RTouch);
             Assert.True(minimap.activeSelf);
             PlayerLoop.Call(minimapButton, "OnTriggerStay", left.GetComponent<Collider>());
@@ -215,6 +219,9 @@ namespace TorlaNor.Tests
             scene_.Frames(60);
             Near(new Vector3(-0.5f, 1f, 1.01f), dashboardPosition.position);
             OVRInput.Release(Button.PrimaryHandTrigger, Controller.LTouch);
+
+            MainScene.Trigger("OnTriggerExit", right.GetComponent<Collider>(), dashboard);
+            Assert.False(cursor.activeSelf);
 
             // The minimap follows the right hand while the dashboard stays.
             PlayerLoop.Call(right.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", scene_.Find("MinimapView").GetComponent<BoxCollider>());
@@ -351,6 +358,9 @@ namespace TorlaNor.Tests
             views[2].isOn = true;
             Assert.True(screen.activeSelf && on() == "--+");
             views[0].isOn = true;
+            Assert.True(vr() && on() == "+--");
+            // A click on the view that is on leaves it on.
+            views[0].isOn = false;
             Assert.True(vr() && on() == "+--");
             OVRManager.RaiseHMDLost();
             Assert.True(desktop() && on() == "--+");

@@ -66,6 +66,7 @@ namespace TorlaNor.Player
             foreach (var handle in new[] { "leftRiftHandleBehaviour", "rightRiftHandleBehaviour", "leftViveHandleBehaviour", "rightViveHandleBehaviour", "leftQuestHandleBehaviour", "rightQuestHandleBehaviour" })
             {
                 Child(steamVr, handle, typeof(DeviceHandleBehaviour));
+                Hand(steamVr, handle, handle.StartsWith("left") ? "LeftPointer" : "RightPointer");
             }
             var ovr = Child(rigParent, "ovrCameraRig");
             Child(ovr, "OvrCamera", typeof(Camera));

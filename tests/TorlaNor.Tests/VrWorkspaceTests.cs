@@ -413,9 +413,7 @@ namespace TorlaNor.Tests
             // It follows the channel's changes.
             daw_.Send(scene_.ReceivePort, "/track/1/name", "Bass");
             daw_.Send(scene_.ReceivePort, "/track/1/solo", 0f);
-            scene_.Frames(5);
-            Assert.Equal("Bass", name.text);
-            Assert.False(solo.activeSelf);
+            Assert.True(OscPeer.RunUntil(() => name.text == "Bass" && !solo.activeSelf));
             Assert.Equal("", scene_.Errors.ToString().Substring(mirrored));
         }
 
@@ -487,6 +485,20 @@ namespace TorlaNor.Tests
                     steamVr.Frames(2);
                     daw.Drain();
                     Assert.Single(daw.Messages("/play"));
+
+                    // The right hand (its Quest handle, for an unknown model) touches the
+                    // dashboard, and its trigger on the minimap button opens the minimap.
+                    var trigger = Valve.VR.EVRButtonId.k_EButton_SteamVR_Trigger;
+                    var hand = steamVr.Find("rightQuestHandleBehaviour").GetComponent<Collider>();
+                    var minimapButton = steamVr.Find("minimapButtonBehaviour").GetComponent<Collider>();
+                    MainScene.Trigger("OnTriggerEnter", hand, steamVr.Find("Dashboard").GetComponent<Collider>());
+                    MainScene.Trigger("OnTriggerStay", hand, steamVr.Find("Dashboard").GetComponent<Collider>());
+                    MainScene.Trigger("OnTriggerStay", hand, minimapButton);
+                    SteamVR_Controller.Input(2).Press(trigger);
+                    steamVr.Frames(2);
+                    SteamVR_Controller.Input(2).Release(trigger);
+                    steamVr.Frames(2);
+                    Assert.True(steamVr.Find("MinimapView").transform.Find("minimapMainGameObject").gameObject.activeSelf);
                     Assert.True(steamVr.Errors.ToString() == "", steamVr.Errors.ToString());
                 }
             }

@@ -491,8 +491,9 @@ namespace TorlaNor.Tests
                     var trigger = Valve.VR.EVRButtonId.k_EButton_SteamVR_Trigger;
                     var hand = steamVr.Find("rightQuestHandleBehaviour").GetComponent<Collider>();
                     var minimapButton = steamVr.Find("minimapButtonBehaviour").GetComponent<Collider>();
-                    MainScene.Trigger("OnTriggerEnter", hand, steamVr.Find("Dashboard").GetComponent<Collider>());
-                    MainScene.Trigger("OnTriggerStay", hand, steamVr.Find("Dashboard").GetComponent<Collider>());
+                    var dashboard = steamVr.Find("Dashboard").GetComponent<Collider>();
+                    MainScene.Trigger("OnTriggerEnter", hand, dashboard);
+                    MainScene.Trigger("OnTriggerStay", hand, dashboard);
                     MainScene.Trigger("OnTriggerStay", hand, minimapButton);
                     SteamVR_Controller.Input(2).Press(trigger);
                     steamVr.Frames(2);

@@ -206,6 +206,9 @@ namespace TorlaNor.Player
             var loopSelection = Child(timeline, "loopSelectionBehaviour", typeof(LoopSelectionBehaviour));
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopInMarkerTransform", Child(loopSelection, "inMarker", typeof(Image), typeof(BoxCollider)).transform);
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "loopOutMarkerTransform", Child(loopSelection, "outMarker", typeof(Image), typeof(BoxCollider)).transform);
+            // Each loop marker's own (blank) art.
+            GameObject.Find("inMarker").GetComponent<Image>().sprite = new Sprite { name = "loopIn" };
+            GameObject.Find("outMarker").GetComponent<Image>().sprite = new Sprite { name = "loopOut" };
             // The timeline's slider handle, which the playhead moves and the loop buttons read;
             // the timeline's collider, which the hands drag the slider on.
             Wire("loopSelectionBehaviour", typeof(LoopSelectionBehaviour), "sliderHandleTransform", Child(timeline, "sliderTransform", typeof(MeshRenderer)).transform);
@@ -325,14 +328,17 @@ namespace TorlaNor.Player
             // The minimap's touch collider.
             minimap.AddComponent<BoxCollider>();
             minimap.tag = "minimap";
-            // The minimap's zoom buttons set their ranges, its video toggle shows the 360 video.
+            // The minimap's zoom buttons set their ranges, its video toggle shows the 360 video;
+            // the minimap sets their state.
             var ranges = new[] { 3, 6, 12, 21, 30 };
             for (int i = 0; i < zoomButtonBehaviours.Length; ++i)
             {
                 var range = ranges[i];
                 OnClick(zoomButtonBehaviours[i], () => minimap.GetComponent<MinimapZoomBehaviour>().UnityEventSetMaxRange(range));
+                Set(zoomButtonBehaviours[i], "updatedFromView", true);
             }
             OnClick(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
+            Set(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), "updatedFromView", true);
             // The source's collider, which the hands' rays hit, leads back to its behaviour.
             var sourceCollider = Child(source, "sourceCollider", typeof(SphereCollider), typeof(MainSpaceSourceReference));
             sourceCollider.tag = "soundsource";
@@ -344,27 +350,24 @@ namespace TorlaNor.Player
             sourceList.AddComponent<BoxCollider>();
             sourceList.tag = "sourceList";
             // The source list's footer, the list's own surface cursor: for each of visible, solo
-            // and mute a button whose press turns all tracks on (its active event) and one that
-            // turns them off (its inactive event).
+            // and mute a button whose press flips all tracks. The button starts on, as the tracks
+            // are visible, so visible follows its active event, solo and mute its inactive one.
             var footer = Child(sourceList, "footer", typeof(SurfaceCursorBehaviour), typeof(BoxCollider));
             var list = sourceList.GetComponent<SourceListBehaviour>();
             Set(list, "footer", footer.transform);
             Set(list, "surfaceCursorBehaviour", footer.GetComponent<SurfaceCursorBehaviour>());
-            var setAll = new (string, UnityEngine.Events.UnityAction<bool>)[]
+            var setAll = new (string, UnityEngine.Events.UnityAction<bool>, string)[]
             {
-                ("Visible", list.UnityEventSetAllSourcesVisible),
-                ("Solo", list.UnityEventSetAllSourcesSolo),
-                ("Mute", list.UnityEventSetAllSourcesMute),
+                ("Visible", list.UnityEventSetAllSourcesVisible, "onActiveButton"),
+                ("Solo", list.UnityEventSetAllSourcesSolo, "onInactiveButton"),
+                ("Mute", list.UnityEventSetAllSourcesMute, "onInactiveButton"),
             };
-            foreach (var (what, setAllSources) in setAll)
+            foreach (var (what, setAllSources, buttonEvent) in setAll)
             {
-                foreach (var (turn, buttonEvent) in new[] { ("On", "onActiveButton"), ("Off", "onInactiveButton") })
-                {
-                    var button = Child(footer, "all" + what + turn + "Button", typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
-                    var pressed = new Toggle.ToggleEvent();
-                    pressed.AddListener(setAllSources);
-                    Set(button, buttonEvent, pressed);
-                }
+                var button = Child(footer, "all" + what + "Button", typeof(ButtonBehaviour), typeof(BoxCollider)).GetComponent<ButtonBehaviour>();
+                var pressed = new Toggle.ToggleEvent();
+                pressed.AddListener(setAllSources);
+                Set(button, buttonEvent, pressed);
             }
             roomPresets.AddComponent<BoxCollider>();
             roomPresets.tag = "roomPresetList";
@@ -431,10 +434,15 @@ namespace TorlaNor.Player
             return button;
         }
 
-        /// <summary>The component's button in that field, a child of its own, whose click calls the action.</summary>
+        /// <summary>
+        /// The component's button in that field, a child of its own, whose click calls the action;
+        /// the component sets the button's state.
+        /// </summary>
         private static void OwnButton(Component owner, string field, UnityEngine.Events.UnityAction action)
         {
-            Set(owner, field, Button(owner.gameObject, field, action));
+            var button = Button(owner.gameObject, field, action);
+            Set(button, "updatedFromView", true);
+            Set(owner, field, button);
         }
 
         /// <summary>

@@ -21,12 +21,12 @@ namespace TorlaNor
         private readonly List<Dropdown.OptionData> optionData_ = new List<Dropdown.OptionData>();
 
         /// <summary>
-        /// optionData_ is never cleared, so calling this more than once repeats every material name
-        /// in the dropdown.
+        /// optionData_ is cleared first, so calling this again lists every material name once.
         /// </summary>
         public void CreateDropdown()
         {
             dropdown.ClearOptions();
+            optionData_.Clear();
             foreach (Material backgroundMaterial in backgroundMaterials)
             {
                 optionData_.Add(new Dropdown.OptionData { text = backgroundMaterial.name });

@@ -18,7 +18,7 @@ namespace TorlaNor
         private readonly bool updatedFromView_;
         private IInputDevice inputDevice_;
         /// <summary>
-        /// Starts on, so the first events raised report the button as active.
+        /// Starts on, so a button that the view doesn't set turns off at its first click.
         /// </summary>
         private bool isOn_ = true;
 
@@ -139,12 +139,13 @@ namespace TorlaNor
             events_.InvokeOnClickEvent();
 
             // When the view sets the toggle state, the click does not re-raise the state events,
-            // and the state is left as it was.
+            // and the state is left as it was; else the click flips it and reports the new state.
             if (updatedFromView_)
             {
                 return;
             }
 
+            isOn_ = !isOn_;
             events_.InvokeActiveButtonEvent(isOn_);
             events_.InvokeInactiveButtonEvent(!isOn_);
         }

@@ -56,6 +56,7 @@ namespace TorlaNor
         private void InitializeToggles()
         {
             helpOverlayButtonBehaviour.SetToggleState(projectSettings_.ShowVrHelpOverlay);
+            helpOverlay.SetActive(projectSettings_.ShowVrHelpOverlay);
 
             minimapButtonBehaviour.SetToggleState(applicationSettings_.Minimap);
             minimapBehaviour.TrySetActivation(applicationSettings_.Minimap);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace TorlaNor
@@ -10,7 +11,8 @@ namespace TorlaNor
 
         /// <summary>
         /// Returns null while input is still partial (empty, a lone minus or a trailing dot) or
-        /// when it makes no real change. Other text that float.Parse rejects throws.
+        /// when it makes no real change. Other text that float.Parse rejects throws. The dot is the
+        /// decimal point whatever the system's culture.
         /// </summary>
         public float? Validate(string inputText, float currentDecibel)
         {
@@ -29,7 +31,7 @@ namespace TorlaNor
                 return null;
             }
 
-            var parseResult = float.Parse(inputText);
+            var parseResult = float.Parse(inputText, CultureInfo.InvariantCulture);
             // Out-of-range input is pulled to the nearest limit, so typing 30 gives 24.
             parseResult = Mathf.Clamp(parseResult, minDecibel_, maxDecibel_);
 

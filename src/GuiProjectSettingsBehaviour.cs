@@ -118,6 +118,8 @@ namespace TorlaNor
                 case VideoStatus.Error:
                     videoNameText.text = "Error!";
                     videoNameText.textComponent.color = Color.red;
+                    // A picked video that fails leaves a later project's video its saved length.
+                    loadingFromGui_ = false;
                     break;
                 case VideoStatus.NoVideo:
                     videoNameText.text = string.Empty;
@@ -191,9 +193,9 @@ namespace TorlaNor
             projectNameText.text = settings.GetProjectName();
             videoNameText.text = settings.VideoFilename;
             stereoscopyDropdown.value = (int)settings.VideoStereoMode;
-            // This reads stereoscopyDropdown.value, so it must follow the assignment above.
-            SetEquirectangular2dVideoScreen();
             backgroundDropdown.value = settings.Background;
+            // This reads both dropdowns' values, so it must follow the assignments above.
+            SetEquirectangular2dVideoScreen();
             speakerSetupDropdown.value = settings.SpeakerSetup;
             sessionLengthInputField.text = TimecodeFormatter.FormatToHH_MM_SS_FRAMES(lastSessionLen_, videoPlayer_.GetFrameRate());
             videoOffsetInputField.text = TimecodeFormatter.FormatToHH_MM_SS_FRAMES(settings.TimecodeOffset, videoPlayer_.GetFrameRate());

@@ -37,7 +37,7 @@ namespace TorlaNor {
       }
     }
     public void SetCollidersInChildren(bool active) {
-      surfacePositionInteraction_.SetChildColliderActive(false);
+      surfacePositionInteraction_.SetChildColliderActive(active);
     }
     public void UpdatePosition(Vector3 newPosition) {
       surfacePositionInteraction_.StartMoving(newPosition);

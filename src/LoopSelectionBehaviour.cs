@@ -73,10 +73,11 @@ namespace TorlaNor {
     }
 
     /// <summary>
-    /// haveCrossed_ is the value from the last SetLoopSelection, so call that first.
+    /// Crossed markers swap their sprites. haveCrossed_ is the value from the last
+    /// SetLoopSelection, so call that first.
     /// </summary>
     public void SwitchLoopMarkerVisuals() {
-      if (haveCrossed_) {
+      if (!haveCrossed_) {
         loopInImage_.sprite = loopInSprite_;
         loopOutImage_.sprite = loopOutSprite_;
       } else {

@@ -68,8 +68,11 @@ namespace TorlaNor
 
         public void Detach(GameObject gameObject)
         {
-            // Any detach clears the touch, whichever object leaves.
-            touchingObject_ = null;
+            // Only the touched object's leaving clears the touch.
+            if (touchingObject_ == gameObject)
+            {
+                touchingObject_ = null;
+            }
         }
 
         public void Process(Vector3 origin)
@@ -159,8 +162,6 @@ namespace TorlaNor
                     var rootTransform = targetLoopSelection_.transform.parent;
                     var localPosition = rootTransform.InverseTransformPoint(origin);
 
-                    crossingDetector_.Evaluate(localPosition.x);
-
                     // Unlike marker dragging, the position is not clamped here.
                     if (targetLoopSelection_ == loopIn_)
                     {
@@ -170,6 +171,9 @@ namespace TorlaNor
                     {
                         loopSelectionBehaviour_.SetLoopEndLocalPosition(localPosition.x);
                     }
+
+                    // After the handle has moved, so a crossing shows the handles' new order.
+                    crossingDetector_.Evaluate(localPosition.x);
 
                     taskReducer_.TryExecute(() =>
                     {
@@ -209,8 +213,8 @@ namespace TorlaNor
                 loopSelectionController_.SetTimecode(timecode);
             }
 
-            // If the handles ended up reversed, the visuals swap. This is checked on every
-            // release, even when there was no drag.
+            // If the handles ended up reversed, the visuals show them swapped. This is checked on
+            // every release, even when there was no drag.
             if (loopIn_.transform.localPosition.x > loopOut_.transform.localPosition.x)
             {
                 loopSelectionBehaviour_.SwitchLoopMarkerVisuals();

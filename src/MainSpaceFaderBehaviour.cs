@@ -193,8 +193,8 @@ namespace TorlaNor
 
         private void MoveFaderInView()
         {
-            // Skips the update while no VR camera transform is available.
-            if (cameraProviderScriptableObject.VrCamera.transform == null)
+            // Skips the update while no VR camera is available.
+            if (cameraProviderScriptableObject.VrCamera == null)
             {
                 return;
             }

@@ -55,8 +55,11 @@ namespace TorlaNor
 
         public void Detach(GameObject gameObject)
         {
-            // Clears the touch whichever marker leaves.
-            touchingObject_ = null;
+            // Only the touched marker's leaving clears the touch.
+            if (touchingObject_ == gameObject)
+            {
+                touchingObject_ = null;
+            }
         }
 
         public void Process(Vector3 origin)

@@ -134,12 +134,12 @@ namespace TorlaNor
         {
             if (IsActive)
             {
-                // Copies only the y quaternion component from the camera's heading into the
-                // arrow's current rotation.
+                // Copies only the yaw from the camera's heading into the arrow's current rotation.
                 Quaternion lookRotation = Quaternion.LookRotation(cameraProviderScriptableObject.VrCamera.transform.forward, Vector3.up);
 
-                arrowRotation_ = arrow.rotation;
-                arrowRotation_.y = lookRotation.y;
+                var arrowAngles = arrow.rotation.eulerAngles;
+                arrowAngles.y = lookRotation.eulerAngles.y;
+                arrowRotation_ = Quaternion.Euler(arrowAngles);
                 arrow.rotation = arrowRotation_;
             }
         }

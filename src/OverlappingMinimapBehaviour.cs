@@ -38,9 +38,9 @@ namespace TorlaNor
             if (isFree_)
                 return;
 
-            // The check uses a slightly shrunk diameter. For a radius of 0.1 that is 0.2 minus
-            // 0.02, which gives 0.18.
-            var range = collider_.radius * 2 - collider_.radius * 0.2f;
+            // The check uses a slightly shrunk radius. For a radius of 0.1 that is 0.1 minus
+            // 0.01, which gives 0.09.
+            var range = collider_.radius - collider_.radius * 0.1f;
             hitColliders_ = Physics.OverlapSphere(collider_.bounds.center, range, checkForLayer);
             if (hitColliders_.Length != 0)
                 return;

@@ -80,8 +80,8 @@ namespace TorlaNor
             while (curTime < 0.3f)
             {
                 // This faces away from the camera: the look direction is the surface position
-                // minus the camera position, offset by the surface position.
-                surface.rotation = Quaternion.LookRotation(2 * surface.position - cameraProviderScriptableObject.VrCamera.transform.position);
+                // minus the camera position.
+                surface.rotation = Quaternion.LookRotation(surface.position - cameraProviderScriptableObject.VrCamera.transform.position);
                 curTime += Time.smoothDeltaTime;
                 yield return null;
             }

@@ -43,14 +43,15 @@ namespace TorlaNor
 		private IEnumerator ScaleLayerOverTime(float timeScale, Vector3 scaleStart, Vector3 scaleEnd)
 		{
 			var currentTime = 0f;
-			// A time scale of 8 makes the scale grow from 0.8 to 1 in about 0.125 s. The final
-			// step may stop just short of 1.
+			// A time scale of 8 makes the scale grow from 0.8 to 1 in about 0.125 s. The end
+			// scale is set after the last step, which may stop just short of it.
 			while (currentTime <= 1f)
 			{
 				transform.localScale = Vector3.Slerp(scaleStart, scaleEnd, currentTime);
 				currentTime += Time.deltaTime * timeScale;
 				yield return null;
 			}
+			transform.localScale = scaleEnd;
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace TorlaNor
 {
 
     /// <summary>
-    /// Sizes the canvas from the screen resolution instead of the canvas size, and also runs in the
+    /// Sizes the canvas from the window's size instead of the canvas size, and also runs in the
     /// editor.
     /// </summary>
     [RequireComponent(typeof(Canvas)), ExecuteInEditMode]
@@ -60,11 +60,10 @@ namespace TorlaNor
         
         private void SetScaleWithScreenSize()
         {
-            var resolution = Screen.currentResolution;
             // Blends in log2 space. Example: 2560x960 against 1280x960 at 0.5 gives logs 1 and 0,
             // averaged to 0.5, so the scale is about 1.41.
-            var logWidth = Mathf.Log(resolution.width / referenceResolution.x, K_LOG_BASE);
-            var logHeight = Mathf.Log(resolution.height / referenceResolution.y, K_LOG_BASE);
+            var logWidth = Mathf.Log(Screen.width / referenceResolution.x, K_LOG_BASE);
+            var logHeight = Mathf.Log(Screen.height / referenceResolution.y, K_LOG_BASE);
             var logWeightedAverage = Mathf.Lerp(logWidth, logHeight, matchWidthOrHeight);
             var scaleFactor = Mathf.Pow(K_LOG_BASE, logWeightedAverage);
 

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace TorlaNor
@@ -15,24 +16,34 @@ namespace TorlaNor
 
         private event Action OnSliderChanged = () => { };
         private bool isBlockingEventHandler_;
+        private UnityAction<float> onSliderValueChanged_;
+        private Action forwardSliderValue_;
 
         private void OnEnable()
         {
             RegisterUnityEvents();
-            // This lambda is added on every OnEnable and never removed. Each enable after the
-            // first adds another forward, and another onValueChanged listener as well.
-            OnSliderChanged += () => onValueChange.Invoke(slider.value);
+            // This forward and the onValueChanged listener are removed again in OnDisable, so a
+            // change is forwarded once, and not while disabled.
+            forwardSliderValue_ = () => onValueChange.Invoke(slider.value);
+            OnSliderChanged += forwardSliderValue_;
+        }
+
+        private void OnDisable()
+        {
+            slider.onValueChanged.RemoveListener(onSliderValueChanged_);
+            OnSliderChanged -= forwardSliderValue_;
         }
 
         private void RegisterUnityEvents()
         {
-            slider.onValueChanged.AddListener(value =>
+            onSliderValueChanged_ = value =>
             {
                 if ( OnSliderChanged != null && !isBlockingEventHandler_)
                 {
                     OnSliderChanged.Invoke();
                 }
-            });
+            };
+            slider.onValueChanged.AddListener(onSliderValueChanged_);
         }
 
         public void SetSliderValue(float value)

@@ -150,8 +150,8 @@ public class SmoothMouseLook : MonoBehaviour
     /// </summary>
     public void ResetOrientation()
     {
-        // Resets to identity, not to the rotation saved in Start.
-        transform.localRotation = Quaternion.identity;
+        // Resets to the rotation saved in Start, the base of all mouse rotation.
+        transform.localRotation = originalRotation_;
         rotationX_ = 0;
         rotationY_ = 0;
         rotAverageX_ = 0;

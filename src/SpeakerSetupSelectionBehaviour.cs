@@ -16,8 +16,8 @@ namespace TorlaNor
         private GameObject[] speakerSetupPrefabs;
 
         /// <summary>
-        /// Options are kept in a field and never cleared, so every call of CreateDropdown appends
-        /// the prefab names again.
+        /// Options are kept in a field, which CreateDropdown clears before it lists the prefab
+        /// names.
         /// </summary>
         private readonly List<Dropdown.OptionData> optionData_ = new List<Dropdown.OptionData>();
 
@@ -29,6 +29,7 @@ namespace TorlaNor
         public void CreateDropdown()
         {
             dropdown.ClearOptions();
+            optionData_.Clear();
 
             foreach (GameObject speaker in speakerSetupPrefabs)
             {

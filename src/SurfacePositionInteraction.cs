@@ -24,9 +24,9 @@ namespace TorlaNor
             if (!isMoving_) return;
             
             SetNewPosition(speed, movingObject);
-            // Looks along the vector from the origin to a point as far again past the object, so
-            // the panel faces away from the origin.
-            movingObject.rotation = Quaternion.LookRotation(2 * movingObject.position - origin.position);
+            // Looks along the vector from the origin to the object, so the panel faces away from
+            // the origin.
+            movingObject.rotation = Quaternion.LookRotation(movingObject.position - origin.position);
         }
 
         public void SetPositionLookFront(float speed, Transform movingObject, RotationBehaviour rotationBehaviour)

@@ -83,10 +83,9 @@ namespace TorlaNor
                     positions_[1] = _pointB.position - transform.right * trackName_.text.Length / 250.0f;                  // ending of the bold line
                     positions_[2] = _pointB.position + transform.right * trackName_.text.Length / 250.0f;                  // ending of the clipped bold line
                     lineRenderer_.SetPositions(positions_);
+                    // Only with both points, as it reads point A.
+                    SetLookTransform();
                 }
-                // Runs even when either point is missing, and then reads point A, which throws if
-                // it is null.
-                SetLookTransform();
             }
             else
             {

@@ -26,13 +26,13 @@ namespace TorlaNor
             }
 
             // Example: 3725.5 seconds gives 01:02:05:50, where the last field is hundredths of a
-            // second rather than frames.
-            int hours = (int)(_timecodeInSeconds / 3600);
-            int minutes = (int)(_timecodeInSeconds % 3600 / 60);
-            int seconds = (int)(_timecodeInSeconds % 3600 % 60);
-            // Rounding can give 100 when the fraction is 0.995 or more, so the last field may show
-            // three digits.
-            int frames = Mathf.RoundToInt(_timecodeInSeconds % 1 * 100);
+            // second rather than frames. The time is rounded to hundredths first, so a fraction of
+            // 0.995 or more carries into the seconds.
+            float rounded = Mathf.Round(_timecodeInSeconds * 100) / 100;
+            int hours = (int)(rounded / 3600);
+            int minutes = (int)(rounded % 3600 / 60);
+            int seconds = (int)(rounded % 3600 % 60);
+            int frames = Mathf.RoundToInt(rounded % 1 * 100);
             string lastValue = string.Format("{0:00}:{1:00}:{2:00}:{3:00}", hours, minutes, seconds, frames);
             lastHH_MM_SS_FF = lastValue;
             lastInputHH_MM_SS_FF = _timecodeInSeconds;

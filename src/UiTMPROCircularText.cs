@@ -144,6 +144,7 @@ public class UiTMPROCircularText : MonoBehaviour
     {
         float distanceSum = 0f;
         Vector3 lastFaceCenter = Vector3.zero;
+        bool hasLastFaceCenter = false;
         for (int i = 0; i < m_TextComponent.textInfo.characterCount; i++)
         {
             if (!_textInfo.characterInfo[i].isVisible)
@@ -153,10 +154,10 @@ public class UiTMPROCircularText : MonoBehaviour
             int meshIndex = _textInfo.characterInfo[i].materialReferenceIndex;
             Vector3[] sourceVertices = _textInfo.meshInfo[meshIndex].vertices;
             Vector3 faceCenter = GetFaceCenter(sourceVertices, i, _textInfo);
-            if (i > 0)
+            if (hasLastFaceCenter)
             {
-                // The first character starts at distance 0; later ones add the gap to the previous
-                // visible centre.
+                // The first visible character starts at distance 0; later ones add the gap to the
+                // previous visible centre.
                 currentCharDistance = Vector3.Magnitude(faceCenter - lastFaceCenter);
             }
             // Kerning weight scales the spacing, e.g. 2 doubles the arc gap between letters.
@@ -164,6 +165,7 @@ public class UiTMPROCircularText : MonoBehaviour
             _faceCenterDistances[i] = distanceSum;
             _faceCenterPositions[i] = faceCenter;
             lastFaceCenter = faceCenter;
+            hasLastFaceCenter = true;
         }
         return distanceSum;
     }

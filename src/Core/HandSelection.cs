@@ -32,7 +32,7 @@ namespace TorlaNor.Core
 
         /// <summary>
         /// Claims the hand for this channel: the hand is pointed at this selection, then the
-        /// channel it held before is told to release it.
+        /// channel it held before, if another, is told to release it.
         /// </summary>
         public override void Select(IHand hand)
         {
@@ -43,7 +43,7 @@ namespace TorlaNor.Core
                 // Read before Hand.Select overwrites the hand's Selection.
                 var parentSelection = (IHandSelection)hand.Selection;
                 ((Hand)hand).Select(this);
-                if (parentSelection != null)
+                if (parentSelection != null && parentSelection != this)
                 {
                     parentSelection.Channel.DeselectHand(hand.InteractionHand);
                 }

@@ -10,12 +10,18 @@ namespace TorlaNor.Core
     public class PositionPresenter : IDisposable
     {
         private readonly ISpatialPosition spatialPosition_;
+        private readonly IPositionBehaviour behaviour_;
         private readonly Action onPositionChange_;
         private readonly Action onTouchChanged_;
+        private readonly Action<SphericalCoordinates> onSphericalChange_;
+        private readonly Action<Vector3> onCartesianChange_;
+        private readonly Action onTouch_;
+        private readonly Action onRelease_;
 
         public PositionPresenter(IVirtualChannel channel, IPositionBehaviour behaviour, bool withFeedbackGuard)
         {
             spatialPosition_ = channel.Position;
+            behaviour_ = behaviour;
 
             onPositionChange_ = (() => { behaviour.Spherical = spatialPosition_.Spherical; });
 
@@ -36,6 +42,8 @@ namespace TorlaNor.Core
                 onCartesianChange = feedbackGuard.Add(onCartesianChange);
             }
 
+            onSphericalChange_ = onSphericalChange;
+            onCartesianChange_ = onCartesianChange;
             behaviour.SphericalChanged += onSphericalChange;
             behaviour.CartesianChanged += onCartesianChange;
             spatialPosition_.ValueChange += onPositionChange_;
@@ -46,16 +54,22 @@ namespace TorlaNor.Core
             onPositionChange_();
             onTouchChanged_();
 
-            // These lambdas are never unsubscribed, so touch and release still reach the position
-            // after Dispose.
-            behaviour.TouchPosition += () => { spatialPosition_.Touch(); };
-            behaviour.ReleasePosition += () => { spatialPosition_.Release(); };
+            // Kept, so that Dispose unsubscribes them and touch and release stop reaching the
+            // position.
+            onTouch_ = () => { spatialPosition_.Touch(); };
+            onRelease_ = () => { spatialPosition_.Release(); };
+            behaviour.TouchPosition += onTouch_;
+            behaviour.ReleasePosition += onRelease_;
         }
 
         public void Dispose()
         {
             spatialPosition_.ValueChange -= onPositionChange_;
             spatialPosition_.TouchChanged -= onTouchChanged_;
+            behaviour_.SphericalChanged -= onSphericalChange_;
+            behaviour_.CartesianChanged -= onCartesianChange_;
+            behaviour_.TouchPosition -= onTouch_;
+            behaviour_.ReleasePosition -= onRelease_;
         }
     }
 }

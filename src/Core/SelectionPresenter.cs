@@ -3,17 +3,22 @@ using System;
 namespace TorlaNor.Core
 {
     /// <summary>
-    /// Syncs hand selection. Only the channel-to-behaviour subscription is undone in Dispose.
+    /// Syncs hand selection. Dispose undoes every subscription.
     /// </summary>
     public class SelectionPresenter : IDisposable
     {
         private readonly IHandSelection sourceSelection_;
         private readonly Action OnChangeFromSelection_;
         private readonly Action OnChangeFromDeselection_;
+        private readonly IVirtualChannel channel_;
+        private readonly ISelectionBehaviour behaviour_;
+        private readonly Action<IHand> onSelectFromBehaviour_;
 
         public SelectionPresenter(IVirtualChannel channel, ISelectionBehaviour behaviour)
         {
             sourceSelection_ = channel.Selection;
+            channel_ = channel;
+            behaviour_ = behaviour;
 
             var feedbackGuard = new FeedbackGuard();
 
@@ -23,13 +28,16 @@ namespace TorlaNor.Core
 
             // Guarded with the same guard, so a selection made in the view does not echo back to
             // it.
-            behaviour.SelectionChanged += feedbackGuard.Add<IHand>(sourceSelection_.Select);
+            onSelectFromBehaviour_ = feedbackGuard.Add<IHand>(sourceSelection_.Select);
+            behaviour.SelectionChanged += onSelectFromBehaviour_;
             channel.SelectionChanged += behaviour.DeselectHand;
         }
 
         public void Dispose()
         {
             sourceSelection_.SelectionChanged -= OnChangeFromSelection_;
+            behaviour_.SelectionChanged -= onSelectFromBehaviour_;
+            channel_.SelectionChanged -= behaviour_.DeselectHand;
         }
     }
 }

@@ -22,8 +22,8 @@ namespace TorlaNor.Core
             {
                 if (this.value != null && this.value.Equals(value)) return;
                 ValueChangedFrom(this.value);
-                ValueChanged(value);
                 this.value = value;
+                ValueChanged(value);
             }
         }
         

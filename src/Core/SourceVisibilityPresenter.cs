@@ -9,11 +9,14 @@ namespace TorlaNor.Core
     public class SourceVisibilityPresenter : System.IDisposable
     {
         private readonly IVirtualChannel channel_;
+        private readonly IVisibilityToggleBehaviour visibilityToggleBehaviour_;
         private readonly System.Action onChangeFromSource_;
+        private readonly System.Action onChangeFromToggle_;
 
         public SourceVisibilityPresenter(IVirtualChannel channel, IVisibilityToggleBehaviour visibilityToggleBehaviour)
         {
             channel_ = channel;
+            visibilityToggleBehaviour_ = visibilityToggleBehaviour;
             
             // One guard wraps both directions, so the echo from setting the toggle does not write
             // back to the channel.
@@ -28,15 +31,16 @@ namespace TorlaNor.Core
             // Called once so the toggle shows the current state before any change event arrives.
             onChangeFromSource_();
 
-            visibilityToggleBehaviour.VisibilityChanged += guard.Add(() => {
+            onChangeFromToggle_ = guard.Add(() => {
                 channel_.IsVisible = visibilityToggleBehaviour.IsVisible;
             });
+            visibilityToggleBehaviour.VisibilityChanged += onChangeFromToggle_;
         }
 
         public void Dispose()
         {
-            // Only the channel handler is removed; the toggle subscription stays on the behaviour.
             channel_.VisibilityChanged -= onChangeFromSource_;
+            visibilityToggleBehaviour_.VisibilityChanged -= onChangeFromToggle_;
         }
     }
 }

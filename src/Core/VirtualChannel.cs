@@ -24,6 +24,7 @@ namespace TorlaNor.Core
         public event Action VisibilityChanged = () => { };
         public event Action<InteractionHand> SelectionChanged = (hand) => { };
         private readonly IForeignSourceVisibilityController foreignSourceVisibilityController_;
+        private readonly OnForeignSourceVisibilityUpdated onForeignSourceVisibilityChanged_;
         private readonly IVirtualAutomationMode automationMode_;
         private bool isVisible_ = true;
         private bool isVisibilityMutable_;
@@ -55,12 +56,12 @@ namespace TorlaNor.Core
 
         public bool IsVisibilityMutable
         {
-            get { return Position.IsPositionedFromSpatializer || foreignSourceVisibilityController_.Visible; }
+            get { return Position.IsPositionedFromSpatializer || (foreignSourceVisibilityController_ != null && foreignSourceVisibilityController_.Visible); }
         }
 
         public bool IsVisibleFromUser
         {
-            get { return IsVisible && (Position.IsPositionedFromSpatializer || foreignSourceVisibilityController_.Visible); }
+            get { return IsVisible && (Position.IsPositionedFromSpatializer || (foreignSourceVisibilityController_ != null && foreignSourceVisibilityController_.Visible)); }
         }
 
         public IHandSelection Selection { get; private set; }
@@ -86,8 +87,9 @@ namespace TorlaNor.Core
 
             Position.SpatializerChanged += () => VisibilityChanged();
 
+            onForeignSourceVisibilityChanged_ = () => { VisibilityChanged(); };
             if (foreignSourceVisibilityController_ != null)
-                foreignSourceVisibilityController_.ForeignSourceVisibilityChanged += () => { VisibilityChanged(); };
+                foreignSourceVisibilityController_.ForeignSourceVisibilityChanged += onForeignSourceVisibilityChanged_;
 
             selectionFactory = selectionFactory ?? new HandSelectionFactory();
             Selection = selectionFactory.Create(this);
@@ -112,6 +114,9 @@ namespace TorlaNor.Core
             DirectGain.Dispose();
             ReflectionGain.Dispose();
             ReverbGain.Dispose();
+
+            if (foreignSourceVisibilityController_ != null)
+                foreignSourceVisibilityController_.ForeignSourceVisibilityChanged -= onForeignSourceVisibilityChanged_;
         }
     }
 }

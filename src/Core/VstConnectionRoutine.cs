@@ -10,6 +10,7 @@ namespace TorlaNor.Core
     public class VstConnectionRoutine
     {
         private bool routineIsRunning_;
+        private IEnumerator routine_;
         private const float CONNECTION_UPDATE_TIME_IN_SECONDS = 1.5f;
         private readonly ISpatConAdapterInterface spatConAdapterInterface_;
         private readonly ICoroutineStarter monoBehaviour_;
@@ -29,13 +30,15 @@ namespace TorlaNor.Core
             // The flag is set before the coroutine starts so that its first loop check passes.
             // Calling this twice starts a second loop.
             routineIsRunning_ = true;
-            monoBehaviour_.StartCoroutine(VstConnectionCoroutine());
+            routine_ = VstConnectionCoroutine();
+            monoBehaviour_.StartCoroutine(routine_);
         }
 
         public void EndRoutine()
         {
-            // The loop stops only at its next check, which may be up to 1.5 seconds later.
+            // The loop is stopped at once, so a start right after runs only the new one.
             routineIsRunning_ = false;
+            monoBehaviour_.StopCoroutine(routine_);
         }
 
         private IEnumerator VstConnectionCoroutine()

@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering types: Renderer, MeshRenderer, SpriteRenderer, LineRenderer,
 // Material, Shader, Texture, Sprite, Font, Camera, Canvas, RectTransformUtility, TextMesh, Screen,
-// Resolution, Cursor, ScaleMode, AnimationClip and AnimationCurve. Plain objects that store what
-// they are given and draw nothing. Own code, written from the project's callers.
+// Cursor, ScaleMode, AnimationClip and AnimationCurve. Plain objects that store what they are given
+// and draw nothing. Own code, written from the project's callers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -360,19 +360,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution
-    {
-        public int width { get; set; }
-
-        public int height { get; set; }
-
-        public override string ToString()
-        {
-            return width + " x " + height;
-        }
-    }
-
-    /// <summary>The window and the display; SetResolution stores what it is given.</summary>
+    /// <summary>The window; SetResolution stores what it is given.</summary>
     public static class Screen
     {
         /// <summary>The window's width in pixels.</summary>
@@ -383,18 +371,11 @@ namespace UnityEngine
 
         public static bool fullScreen { get; set; } = true;
 
-        /// <summary>The display's resolution; it follows SetResolution only in full screen.</summary>
-        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
-
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
             fullScreen = fullscreen;
-            if (fullscreen)
-            {
-                currentResolution = new Resolution { width = width, height = height };
-            }
         }
     }
 

@@ -230,6 +230,20 @@ namespace TorlaNor.Tests
                 "/track/1/reflectiongain 0.7", "/track/1/reverbgain 1"
             }, Sent());
 
+            // A dotted entry means the same on a system that writes decimals with a comma.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Type(reflection, "-6.5");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            scene_.Frames(2);
+            Assert.Equal(new[] { "/track/1/reflectiongain 0.746" }, Sent());
+
             // An empty entry is refused and the field shows its gain again.
             Type(reverb, "");
             scene_.Frames(2);
@@ -285,7 +299,8 @@ namespace TorlaNor.Tests
             Press("MeteringBridgeView", bass, "muteButton");
             Assert.Equal(new[] { "/track/2/solo 1", "/track/2/solo 0", "/track/2/mute 1" }, Sent());
 
-            // So do the VR source list's, and its footer's buttons set all tracks on and off.
+            // So do the VR source list's, and each of its footer's buttons sets all tracks on and off
+            // again.
             var keys = View<SourceListItemBehaviour>("Keys");
             Press("SourceListView", keys, "soloToggle");
             Press("SourceListView", keys, "muteToggle");
@@ -293,15 +308,15 @@ namespace TorlaNor.Tests
             var footer = scene_.Find("footer").GetComponent<SurfaceCursorBehaviour>();
             foreach (var all in new[] { "Solo", "Mute" })
             {
-                Press("SourceListView", footer, "all" + all + "OnButton");
-                Press("SourceListView", footer, "all" + all + "OffButton");
+                Press("SourceListView", footer, "all" + all + "Button");
+                Press("SourceListView", footer, "all" + all + "Button");
                 Assert.Equal(new[] { 1, 0 }.SelectMany(state => new[] { 1, 2, 3 }.Select(n => "/track/" + n + "/" + all.ToLowerInvariant() + " " + state)), Sent());
             }
-            Press("SourceListView", footer, "allVisibleOffButton");
+            Press("SourceListView", footer, "allVisibleButton");
             scene_.Frames(1);
             Assert.All(Names, name => Assert.False(View<MainSpaceSourceBehaviour>(name).IsVisible));
             Assert.All(Names, name => Assert.False(View<GuiSourceListItemBehaviour>(name).IsVisible));
-            Press("SourceListView", footer, "allVisibleOnButton");
+            Press("SourceListView", footer, "allVisibleButton");
             scene_.Frames(1);
             Assert.All(Names, name => Assert.True(View<MainSpaceSourceBehaviour>(name).IsVisible));
 

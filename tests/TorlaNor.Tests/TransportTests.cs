@@ -168,6 +168,15 @@ namespace TorlaNor.Tests
             Assert.Equal("/loop/start/time 50 /time 50", Show(dragged.Skip(dragged.Count - 2)));
             Assert.Equal(0.4f, loopIn.transform.localPosition.x, 4);
 
+            // Dragged past the out handle (well after the last press), the handles show each
+            // other's art at once, and keep it on release.
+            var inArt = loopIn.GetComponent<Image>().sprite;
+            var outArt = loopOut.GetComponent<Image>().sprite;
+            scene_.Frames(30);
+            Drag(loopIn, loop.transform.TransformPoint(new Vector3(0.7f, 0f, 0f)), () => Assert.Same(outArt, loopIn.GetComponent<Image>().sprite));
+            Assert.Same(outArt, loopIn.GetComponent<Image>().sprite);
+            Assert.Same(inArt, loopOut.GetComponent<Image>().sprite);
+
             DoublePress(loopIn);
             Assert.Contains("/loop/start/time 0 /loop/end/time 0", Show(Sent()));
             Assert.False(loopIn.activeSelf);
@@ -209,8 +218,11 @@ namespace TorlaNor.Tests
             MainScene.Trigger("OnTriggerExit", hand, dashboard);
         }
 
-        /// <summary>The left hand touches the target, holds the trigger, moves to the point and lets go.</summary>
-        private void Drag(GameObject target, Vector3 to)
+        /// <summary>
+        /// The left hand touches the target, holds the trigger, moves to the point (where the check
+        /// runs) and lets go.
+        /// </summary>
+        private void Drag(GameObject target, Vector3 to, Action held = null)
         {
             LeftHand.transform.position = target.transform.position;
             PlayerLoop.Call(LeftHand, "OnTriggerStay", target.GetComponent<Collider>());
@@ -218,6 +230,7 @@ namespace TorlaNor.Tests
             scene_.Frames(1);
             LeftHand.transform.position = to;
             scene_.Frames(3);
+            held?.Invoke();
             OVRInput.Release(OVRInput.Button.PrimaryIndexTrigger, OVRInput.Controller.LTouch);
             scene_.Frames(1);
         }

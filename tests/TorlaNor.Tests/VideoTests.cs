@@ -58,6 +58,21 @@ namespace TorlaNor.Tests
                 Assert.True(Active("startRoom"));
                 Assert.False(Active("video360") || Active("video2D"));
                 Assert.Equal("", GameObject.Find("videoNameText").GetComponent<InputField>().text);
+
+                // A picked video that fails to load leaves the project opened next its saved length.
+                var broken = Path.Combine(scene.DataPath, "broken.mp4");
+                File.WriteAllBytes(broken, new byte[0]);
+                commands.Run("path " + broken);
+                commands.Run("send GuiSettings UnityEventLoadVideo");
+                scene.Frames(2);
+                Assert.Equal("Error!", GameObject.Find("videoNameText").GetComponent<InputField>().text);
+                var project = Path.Combine(scene.DataPath, "film.spatcon");
+                File.WriteAllText(project, JsonUtility.ToJson(new ProjectSettings.SerializableSettings { videoPath = video, sessionLength = 100f }));
+                commands.Run("path " + project);
+                commands.Run("send GuiSettings UnityEventLoadProject");
+                scene.Frames(2);
+                Assert.Equal(video, mediaPlayer.VideoPath);
+                Assert.Equal("00:01:40:00", GameObject.Find("sessionLengthInputField").GetComponent<InputField>().text);
                 Assert.True(scene.Errors.ToString() == "", scene.Errors.ToString());
             }
         }

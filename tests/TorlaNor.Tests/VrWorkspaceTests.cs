@@ -203,12 +203,15 @@ namespace TorlaNor.Tests
             Click(Button.PrimaryIndexTrigger, Controller.LTouch);
             Assert.True(minimap.activeSelf);
 
-            // The right hand grabs the dashboard; the left hand can't take it meanwhile.
+            // The right hand grabs the dashboard, which faces away from the head; the left hand
+            // can't take it meanwhile.
+            var head = scene_.Find("OvrCamera").transform;
+            head.position = new Vector3(0f, 1.5f, 0f);
             PlayerLoop.Call(left.GetComponent<DeviceHandleBehaviour>(), "OnTriggerEnter", dashboard);
             OVRInput.Press(Button.PrimaryHandTrigger, Controller.RTouch);
             scene_.Frames(60);
             Near(new Vector3(0.5f, 1f, 1.01f), dashboardPosition.position);
-            Assert.Equal(Quaternion.LookRotation(2f * dashboardPosition.position - scene_.Find("OvrCamera").transform.position), dashboardPosition.rotation);
+            Assert.Equal(Quaternion.LookRotation(dashboardPosition.position - head.position), dashboardPosition.rotation);
             OVRInput.Press(Button.PrimaryHandTrigger, Controller.LTouch);
             scene_.Frames(60);
             Near(new Vector3(0.5f, 1f, 1.01f), dashboardPosition.position);

@@ -337,8 +337,9 @@ namespace TorlaNor.Player
                 OnClick(zoomButtonBehaviours[i], () => minimap.GetComponent<MinimapZoomBehaviour>().UnityEventSetMaxRange(range));
                 Set(zoomButtonBehaviours[i], "updatedFromView", true);
             }
-            OnClick(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
-            Set(GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>(), "updatedFromView", true);
+            var videoToggle = GameObject.Find("videoToggleBehaviour").GetComponent<ButtonBehaviour>();
+            OnClick(videoToggle, minimap.GetComponent<MinimapVideoBehaviour>().UnityEventToggleSphereVideo);
+            Set(videoToggle, "updatedFromView", true);
             // The source's collider, which the hands' rays hit, leads back to its behaviour.
             var sourceCollider = Child(source, "sourceCollider", typeof(SphereCollider), typeof(MainSpaceSourceReference));
             sourceCollider.tag = "soundsource";

@@ -369,13 +369,10 @@ namespace UnityEngine
         /// <summary>The window's height in pixels.</summary>
         public static int height { get; set; } = 1080;
 
-        public static bool fullScreen { get; set; } = true;
-
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
     }
 

@@ -14,7 +14,7 @@ namespace TorlaNor.LicenseManagement
         {
         }
 
-        public ILicensor createLicensor()
+        public ILicensor CreateLicensor()
         {
             return new Licensor(this);
         }

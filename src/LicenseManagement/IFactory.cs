@@ -5,10 +5,7 @@ namespace TorlaNor.LicenseManagement
     /// </summary>
     public interface IFactory
     {
-        /// <summary>
-        /// Lower-case name; callers must use it exactly as written.
-        /// </summary>
-        ILicensor createLicensor();
+        ILicensor CreateLicensor();
 
         ISceneManager CreateSceneManager();
 

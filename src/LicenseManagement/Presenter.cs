@@ -30,7 +30,7 @@ namespace TorlaNor.LicenseManagement
             dialogBehaviour_ = dialogBehaviour;
             sceneManager_ = factory.CreateSceneManager();
             screenManager_ = factory.CreateScreenManager();
-            licensor_ = factory.createLicensor();
+            licensor_ = factory.CreateLicensor();
         }
 
         public bool CheckLicenseKeyFormat(string keyString)

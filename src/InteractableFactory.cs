@@ -53,7 +53,7 @@ namespace TorlaNor
         public IInteractable CreateMiniMapSourcePosition(IMinimapRange minimapRange, IMinimapBehaviour minimapBehaviour)
         {
             // Each minimap source node gets its own overlap test instance.
-            return new MinimapSourcePositionNode(minimapRange, minimapBehaviour, new MinimapSourceOverlapOverlapSphere());
+            return new MinimapSourcePositionNode(minimapRange, minimapBehaviour, new MinimapSourceOverlapSphere());
         }
 
         public IInteractable CreateWelcome(IPositionCalibrator calibrator, ICalibrationInstruction calibrationInstruction, IEventList onCancel, IInteractionTree interactionTree)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace TorlaNor
 {
-    public class MinimapSourceOverlapOverlapSphere : IMinimapSourceOverlapSphere
+    public class MinimapSourceOverlapSphere : IMinimapSourceOverlapSphere
     {
         /// <summary>
         /// The sphere center sits 2 cm ahead along forward and its radius is 5 mm, so only sources

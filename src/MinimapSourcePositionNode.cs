@@ -58,7 +58,7 @@ namespace TorlaNor
                     return;
                 }
 
-                ShowHighLight(sourceBehaviour_);
+                ShowHighlight(sourceBehaviour_);
                 inputDevicePhysics.StartHapticFeedback();
                 currentState_ = State.Selected;
             };
@@ -168,7 +168,7 @@ namespace TorlaNor
         /// VisitorCount is a shared reference count across both hands. The highlight appears on the
         /// first visitor only, for example when the count goes from 0 to 1.
         /// </summary>
-        private static void ShowHighLight(IMinimapSourceBehaviour sourceBehaviour)
+        private static void ShowHighlight(IMinimapSourceBehaviour sourceBehaviour)
         {
             sourceBehaviour.VisitorCount++;
             if (sourceBehaviour.VisitorCount == 1)

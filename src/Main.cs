@@ -230,9 +230,9 @@ namespace TorlaNor
 
         private IExclusiveResource<IPositionController> vrSourceListExclusiveResource_;
 
-        private IExclusiveResource<IPositionController> dashBoardExclusiveResource_;
+        private IExclusiveResource<IPositionController> dashboardExclusiveResource_;
 
-        private IExclusiveResource<IPositionController> miniMapExclusiveResource_;
+        private IExclusiveResource<IPositionController> minimapExclusiveResource_;
 
         /// <summary>
         /// Order matters throughout. Later constructors receive objects built earlier, so a field
@@ -350,11 +350,11 @@ namespace TorlaNor
             // instances, so only one hand holds a given surface's position controller at a time.
             var exclusiveResourceFactory = new ExclusiveResourceFactory();
 
-            dashBoardExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(dashboardConsolePositionBehaviour);
+            dashboardExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(dashboardConsolePositionBehaviour);
             vrMeterBridgeExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(vrMeterBridgeConsolePositionBehaviour);
             vrSourceListExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(vrSourceListConsolePositionBehaviour);
             roomPresetListExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(roomPresetListPositionBehaviour);
-            miniMapExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(minimapPositionBehaviour);
+            minimapExclusiveResource_ = exclusiveResourceFactory.Create<IPositionController>(minimapPositionBehaviour);
 
             // A single event list is shared by both trees, so events raised through one hand are
             // visible to the other.
@@ -372,14 +372,14 @@ namespace TorlaNor
                 minimapZoomBehaviour.MinimapZoomController,
                 positionCalibrator_,
                 transportController_,
-                dashBoardExclusiveResource_,
+                dashboardExclusiveResource_,
                 vrSourceListExclusiveResource_,
                 sourceListBehaviour_.SharedRes,
                 vrMeterBridgeExclusiveResource_,
                 meteringBridgeBehaviour_.SharedRes,
                 roomPresetListExclusiveResource_,
                 roomPresetListBehaviour_.SharedRes,
-                miniMapExclusiveResource_,
+                minimapExclusiveResource_,
                 minimapBehaviour_,
                 calibrationInstruction_,
                 timelineBehaviour,
@@ -399,14 +399,14 @@ namespace TorlaNor
                 minimapZoomBehaviour.MinimapZoomController,
                 positionCalibrator_,
                 transportController_,
-                dashBoardExclusiveResource_,
+                dashboardExclusiveResource_,
                 vrSourceListExclusiveResource_,
                 sourceListBehaviour_.SharedRes,
                 vrMeterBridgeExclusiveResource_,
                 meteringBridgeBehaviour_.SharedRes,
                 roomPresetListExclusiveResource_,
                 roomPresetListBehaviour_.SharedRes,
-                miniMapExclusiveResource_,
+                minimapExclusiveResource_,
                 minimapBehaviour_,
                 calibrationInstruction_,
                 timelineBehaviour,

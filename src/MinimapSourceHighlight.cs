@@ -12,7 +12,7 @@ namespace TorlaNor
         private GameObject trackNameText;
     
         private LineRenderer lineRenderer_;
-        private Vector3 mainspaceSourcePosition_;
+        private Vector3 mainSpaceSourcePosition_;
 
         /// <summary>
         /// Starts hidden, so a highlight shows only after ShowHighlight.
@@ -26,7 +26,7 @@ namespace TorlaNor
 
         public void SetMainSpaceLinePos(Vector3 newPosition)
         {
-            mainspaceSourcePosition_ = newPosition;
+            mainSpaceSourcePosition_ = newPosition;
         }
 
         public void ShowHighlight()
@@ -42,7 +42,7 @@ namespace TorlaNor
         public void UpdateHighlightPosition()
         {
             lineRenderer_.SetPosition(0, transform.position);
-            lineRenderer_.SetPosition(1, mainspaceSourcePosition_);
+            lineRenderer_.SetPosition(1, mainSpaceSourcePosition_);
         } 
 
         public void HideHighlight()

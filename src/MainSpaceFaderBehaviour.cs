@@ -122,11 +122,11 @@ namespace TorlaNor
 
         private void ReverseOffset()
         {
-            var lTransform = offsetTransform.localPosition;
+            var lPosition = offsetTransform.localPosition;
             var lRotation = offsetTransform.localRotation.eulerAngles;
-            lTransform.x = -lTransform.x;
+            lPosition.x = -lPosition.x;
             lRotation.y = -lRotation.y;
-            offsetTransform.localPosition = lTransform;
+            offsetTransform.localPosition = lPosition;
             offsetTransform.localRotation = Quaternion.Euler(lRotation.x, lRotation.y, lRotation.z);
         }
 

@@ -129,8 +129,8 @@ namespace TorlaNor
                     break;
 
                 case MoverState.Dragging:
-                    var loopRootTransform = targetMarker_.transform.parent;
-                    var localPos = loopRootTransform.InverseTransformPoint(origin);
+                    var markerRootTransform = targetMarker_.transform.parent;
+                    var localPos = markerRootTransform.InverseTransformPoint(origin);
 
                     // The drag is limited to the 0 to 1 span of the parent, e.g. an X of 1.3
                     // becomes 1.

@@ -11,11 +11,11 @@ namespace TorlaNor {
         public event Action<float> MarkerTimecodeChanged;
 
         public MarkerResponder ( IOscReceiver receiver, int index ) {
-            var oscAddress_number = string.Format( "/marker/{0}/number/str", index + 1 );
-            var oscAddress_timecode = string.Format( "/marker/{0}/time", index + 1 );
+            var numberAddress = string.Format( "/marker/{0}/number/str", index + 1 );
+            var timecodeAddress = string.Format( "/marker/{0}/time", index + 1 );
 
-            receiver.Bind( oscAddress_number, OnMarkerNumberChanged );
-            receiver.Bind( oscAddress_timecode, OnMarkerTimecodeChanged );
+            receiver.Bind( numberAddress, OnMarkerNumberChanged );
+            receiver.Bind( timecodeAddress, OnMarkerTimecodeChanged );
         }
 
         /// <summary>

@@ -59,16 +59,16 @@ namespace TorlaNor
             var obj = Instantiate(vrSourceEntryPrefab, new Vector3(0f, 0f, 0f),
                 Quaternion.identity);
             obj.transform.SetParent(vrMeterbridgeParent, false);
-            var ibb = obj.GetComponent<MeterBridgeItemBehaviour>();
+            var itemBehaviour = obj.GetComponent<MeterBridgeItemBehaviour>();
             // The channel id comes from the channel itself, not from the order in which items are
             // created.
-            ibb.Init(channel.Id, inputDevices_);
+            itemBehaviour.Init(channel.Id, inputDevices_);
             
             // init projected cursor
             var projectedCursor = obj.GetComponent<SurfaceCursorBehaviour>();
             projectedCursor.Init(inputDevices_);
 
-            return ibb;
+            return itemBehaviour;
         }
     
         /// <summary>

@@ -100,13 +100,13 @@ namespace TorlaNor
 
             // Called once immediately and again on every change, so the fader always has the
             // current 0 dB position, even before the first event fires.
-            Action ZeroDbPosition = () =>
+            Action setZeroDbPosition = () =>
             {
                 mainSpaceFaderBehaviour.ZeroDbPosition = zeroDbPosition.Position;
             };
 
-            zeroDbPosition.ZeroDbPositionChanged += ZeroDbPosition;
-            ZeroDbPosition();
+            zeroDbPosition.ZeroDbPositionChanged += setZeroDbPosition;
+            setZeroDbPosition();
         }
         public void AttachTo(IInteractionParent interactionParent)
         {

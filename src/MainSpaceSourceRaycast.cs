@@ -36,9 +36,7 @@ namespace TorlaNor
                 return null;
             }
 
-            var behaviour = hitTransform.GetComponent<MainSpaceSourceReference>();
-
-            return behaviour.Behaviour;
+            return hitTransform.GetComponent<MainSpaceSourceReference>().Behaviour;
         }
     }
 }

@@ -41,9 +41,7 @@ namespace TorlaNor
                 return null;
             }
 
-            var refBehaviour = hitTransform.GetComponent<MinimapSourceReferenceBehaviour>();
-
-            return refBehaviour.Behaviour;
+            return hitTransform.GetComponent<MinimapSourceReferenceBehaviour>().Behaviour;
         }
     }
 }

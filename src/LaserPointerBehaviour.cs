@@ -66,11 +66,9 @@ namespace TorlaNor {
       // A visible ray never has alpha below 0.1. For example, intensity 0.5 gives alpha 0.6.
       startColor.a = alphaIntensity + MIN_LASERPOINTER_ALPHA;
       laserPointerMaterial_.color = startColor;
-      var material = laserPointerMaterial_;
-      material.EnableKeyword("_EMISSION");
+      laserPointerMaterial_.EnableKeyword("_EMISSION");
       // Emission is clamped to 0..1, while alpha can go above 1.
-      material.SetColor(_emissionColor, Color.white * Mathf.Clamp(alphaIntensity, 0, 1));
-      laserPointerMaterial_ = material;
+      laserPointerMaterial_.SetColor(_emissionColor, Color.white * Mathf.Clamp(alphaIntensity, 0, 1));
     }
 
 

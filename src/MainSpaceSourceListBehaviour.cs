@@ -19,7 +19,7 @@ namespace TorlaNor
             GameObject sourceGameobject = Instantiate(sourcePrefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
             sourceGameobject.transform.SetParent(sourceParent, false);
             // The prefab must carry a MainSpaceSourceBehaviour; otherwise the result is null.
-            return sourceGameobject.gameObject.GetComponent<MainSpaceSourceBehaviour>();
+            return sourceGameobject.GetComponent<MainSpaceSourceBehaviour>();
         }
     }
 }

@@ -38,7 +38,7 @@ namespace TorlaNor
                 var markerObj = Instantiate(markerButtonPrefab, markerParent);
                 var button = markerObj.GetComponent<ButtonBehaviour>();
                 button.GetComponent<MarkerIdentifier>().markerNumber = j;
-                button.GetComponent<ButtonBehaviour>().Init(inputDevices);
+                button.Init(inputDevices);
                 var responder = markerFactory.CreateMarkerResponder(transport.GetReceiver(), j);
                 markerPresenters_[j] = markerFactory.CreateMarkerPresenter(button, timelineUtility, responder);
             }

@@ -54,8 +54,8 @@ namespace TorlaNor.Core
                 gainParameter_.Value = MathUtility.Remap(gain, minDecibel_, maxDecibel_, 0, 1f);
             });
             
-            onTouchedFromBehaviour_ = feedbackGuard.Add(() => { gainParameter_.TouchState = (int) faderState.Touched; });
-            onReleasedFromBehaviour_ = feedbackGuard.Add(() => { gainParameter_.TouchState = (int) faderState.NotTouched; });
+            onTouchedFromBehaviour_ = feedbackGuard.Add(() => { gainParameter_.TouchState = (int) FaderState.Touched; });
+            onReleasedFromBehaviour_ = feedbackGuard.Add(() => { gainParameter_.TouchState = (int) FaderState.NotTouched; });
 
             onGainAltClickedFromBehaviour_ = feedbackGuard.Add(() => { gainParameter_.Value = normalizedZeroDecibel_; });
             onGainEndEditedFromBehaviour_ = feedbackGuard.Add<float>((decibel) =>

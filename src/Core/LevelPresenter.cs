@@ -34,10 +34,10 @@ namespace TorlaNor.Core
                 feedbackGuard.Add(() => { channelFader_.Value = behaviour_.Level; });
             behaviour_.LevelChanged += levelChangeFromBehaviour_;
 
-            levelTouchFromBehaviour_ = () => { channelFader_.TouchState = (int) faderState.Touched; };
+            levelTouchFromBehaviour_ = () => { channelFader_.TouchState = (int) FaderState.Touched; };
             behaviour_.LevelTouched += levelTouchFromBehaviour_;
 
-            levelReleaseFromBehaviour_ = () => { channelFader_.TouchState = (int) faderState.NotTouched; };
+            levelReleaseFromBehaviour_ = () => { channelFader_.TouchState = (int) FaderState.NotTouched; };
             behaviour_.LevelReleased += levelReleaseFromBehaviour_;
 
             levelResetFromBehaviour_ = () => { channelFader_.Reset(); };

@@ -10,7 +10,7 @@ namespace TorlaNor.Core
         private readonly IDawToggleControl mute_;
         private readonly Action onChangeFromChannel_;
         private readonly IMuteBehaviour muteBehaviour_;
-        private readonly Action muteBehaviourOnSoloChanged_;
+        private readonly Action muteBehaviourOnMuteChanged_;
 
         public MutePresenter(IVirtualChannel channel, IMuteBehaviour muteBehaviour)
         {
@@ -23,15 +23,15 @@ namespace TorlaNor.Core
             mute_.ValueChanged += onChangeFromChannel_;
             // The initial push happens before the behaviour handler is attached.
             onChangeFromChannel_();
-            muteBehaviourOnSoloChanged_ =
+            muteBehaviourOnMuteChanged_ =
                 feedbackGuard.Add(() => { mute_.Value = muteBehaviour_.Mute; });
-            muteBehaviour_.MuteChanged += muteBehaviourOnSoloChanged_;
+            muteBehaviour_.MuteChanged += muteBehaviourOnMuteChanged_;
         }
 
         public void Dispose()
         {
             mute_.ValueChanged -= onChangeFromChannel_;
-            muteBehaviour_.MuteChanged -= muteBehaviourOnSoloChanged_;
+            muteBehaviour_.MuteChanged -= muteBehaviourOnMuteChanged_;
         }
     }
 }

@@ -14,10 +14,10 @@ namespace TorlaNor.Core
         private readonly IOscControl<int> oscControl_;
 
         public DawConnectionRoutine(ICoroutineStarter monoBehaviourRoutineStarter
-            , IOscComponentFactory oscComponentFactoryFactory)
+            , IOscComponentFactory oscComponentFactory)
         {
             monoBehaviour_ = monoBehaviourRoutineStarter;
-            oscControl_ = oscComponentFactoryFactory.CreateDawConnectionControl();
+            oscControl_ = oscComponentFactory.CreateDawConnectionControl();
         }
 
         public void StartRoutine()

@@ -38,7 +38,7 @@ namespace TorlaNor.Core
 
         public Action<T> Add<T>(Action<T> action)
         {
-            return type =>
+            return value =>
             {
                 if (isBlocked_)
                 {
@@ -48,7 +48,7 @@ namespace TorlaNor.Core
                 isBlocked_ = true;
                 try
                 {
-                    action(type);
+                    action(value);
                 }
                 catch (Exception)
                 {

@@ -41,7 +41,7 @@ namespace TorlaNor.Core
             if (hand != null)
             {
                 // Read before Hand.Select overwrites the hand's Selection.
-                var parentSelection = (IHandSelection)hand.Selection;
+                var parentSelection = hand.Selection;
                 ((Hand)hand).Select(this);
                 if (parentSelection != null && parentSelection != this)
                 {

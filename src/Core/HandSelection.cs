@@ -41,11 +41,11 @@ namespace TorlaNor.Core
             if (hand != null)
             {
                 // Read before Hand.Select overwrites the hand's Selection.
-                var parentSelection = hand.Selection;
+                var previousSelection = hand.Selection;
                 ((Hand)hand).Select(this);
-                if (parentSelection != null && parentSelection != this)
+                if (previousSelection != null && previousSelection != this)
                 {
-                    parentSelection.Channel.DeselectHand(hand.InteractionHand);
+                    previousSelection.Channel.DeselectHand(hand.InteractionHand);
                 }
             }
             if (SelectionChanged != null)

@@ -8,8 +8,8 @@ namespace TorlaNor.Core
     public class SelectionPresenter : IDisposable
     {
         private readonly IHandSelection sourceSelection_;
-        private readonly Action OnChangeFromSelection_;
-        private readonly Action OnChangeFromDeselection_;
+        private readonly Action onChangeFromSelection_;
+        private readonly Action onChangeFromDeselection_;
         private readonly IVirtualChannel channel_;
         private readonly ISelectionBehaviour behaviour_;
         private readonly Action<IHand> onSelectFromBehaviour_;
@@ -22,9 +22,9 @@ namespace TorlaNor.Core
 
             var feedbackGuard = new FeedbackGuard();
 
-            OnChangeFromSelection_ = feedbackGuard.Add(() => { behaviour.Selection = sourceSelection_.Selection; });
-            sourceSelection_.SelectionChanged += OnChangeFromSelection_;
-            OnChangeFromSelection_();
+            onChangeFromSelection_ = feedbackGuard.Add(() => { behaviour.Selection = sourceSelection_.Selection; });
+            sourceSelection_.SelectionChanged += onChangeFromSelection_;
+            onChangeFromSelection_();
 
             // Guarded with the same guard, so a selection made in the view does not echo back to
             // it.
@@ -35,7 +35,7 @@ namespace TorlaNor.Core
 
         public void Dispose()
         {
-            sourceSelection_.SelectionChanged -= OnChangeFromSelection_;
+            sourceSelection_.SelectionChanged -= onChangeFromSelection_;
             behaviour_.SelectionChanged -= onSelectFromBehaviour_;
             channel_.SelectionChanged -= behaviour_.DeselectHand;
         }

@@ -121,7 +121,7 @@ namespace TorlaNor.Core
         /// Turns decibels into a linear amplitude factor, e.g. 0 dB gives 1 and -20 dB gives 0.1.
         /// Results above 1 are possible for positive gain.
         /// </summary>
-        public static float dbVolumeToNormalized (float dbGain){
+        public static float DbVolumeToNormalized (float dbGain){
             return Mathf.Pow(10.0f, dbGain / 20.0f);
         }
         

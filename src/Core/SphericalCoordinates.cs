@@ -111,7 +111,7 @@ namespace TorlaNor.Core
 
         public static float AdjustDistanceToWorld(float value)
         {
-            return value * (MAX_DISTANCE - 0.1f) + MIN_DISTANCE;
+            return value * (MAX_DISTANCE - MIN_DISTANCE) + MIN_DISTANCE;
         }
 
         #endregion
@@ -130,7 +130,7 @@ namespace TorlaNor.Core
 
         public static float NormalizeDistance(float value)
         {
-            return (value - MIN_DISTANCE) / (MAX_DISTANCE - 0.1f);
+            return (value - MIN_DISTANCE) / (MAX_DISTANCE - MIN_DISTANCE);
         }
 
         #endregion

@@ -5,7 +5,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Holds the last value for one OSC address and raises ValueChanged on incoming messages.
     /// </summary>
-    public class DawControl<T> : global::TorlaNor.Core.IDawControl<T>, System.IDisposable
+    public class DawControl<T> : IDawControl<T>, System.IDisposable
     {
         private readonly IOscControl<T> oscControl_;
         private readonly bool notifyOnSet_;

@@ -3,7 +3,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Default factory for DAW controls; always uses the default OSC control factory.
     /// </summary>
-    public class DawControlFactory : global::TorlaNor.Core.IDawControlFactory
+    public class DawControlFactory : IDawControlFactory
     {
         public IDawControl<T> Create<T>(int id, string address, IOscTransmitter oscTrans, IOscReceiver oscReceiver, bool notifyOnSet = false)
         {

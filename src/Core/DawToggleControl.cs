@@ -8,7 +8,7 @@ namespace TorlaNor.Core
     /// Boolean control over a float OSC value; the DAW's reply is the only thing that updates
     /// Value.
     /// </summary>
-    public class DawToggleControl : global::TorlaNor.Core.IDawToggleControl, System.IDisposable
+    public class DawToggleControl : IDawToggleControl, System.IDisposable
     {
         public event Action ValueChanged;
 

@@ -5,7 +5,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Groups a track's volume, dB volume and touch addresses, plus a reset message.
     /// </summary>
-    public class FaderControl : global::TorlaNor.Core.IFaderControl, System.IDisposable
+    public class FaderControl : IFaderControl, System.IDisposable
     {
         public event Action TouchChanged = () => { };
         public event Action ValueChanged

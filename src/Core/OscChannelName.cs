@@ -5,7 +5,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Track name control for the one-based "/track/N/name" address; starts as an empty string.
     /// </summary>
-    public class OscChannelName : IText, global::System.IDisposable
+    public class OscChannelName : IText, IDisposable
     {
         private readonly IOscControl<string> oscControl_;
         public event Action NameChanged = () => { };

@@ -3,7 +3,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Builds every per-track and session OSC object, all sharing one transmitter and receiver.
     /// </summary>
-    public class OscComponentFactory : global::TorlaNor.Core.IOscComponentFactory
+    public class OscComponentFactory : IOscComponentFactory
     {
         private readonly IOscReceiver oscReceiver_;
         private readonly IOscTransmitter oscTransmitter_;

@@ -2,7 +2,7 @@ using System;
 
 namespace TorlaNor.Core
 {
-    public class OscControlFactory<T> : global::TorlaNor.Core.IOscControlFactory<T>
+    public class OscControlFactory<T> : IOscControlFactory<T>
     {
         public IOscControl<T> Create(IOscTransmitter oscTransmitter, IOscReceiver oscReceiver, Action<T> received, string address)
         {

@@ -5,10 +5,10 @@ namespace TorlaNor.Core
     /// <summary>
     /// Pan value with its touch address; pan changes also notify when set locally.
     /// </summary>
-    public class PanControl : global::TorlaNor.Core.IPanControl
+    public class PanControl : IPanControl
     {
-        readonly global::TorlaNor.Core.IDawControl<global::System.Single> panCtrl_;
-        readonly global::TorlaNor.Core.IDawControl<global::System.Single> panTouchCtrl_;
+        readonly IDawControl<float> panCtrl_;
+        readonly IDawControl<float> panTouchCtrl_;
 
         public PanControl(int id, IOscTransmitter oscTransmitter, IOscReceiver oscReceiver, IDawControlFactory dawControlFactory = null)
         {

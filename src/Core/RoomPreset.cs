@@ -6,7 +6,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Track room preset; the local value changes only when the DAW reports a new number.
     /// </summary>
-    public class RoomPreset : IRoomPreset, global::System.IDisposable
+    public class RoomPreset : IRoomPreset, IDisposable
     {
         public event Action RoomPresetChanged = () => {};
         

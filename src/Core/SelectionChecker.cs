@@ -5,7 +5,7 @@ namespace TorlaNor.Core
     /// <summary>
     /// Tracks selected channel ids; a selection is reported only when exactly one id is held.
     /// </summary>
-    public class SelectionChecker : global::TorlaNor.Core.ISelectionChecker
+    public class SelectionChecker : ISelectionChecker
     {
         private readonly HashSet<int> selections_ = new HashSet<int>();
 

@@ -24,7 +24,7 @@ namespace TorlaNor.Core
 
                 mode_ = (SessionAutomationMode) value;
                 SessionModeChanged();
-            }, string.Format("/session/automationmode"));
+            }, "/session/automationmode");
         }
 
         public void Dispose()

@@ -31,7 +31,7 @@ namespace TorlaNor.Core
         IDawToggleControl CreateSoloControl(int channelId);
 
         /// <summary>
-        /// Takes a preset id, not a channel id.
+        /// Takes the channel id; the preset is sent and received for that channel's track.
         /// </summary>
         IRoomPreset CreateRoomPreset(int id);
 

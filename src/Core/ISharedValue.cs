@@ -10,7 +10,7 @@ namespace TorlaNor.Core
     public interface ISharedValue<T>
     {
         /// <summary>
-        /// ValueChanged fires only on a real change, and ValueChangedFrom fires on every set.
+        /// Setting a value equal to the current, non-null one raises neither event.
         /// </summary>
         T Value { get; set;}
 
@@ -20,7 +20,7 @@ namespace TorlaNor.Core
         event Action<T> ValueChanged;
 
         /// <summary>
-        /// Same as value changed, but called in any case, if Value is set.
+        /// Called on the same change as ValueChanged, just before it, yielding the old value.
         /// </summary>
         event Action<T> ValueChangedFrom;
     }

@@ -9,7 +9,7 @@ namespace TorlaNor
         private Vector2 invisiblePos_;
         private Vector2 visiblePos_;
         
-        private const float TIME_OF_TRAVEL_OF_TRAVEL = 1f;
+        private const float TIME_OF_TRAVEL = 1f;
         private float normalizedTime_;
         private float currentTime_;
         
@@ -30,10 +30,10 @@ namespace TorlaNor
         {
             // The last step can overshoot past 1. Lerp clamps the value, so the warning ends
             // exactly at the target.
-            while (currentTime_ <= TIME_OF_TRAVEL_OF_TRAVEL)
+            while (currentTime_ <= TIME_OF_TRAVEL)
             {
                 currentTime_ += Time.deltaTime;
-                normalizedTime_ = currentTime_ / TIME_OF_TRAVEL_OF_TRAVEL;
+                normalizedTime_ = currentTime_ / TIME_OF_TRAVEL;
 
                 rectTransform_.anchoredPosition = Vector2.Lerp(invisiblePos_, visiblePos_, normalizedTime_);
                 yield return null;
@@ -49,10 +49,10 @@ namespace TorlaNor
             yield return new WaitForSeconds(5);
             
             currentTime_ = 0f;
-            while (currentTime_ <= TIME_OF_TRAVEL_OF_TRAVEL)
+            while (currentTime_ <= TIME_OF_TRAVEL)
             {
                 currentTime_ += Time.deltaTime;
-                normalizedTime_ = currentTime_ / TIME_OF_TRAVEL_OF_TRAVEL;
+                normalizedTime_ = currentTime_ / TIME_OF_TRAVEL;
 
                 rectTransform_.anchoredPosition = Vector2.Lerp(visiblePos_, invisiblePos_, normalizedTime_);
                 yield return null;

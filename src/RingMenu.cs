@@ -57,11 +57,11 @@ namespace TorlaNor {
             // Divided by the menu scale, so the distance is in the menu's local units whatever its
             // size.
             var distanceFromCenter = alignedXyVector.magnitude / ringMenuCoreBehaviour_.Scale;
-            var limitedDistanceFromCenter = limitDistanceFromCenter(distanceFromCenter);
+            var limitedDistanceFromCenter = LimitDistanceFromCenter(distanceFromCenter);
             return new PolarCoordinates(angle, limitedDistanceFromCenter);
         }
 
-        private float limitDistanceFromCenter(float proposedDistanceFromCenter) {
+        private float LimitDistanceFromCenter(float proposedDistanceFromCenter) {
             var maxDistance = ringMenuCoreBehaviour_.MaxRadius / ringMenuCoreBehaviour_.Scale;
             // The distance is capped at MaxRadius in the same local units, so the cursor never
             // leaves the ring.

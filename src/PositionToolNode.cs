@@ -28,7 +28,7 @@ namespace TorlaNor
             IMainSpaceSourceBehaviour mainSpaceSourceBehaviour = null;
             // Per-frame distance step taken from the touchpad; e.g. axis y of 0.5 gives 0.05 units
             // added each frame the trigger is held.
-            var distanceFromController = 0f;
+            var distanceStep = 0f;
             var distance = 0f;
 
             node_.AxisChanged += (info) =>
@@ -37,7 +37,7 @@ namespace TorlaNor
                 {
                     // Only spatialized sources are moved in depth; for others the step keeps its
                     // last value.
-                    distanceFromController = info.InputDevicePhysics.Axis.y / 10;
+                    distanceStep = info.InputDevicePhysics.Axis.y / 10;
                 }
 
                 SetTouchPadLabels(info.InputDevicePhysics.TouchpadDescription,
@@ -49,7 +49,7 @@ namespace TorlaNor
             node_.TouchUpPressed += (info) =>
             {
                 // Lifting the finger stops the depth change so the source stays where it is.
-                distanceFromController = 0;
+                distanceStep = 0;
                 info.InputDevicePhysics.TouchpadDescription.PositionTouchpadBehaviour.SelectNone();
                 return NodeTransition.Policy.Pass;
             };
@@ -89,7 +89,7 @@ namespace TorlaNor
                     // Distance is measured from the hit point, so the source does not jump when
                     // the drag starts; e.g. a hit 3 units away keeps the end point at 3 units.
                     distance = Vector3.Distance(hitPosition, position);
-                    distanceFromController = 0f;
+                    distanceStep = 0f;
 
                     if (mainSpaceSourceBehaviour == null)
                     {
@@ -103,7 +103,7 @@ namespace TorlaNor
                 }
                 else
                 {
-                    distance = Mathf.Clamp(distance + distanceFromController, MIN_DISTANCE_TO_CONTROLLER,
+                    distance = Mathf.Clamp(distance + distanceStep, MIN_DISTANCE_TO_CONTROLLER,
                         MAX_DISTANCE_TO_CONTROLLER);
                     var endPoint = position + forwardVector * distance;
                     mainSpaceSourceBehaviour.SendPosition(endPoint);

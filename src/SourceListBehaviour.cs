@@ -55,16 +55,16 @@ namespace TorlaNor
             var obj = Instantiate(vrSourceEntryPrefab, new Vector3(0f, 0f, 0f),
                 Quaternion.identity);
             obj.transform.SetParent(vrSourcesListParent, false);
-            var isib = obj.GetComponent<SourceListItemBehaviour>();
+            var itemBehaviour = obj.GetComponent<SourceListItemBehaviour>();
             
             // init projected cursor
             var projectedCursor = obj.GetComponent<SurfaceCursorBehaviour>();
             projectedCursor.Init(inputDevices_);
 
-            isib.Init(inputDevices_);
+            itemBehaviour.Init(inputDevices_);
             // Moves the footer back to the end, so it stays below every newly added row.
             footer.SetAsLastSibling();
-            return isib;
+            return itemBehaviour;
         }
 
         /// <summary>

@@ -64,10 +64,10 @@ namespace TorlaNor {
                 return;
             }
 
-            var scaleStart = Vector3.zero;
-            var scaleEnd = layerTransform.localScale;
+            var scaleTarget = Vector3.zero;
+            var scaleStart = layerTransform.localScale;
             StopAllCoroutines();
-            StartCoroutine(ScaleOverTime(fadeSpeed, scaleEnd, scaleStart, true));
+            StartCoroutine(ScaleOverTime(fadeSpeed, scaleStart, scaleTarget, true));
         }
         public bool IsVisible() => layerTransform.gameObject.activeInHierarchy;
 

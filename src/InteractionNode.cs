@@ -389,237 +389,237 @@ namespace TorlaNor
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null ? Pass : currentChild_.EnterRaycastHit;
+                childFunction = currentChild_ == null ? Pass : currentChild_.EnterRaycastHit;
 
-            return CallResolve(enteredRaycastHit_, parent, interactionInfo);
+            return CallResolve(enteredRaycastHit_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy ExitRaycastHit(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null ? Pass : currentChild_.ExitRaycastHit;
+                childFunction = currentChild_ == null ? Pass : currentChild_.ExitRaycastHit;
 
-            return CallResolve(exitedRaycastHit_, parent, interactionInfo);
+            return CallResolve(exitedRaycastHit_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy EnterCollider(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.EnterCollider;
 
-            return CallResolve(enteredCollider_, parent, interactionInfo);
+            return CallResolve(enteredCollider_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy StayCollider(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.StayCollider;
 
-            return CallResolve(stayedCollider_, parent, interactionInfo);
+            return CallResolve(stayedCollider_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy ExitCollider(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.ExitCollider;
 
-            return CallResolve(exitedCollider_, parent, interactionInfo);
+            return CallResolve(exitedCollider_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy GripContinuouslyPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.GripContinuouslyPress;
 
-            return CallResolve(gripContinuouslyPressed_, parent, interactionInfo);
+            return CallResolve(gripContinuouslyPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy GripLateContinuouslyPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.GripLateContinuouslyPress;
 
-            return CallResolve(gripLateContinuouslyPressed_, parent,
+            return CallResolve(gripLateContinuouslyPressed_, childFunction,
                 interactionInfo);
         }
 
         public NodeTransition.Policy GripUpPress(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.GripUpPress;
 
-            return CallResolve(gripUpPressed_, parent, interactionInfo);
+            return CallResolve(gripUpPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy GripDownPress(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.GripDownPress;
 
-            return CallResolve(gripDownPressed_, parent, interactionInfo);
+            return CallResolve(gripDownPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy TriggerContinuouslyPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.TriggerContinuouslyPress;
 
-            return CallResolve(triggerContinuouslyPressed_, parent, interactionInfo);
+            return CallResolve(triggerContinuouslyPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy TriggerUpPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.TriggerUpPress;
 
-            return CallResolve(triggerUpPressed_, parent, interactionInfo);
+            return CallResolve(triggerUpPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy TriggerDownPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.TriggerDownPress;
 
-            return CallResolve(triggerDownPressed_, parent, interactionInfo);
+            return CallResolve(triggerDownPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy MenuContinuouslyPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.MenuContinuouslyPress;
 
-            return CallResolve(menuContinuouslyPressed_, parent, interactionInfo);
+            return CallResolve(menuContinuouslyPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy MenuUpPress(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.MenuUpPress;
 
-            return CallResolve(menuUpPressed_, parent, interactionInfo);
+            return CallResolve(menuUpPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy MenuDownPress(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.MenuDownPress;
 
-            return CallResolve(menuDownPressed_, parent, interactionInfo);
+            return CallResolve(menuDownPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy AnyTouchpadUpPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.AnyTouchpadUpPress;
 
-            return CallResolve(anyTouchpadUpPressed_, parent, interactionInfo);
+            return CallResolve(anyTouchpadUpPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy BothTouchpadsDownPress(
             InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.BothTouchpadsDownPress;
 
-            return CallResolve(bothTouchpadDownPressed_, parent, interactionInfo);
+            return CallResolve(bothTouchpadDownPressed_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy UpSelect(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.UpSelect;
 
-            return CallResolve(upSelected_, parent, interactionInfo);
+            return CallResolve(upSelected_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy DownSelect(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.DownSelect;
 
-            return CallResolve(downSelected_, parent, interactionInfo);
+            return CallResolve(downSelected_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy RightSelect(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.RightSelect;
 
-            return CallResolve(rightSelected_, parent, interactionInfo);
+            return CallResolve(rightSelected_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy LeftSelect(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.LeftSelect;
 
-            return CallResolve(leftSelected_, parent, interactionInfo);
+            return CallResolve(leftSelected_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy AxisChange(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.AxisChange;
 
-            return CallResolve(axisChanged_, parent, interactionInfo);
+            return CallResolve(axisChanged_, childFunction, interactionInfo);
         }
 
         public NodeTransition.Policy TouchUpPress(InteractionInfo interactionInfo)
         {
             System.Func<InteractionInfo, NodeTransition.Policy>
-                parent = currentChild_ == null
+                childFunction = currentChild_ == null
                     ? Pass
                     : currentChild_.TouchUpPress;
 
-            return CallResolve(touchUpPressed_, parent, interactionInfo);
+            return CallResolve(touchUpPressed_, childFunction, interactionInfo);
         }
 
         /// <summary>

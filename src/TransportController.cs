@@ -22,10 +22,10 @@ namespace TorlaNor
         public event Action<bool>              LoopStateChanged = _ => { };
         public event Action<TransportControlCmd> PlayStateChanged = _ => { };
 
-        public TransportController(IVideoPlayer videoPlayer, IProjectSettings videoSettings, ITransport transport)
+        public TransportController(IVideoPlayer videoPlayer, IProjectSettings projectSettings, ITransport transport)
         {
             videoPlayer_         = videoPlayer;
-            projectSettings_     = videoSettings;
+            projectSettings_     = projectSettings;
             transport_           = transport;
             // Subscribed for the controller's lifetime; nothing here unsubscribes, so the
             // transport keeps this instance reachable.

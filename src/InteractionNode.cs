@@ -192,13 +192,11 @@ namespace TorlaNor
         public System.Action GetCurrentSelector()
         {
             IInteractionNode currentChild = currentChild_;
-            System.Action selector = () =>
+            return () =>
             {
                 transitionSequencer_
                     .Sequence(() => SelectNode(currentChild));
             };
-
-            return selector;
         }
 
         public System.Guid Guid { get; private set; }

@@ -65,8 +65,7 @@ namespace TorlaNor {
             var maxDistance = ringMenuCoreBehaviour_.MaxRadius / ringMenuCoreBehaviour_.Scale;
             // The distance is capped at MaxRadius in the same local units, so the cursor never
             // leaves the ring.
-            var limitedDistance = proposedDistanceFromCenter < maxDistance ? proposedDistanceFromCenter : maxDistance;
-            return limitedDistance;
+            return proposedDistanceFromCenter < maxDistance ? proposedDistanceFromCenter : maxDistance;
         }
 
         private static float ConvertVectorToAngle(Vector3 forwardDir, Vector3 upDir, Vector3 alignedXyVector) {

@@ -4,8 +4,7 @@ namespace TorlaNor {
     /// </summary>
     public class RingMenuFactory : IRingMenuFactory {
         public IRingMenu CreateRingMenu(IRingMenuBehaviour ringMenuBehaviour, ITransportController transportController) {
-            var ringMenu = new RingMenu(ringMenuBehaviour, transportController);
-            return ringMenu;
+            return new RingMenu(ringMenuBehaviour, transportController);
         }
     }
 }

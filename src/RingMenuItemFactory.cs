@@ -14,15 +14,13 @@ namespace TorlaNor
 
             // The argument order must match the RingMenuItemSet constructor, which takes position,
             // solo/mute, level, automation, play/pause in that order.
-            var menuItemSet = new RingMenuItemSet(
+            return new RingMenuItemSet(
                 topMenuItem,
                 rightMenuItem,
                 bottomMenuItem,
                 leftMenuItem,
                 centerMenuItem
             );
-
-            return menuItemSet;
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace TorlaNor
 
             var lookPos = other.transform.position - transform.position;
             lookPos.y = 0;
-            var rotation = Quaternion.LookRotation(-lookPos);
-            transform.rotation = rotation;
+            transform.rotation = Quaternion.LookRotation(-lookPos);
         }
     }
 }

@@ -18,10 +18,7 @@ namespace TorlaNor
         {
             ringMenu_ = ringMenu;
             transportController_ = transportController;
-
-            var nodeFactory_ = nodeFactory ?? new InteractionNodeFactory();
-
-            node_ = nodeFactory_.CreateEmptyNode();
+            node_ = (nodeFactory ?? new InteractionNodeFactory()).CreateEmptyNode();
         }
 
         public void AttachTo(IInteractionParent parent)

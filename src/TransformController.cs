@@ -26,8 +26,7 @@ namespace TorlaNor
 
         public void SetPosition(Transform reference, Vector3 cartesian)
         {
-            var spherical = new Core.SphericalCoordinates(cartesian);
-            SetPosition(reference, spherical);
+            SetPosition(reference, new Core.SphericalCoordinates(cartesian));
         }
 
         private void SetPanelScale(float distance)

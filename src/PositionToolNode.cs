@@ -41,7 +41,7 @@ namespace TorlaNor
                 }
 
                 SetTouchPadLabels(info.InputDevicePhysics.TouchpadDescription,
-                    Touchpad.UpOrDown(new Vector2(info.InputDevicePhysics.Axis.x, info.InputDevicePhysics.Axis.y)));
+                    Touchpad.UpOrDown(info.InputDevicePhysics.Axis));
 
                 return NodeTransition.Policy.Pass;
             };

@@ -25,8 +25,6 @@ namespace TorlaNor
             cameraLayerManager_ = cameraLayerManager;
             projectSettings_ = projectSettings;
             inputDevices_ = inputDevices;
-
-            this.inputDevices_ = inputDevices;
         }
 
         public void Update()

@@ -57,16 +57,15 @@ namespace TorlaNor {
             // Divided by the menu scale, so the distance is in the menu's local units whatever its
             // size.
             var distanceFromCenter = alignedXyVector.magnitude / ringMenuCoreBehaviour_.Scale;
-            var limitedDistanceFromCenter = limitDistanceFromCenter(distanceFromCenter);
+            var limitedDistanceFromCenter = LimitDistanceFromCenter(distanceFromCenter);
             return new PolarCoordinates(angle, limitedDistanceFromCenter);
         }
 
-        private float limitDistanceFromCenter(float proposedDistanceFromCenter) {
+        private float LimitDistanceFromCenter(float proposedDistanceFromCenter) {
             var maxDistance = ringMenuCoreBehaviour_.MaxRadius / ringMenuCoreBehaviour_.Scale;
             // The distance is capped at MaxRadius in the same local units, so the cursor never
             // leaves the ring.
-            var limitedDistance = proposedDistanceFromCenter < maxDistance ? proposedDistanceFromCenter : maxDistance;
-            return limitedDistance;
+            return proposedDistanceFromCenter < maxDistance ? proposedDistanceFromCenter : maxDistance;
         }
 
         private static float ConvertVectorToAngle(Vector3 forwardDir, Vector3 upDir, Vector3 alignedXyVector) {

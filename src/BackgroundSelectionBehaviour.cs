@@ -48,7 +48,7 @@ namespace TorlaNor
             backgroundRenderer.material = backgroundMaterials[index];
             // Index 0 shows the default texture in the 2D image rather than the material's own
             // texture.
-            backgroundImage.texture = index == 0 ? defaultBackground : backgroundMaterials[index].mainTexture;
+            backgroundImage.texture = index == (int)Background.Default ? defaultBackground : backgroundMaterials[index].mainTexture;
 
             SetVideoScreenToBackground(index, stereoscopy);
         }
@@ -57,15 +57,15 @@ namespace TorlaNor
         {
             // Only the stereoscopy value 3 moves the video screens; for any other value they keep
             // their current layout.
-            if (stereoscopy.Equals(3))
+            if (stereoscopy.Equals((int)Stereoscopy.Video2D))
             {
                 switch (index)
                 {
-                    case 1:
+                    case (int)Background.Cinema:
                         backgroundVideoScreenBehaviour.SetCinemaVideoScreenEqui();
                         backgroundVideoScreenBehaviour.SetCinemaVideoScreenVr();
                         break;
-                    case 2:
+                    case (int)Background.Studio:
                         backgroundVideoScreenBehaviour.SetStudioVideoScreenEqui();
                         backgroundVideoScreenBehaviour.SetStudioVideoScreenVr();
                         break;

@@ -9,7 +9,7 @@ namespace TorlaNor
         /// Dashboard nodes share one exclusive position controller, so only one hand moves a panel
         /// at a time.
         /// </summary>
-        IInteractable CreateDashBoardNode(
+        IInteractable CreateDashboardNode(
             ISurface surface,
             IExclusiveResource< IPositionController> positionController,
             ITimelineBehaviour timelineBehaviour);
@@ -27,7 +27,7 @@ namespace TorlaNor
         /// <summary>
         /// The range argument lets the minimap map source positions into its zoomed extent.
         /// </summary>
-        IInteractable CreateMiniMap(ISurface surface,
+        IInteractable CreateMinimap(ISurface surface,
             IExclusiveResource<IPositionController> positionController,
             IMinimapBehaviour minimapBehaviour, IMinimapRange minimapRange);
 
@@ -36,7 +36,7 @@ namespace TorlaNor
         /// <summary>
         /// Uses the same range as the minimap, so dragged source positions scale with the zoom.
         /// </summary>
-        IInteractable CreateMiniMapSourcePosition(
+        IInteractable CreateMinimapSourcePosition(
             IMinimapRange minimapRange,
             IMinimapBehaviour minimapBehaviour);
 

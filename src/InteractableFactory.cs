@@ -19,7 +19,7 @@ namespace TorlaNor
             layerMask_ = layerMask;
         }
 
-        public IInteractable CreateDashBoardNode(ISurface surface, IExclusiveResource<IPositionController> positionController, ITimelineBehaviour timelineBehaviour)
+        public IInteractable CreateDashboardNode(ISurface surface, IExclusiveResource<IPositionController> positionController, ITimelineBehaviour timelineBehaviour)
         {
             // Passes the factory on so the dashboard can create its own child nodes.
             return new DashboardNode(surface, positionController, timelineBehaviour, this);
@@ -40,7 +40,7 @@ namespace TorlaNor
             return new CalibrationNode(calibrator);
         }
 
-        public IInteractable CreateMiniMap(ISurface surface, IExclusiveResource<IPositionController> positionController, IMinimapBehaviour minimapBehaviour, IMinimapRange minimapRange)
+        public IInteractable CreateMinimap(ISurface surface, IExclusiveResource<IPositionController> positionController, IMinimapBehaviour minimapBehaviour, IMinimapRange minimapRange)
         {
             return new MinimapNode(surface, positionController, minimapBehaviour, minimapRange, this);
         }
@@ -50,7 +50,7 @@ namespace TorlaNor
             return new MinimapEmptySpaceNode();
         }
 
-        public IInteractable CreateMiniMapSourcePosition(IMinimapRange minimapRange, IMinimapBehaviour minimapBehaviour)
+        public IInteractable CreateMinimapSourcePosition(IMinimapRange minimapRange, IMinimapBehaviour minimapBehaviour)
         {
             // Each minimap source node gets its own overlap test instance.
             return new MinimapSourcePositionNode(minimapRange, minimapBehaviour, new MinimapSourceOverlapOverlapSphere());

@@ -19,7 +19,7 @@ namespace TorlaNor
         IInteractable sourceListNode_ = null;
         IInteractable meterBridgeNode_ = null;
         IInteractable roomPresetNode_ = null;
-        IInteractable miniMapNode_ = null;
+        IInteractable minimapNode_ = null;
         IInteractable calibrationNode_;
         IInteractable welcomeNode_;
 
@@ -35,14 +35,14 @@ namespace TorlaNor
             IMinimapRange minimapRange,
             IPositionCalibrator positionCalibrator,
             ITransportController transportController,
-            IExclusiveResource<IPositionController> dashBoardExclusiveResource,
+            IExclusiveResource<IPositionController> dashboardExclusiveResource,
             IExclusiveResource<IPositionController> vrSourceListExclusiveResource,
             ISharedResource vrSourceListSharedResource,
             IExclusiveResource<IPositionController> vrMeterBridgeExclusiveResource,
             ISharedResource vrMeterBridgeSharedResource,
             IExclusiveResource<IPositionController> roomPresetListExclusiveResource,
             ISharedResource roomPresetSharedResource,
-            IExclusiveResource<IPositionController> miniMapExclusiveResource,
+            IExclusiveResource<IPositionController> minimapExclusiveResource,
             IMinimapBehaviour minimapBehaviour,
             ICalibrationInstruction calibrationInstruction,
             ITimelineBehaviour timelineBehaviour,
@@ -66,9 +66,9 @@ namespace TorlaNor
                 virtualSession
             );
 
-            dashboardNode_ = interactableFactory.CreateDashBoardNode(
+            dashboardNode_ = interactableFactory.CreateDashboardNode(
                 dashboard,
-                dashBoardExclusiveResource,
+                dashboardExclusiveResource,
                 timelineBehaviour
             );
 
@@ -90,9 +90,9 @@ namespace TorlaNor
                 roomPresetSharedResource
             );
 
-            miniMapNode_ = interactableFactory.CreateMiniMap(
+            minimapNode_ = interactableFactory.CreateMinimap(
                 minimap,
-                miniMapExclusiveResource,
+                minimapExclusiveResource,
                 minimapBehaviour,
                 minimapRange
             );
@@ -135,7 +135,7 @@ namespace TorlaNor
             sourceListNode_.AttachTo(TopNode);
             meterBridgeNode_.AttachTo(TopNode);
             roomPresetNode_.AttachTo(TopNode);
-            miniMapNode_.AttachTo(TopNode);
+            minimapNode_.AttachTo(TopNode);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace TorlaNor
             surface_ = surface;
 
             interactableFactory.CreateMinimapEmptySpace().AttachTo(node_);
-            interactableFactory.CreateMiniMapSourcePosition(
+            interactableFactory.CreateMinimapSourcePosition(
                     minimapRange,
                     minimapBehaviour
                 ).AttachTo(node_);

@@ -28,7 +28,7 @@ namespace TorlaNor
         bool PressedUpMenuButton { get; }
         bool ContinuousPressMenuButton { get; }
 
-        ICachedInputAction TouchPadActionState { get; }
+        ICachedInputAction TouchpadActionState { get; }
         IDeviceInfoBehaviour DeviceInfoBehaviour { get; }
         IDeviceVisualStateBehaviour VisualStateBehaviour { get; }
         ITouchpadDescription TouchpadDescription { get; }

@@ -26,8 +26,8 @@ namespace TorlaNor
         /// <summary>
         /// Holds only when both touchpads go down.
         /// </summary>
-        bool PressedDownBothTouchPads();
-        bool PressedUpAnyTouchPad();
+        bool PressedDownBothTouchpads();
+        bool PressedUpAnyTouchpad();
 
         bool IsLeft(GameObject gameObject);
         bool IsRight(GameObject gameObject);

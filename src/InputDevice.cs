@@ -83,7 +83,7 @@ namespace TorlaNor
         private IHand hand_;
 
         private SteamVR_Controller.Device Device { get; set; }
-        public ICachedInputAction TouchPadActionState { get; private set; }
+        public ICachedInputAction TouchpadActionState { get; private set; }
         public VrHardwareType VrHardware { get; private set; }
         /// <summary>
         /// Both axis properties require Ready(). Unlike the button properties, they do not check
@@ -250,12 +250,12 @@ namespace TorlaNor
         public bool PressedUpMenuButton => Device != null && Device.GetPressUp(EVRButtonId.k_EButton_ApplicationMenu);
 
         /// <summary>
-        /// TouchPadActionState is created in Awake, so it exists before any Start or Update reads
+        /// TouchpadActionState is created in Awake, so it exists before any Start or Update reads
         /// it.
         /// </summary>
         private void Awake()
         {
-            TouchPadActionState = new CachedInputAction();
+            TouchpadActionState = new CachedInputAction();
         }
 
         /// <summary>
@@ -282,12 +282,12 @@ namespace TorlaNor
         {
             if (PressedDownTouchpad)
             {
-                TouchPadActionState.PressDown();
+                TouchpadActionState.PressDown();
             }
 
             if (PressedUpTouchpad)
             {
-                TouchPadActionState.PressUp();
+                TouchpadActionState.PressUp();
             }
         }
         

@@ -88,18 +88,18 @@ namespace TorlaNor
         /// When both cached touchpad states read Pressed, it calls PressUp on both before returning
         /// true, so this check consumes the combined press.
         /// </summary>
-        public bool PressedDownBothTouchPads()
+        public bool PressedDownBothTouchpads()
         {
-            var pressedDown = GetDevice(InteractionHand.Left).TouchPadActionState.State == InputActionState.Pressed &&
-                              GetDevice(InteractionHand.Right).TouchPadActionState.State == InputActionState.Pressed;
+            var pressedDown = GetDevice(InteractionHand.Left).TouchpadActionState.State == InputActionState.Pressed &&
+                              GetDevice(InteractionHand.Right).TouchpadActionState.State == InputActionState.Pressed;
 
             if (!pressedDown)
             {
                 return false;
             }
 
-            GetDevice(InteractionHand.Left).TouchPadActionState.PressUp();
-            GetDevice(InteractionHand.Right).TouchPadActionState.PressUp();
+            GetDevice(InteractionHand.Left).TouchpadActionState.PressUp();
+            GetDevice(InteractionHand.Right).TouchpadActionState.PressUp();
 
             return true;
         }
@@ -107,7 +107,7 @@ namespace TorlaNor
         /// <summary>
         /// Reads the live release edge from each device, not the cached state.
         /// </summary>
-        public bool PressedUpAnyTouchPad()
+        public bool PressedUpAnyTouchpad()
         {
             return GetDevice(InteractionHand.Left).PressedUpTouchpad || GetDevice(InteractionHand.Right).PressedUpTouchpad;
         }

@@ -48,12 +48,12 @@ namespace TorlaNor
 
             // Both trees get the same event each frame, each with its own hand's info. The else
             // makes a both-pads press win over a release seen in the same frame.
-            if (inputDevices_.PressedDownBothTouchPads())
+            if (inputDevices_.PressedDownBothTouchpads())
             {
                 leftInteractionTree_.TopNode.BothTouchpadsDownPress(leftInteractionInfo_);
                 rightInteractionTree_.TopNode.BothTouchpadsDownPress(rightInteractionInfo_);
             }
-            else if (inputDevices_.PressedUpAnyTouchPad())
+            else if (inputDevices_.PressedUpAnyTouchpad())
             {
                 leftInteractionTree_.TopNode.AnyTouchpadUpPress(leftInteractionInfo_);
                 rightInteractionTree_.TopNode.AnyTouchpadUpPress(rightInteractionInfo_);

@@ -50,7 +50,7 @@ namespace TorlaNor
             activeHapticCoroutines = new Dictionary<OVRInput.Controller, Coroutine>();
 
         private IHand hand_;
-        public ICachedInputAction TouchPadActionState { get; private set; }
+        public ICachedInputAction TouchpadActionState { get; private set; }
         public VrHardwareType VrHardware { get; private set; }
 
         public bool ContinuousPressTrigger => OVRInput.Get(OVRInput.Button.PrimaryIndexTrigger, ovrDeviceType);
@@ -96,7 +96,7 @@ namespace TorlaNor
 
         private void Awake()
         {
-            TouchPadActionState = new CachedInputAction();
+            TouchpadActionState = new CachedInputAction();
             SetHapticClips(HAPTIC_FEEDBACK_STRENGTH);
         }
 
@@ -108,12 +108,12 @@ namespace TorlaNor
 
             if (PressedDownTouchpad)
             {
-                TouchPadActionState.PressDown();
+                TouchpadActionState.PressDown();
             }
 
             if (PressedUpTouchpad)
             {
-                TouchPadActionState.PressUp();
+                TouchpadActionState.PressUp();
             }
         }
 

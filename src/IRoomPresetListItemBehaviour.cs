@@ -5,7 +5,7 @@ namespace TorlaNor
     public interface IRoomPresetListItemBehaviour
     {
         string PresetName { set; }
-        bool ActiveHighLight { set; }
+        bool ActiveHighlight { set; }
         /// <summary>
         /// No payload; the owner knows which preset the item stands for.
         /// </summary>

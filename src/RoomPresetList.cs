@@ -120,7 +120,7 @@ namespace TorlaNor
         {
             foreach (var item in items_)
             {
-                item.Value.ActiveHighLight = presetId == item.Key;
+                item.Value.ActiveHighlight = presetId == item.Key;
             }
         }
 

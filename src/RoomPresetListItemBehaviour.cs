@@ -34,7 +34,7 @@ namespace TorlaNor
             set { presetNameText.SetTextAndForceRefresh(value); }
         }
 
-        public bool ActiveHighLight
+        public bool ActiveHighlight
         {
             set { activePresetObj.SetActive(value); }
         }

@@ -7,7 +7,7 @@ namespace TorlaNor
         /// <summary>
         /// Raycasts against this mask ignore layers it leaves out.
         /// </summary>
-        LayerMask RayCastLayerMask { get; }
+        LayerMask RaycastLayerMask { get; }
 
     }
 }

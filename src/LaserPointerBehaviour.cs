@@ -47,7 +47,7 @@ namespace TorlaNor {
       SetCursorSize();
       // The raycast distance is unlimited, but the drawn length is clamped to MAX_RAY_LENGTH. A
       // miss draws the full 30 m ray.
-      if (Physics.Raycast(position, forward, out var hit, Mathf.Infinity, layerMask.RayCastLayerMask)) {
+      if (Physics.Raycast(position, forward, out var hit, Mathf.Infinity, layerMask.RaycastLayerMask)) {
         // The cursor's -Z axis is turned onto the hit normal so the cursor lies flat against the
         // surface it hits.
         cursorTransform.rotation = Quaternion.FromToRotation(-Vector3.forward, hit.normal);

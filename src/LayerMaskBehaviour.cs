@@ -10,6 +10,6 @@ namespace TorlaNor {
 
     [Header("Laser Pointer Layer Mask")]
     [SerializeField] LayerMask rayCastLayerMask;
-    public LayerMask RayCastLayerMask { get { return rayCastLayerMask; } }
+    public LayerMask RaycastLayerMask { get { return rayCastLayerMask; } }
   }
 }

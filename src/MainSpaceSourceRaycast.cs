@@ -20,7 +20,7 @@ namespace TorlaNor
 
             // Casts an unbounded ray against the given layer mask only. On a miss the out position
             // stays zero.
-            if (!Physics.Raycast(position, forward, out var hit, float.MaxValue, (int)layerMask_.RayCastLayerMask))
+            if (!Physics.Raycast(position, forward, out var hit, float.MaxValue, (int)layerMask_.RaycastLayerMask))
             {
                 return null;
             }

@@ -15,7 +15,7 @@ namespace TorlaNor
             var hit = Physics.Raycast(
                 origin,
                 direction, out var raycastHit, float.MaxValue,
-                (int)layerMask.RayCastLayerMask);
+                (int)layerMask.RaycastLayerMask);
 
             return !hit ? null : raycastHit.collider;
         }

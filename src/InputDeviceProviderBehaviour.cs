@@ -26,10 +26,10 @@ namespace TorlaNor
         /// </summary>
         public void Init(InputDeviceProviderScriptableObject inputDeviceProviderScriptableObject)
         {
-            inputDeviceProviderScriptableObject.steamVrLeftInputDevice = steamVrLeftInputDevice;
-            inputDeviceProviderScriptableObject.steamVrRightInputDevice = steamVrRightInputDevice;
-            inputDeviceProviderScriptableObject.ovrLeftInputDevice = ovrLeftInputDevice;
-            inputDeviceProviderScriptableObject.ovrRightInputDevice = ovrRightInputDevice;
+            inputDeviceProviderScriptableObject.SteamVrLeftInputDevice = steamVrLeftInputDevice;
+            inputDeviceProviderScriptableObject.SteamVrRightInputDevice = steamVrRightInputDevice;
+            inputDeviceProviderScriptableObject.OvrLeftInputDevice = ovrLeftInputDevice;
+            inputDeviceProviderScriptableObject.OvrRightInputDevice = ovrRightInputDevice;
         }
     }
 }

@@ -11,11 +11,11 @@ namespace TorlaNor
     {
         IPlatformSelector platformSelector_;
 
-        public InputDevice steamVrLeftInputDevice { get; set; }
-        public InputDevice steamVrRightInputDevice { get; set; }
+        public InputDevice SteamVrLeftInputDevice { get; set; }
+        public InputDevice SteamVrRightInputDevice { get; set; }
 
-        public OvrInputDevice ovrLeftInputDevice { get; set; }
-        public OvrInputDevice ovrRightInputDevice { get; set; }
+        public OvrInputDevice OvrLeftInputDevice { get; set; }
+        public OvrInputDevice OvrRightInputDevice { get; set; }
 
         public void Init(IPlatformSelector platformSelector)
         {
@@ -26,8 +26,8 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrLeftInputDevice; }
-                else { return ovrLeftInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return SteamVrLeftInputDevice; }
+                else { return OvrLeftInputDevice; }
             }
         }
 
@@ -35,8 +35,8 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrRightInputDevice; }
-                else { return ovrRightInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return SteamVrRightInputDevice; }
+                else { return OvrRightInputDevice; }
             }
         }
 
@@ -44,8 +44,8 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrLeftInputDevice; }
-                else { return ovrLeftInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return SteamVrLeftInputDevice; }
+                else { return OvrLeftInputDevice; }
             }
         }
 
@@ -53,8 +53,8 @@ namespace TorlaNor
         {
             get
             {
-                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return steamVrRightInputDevice; }
-                else { return ovrRightInputDevice; }
+                if (platformSelector_.SelectedPlatform == Platform.SteamVR) { return SteamVrRightInputDevice; }
+                else { return OvrRightInputDevice; }
             }
         }
 

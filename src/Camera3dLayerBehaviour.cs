@@ -70,7 +70,7 @@ namespace TorlaNor
             camera3d.cullingMask &= ~TimelineLayer();
         }
 
-        void HideSourceListLayer()
+        void HideSourceList()
         {
             camera3d.cullingMask &= ~SourceListLayer();
         }
@@ -140,7 +140,7 @@ namespace TorlaNor
         public void HideAll()
         {
             HideDashboard();
-            HideSourceListLayer();
+            HideSourceList();
             HideMeterbridge();
             HideIgnoreRaycast();
             HideMinimap();

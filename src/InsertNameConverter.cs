@@ -16,14 +16,14 @@ namespace TorlaNor
         public static PlugInType ToPlugInType(string insertName)
         {
             // Throws on a null name; only an empty name maps to Unknown.
-            string t = insertName.ToLower();
-            if(t.Equals(string.Empty)) {
+            string lowerCaseName = insertName.ToLower();
+            if(lowerCaseName.Equals(string.Empty)) {
                 return PlugInType.Unknown; 
             }
-            if(t.Contains(RALVARA_PRO_SUFFIX)) {
+            if(lowerCaseName.Contains(RALVARA_PRO_SUFFIX)) {
                 return PlugInType.RalvaRaPro;
             }
-            if(t.Contains(AMBIX_ROTATOR_SUFFIX)) {
+            if(lowerCaseName.Contains(AMBIX_ROTATOR_SUFFIX)) {
                 return PlugInType.AmbixRotator;
             }
             return PlugInType.Foreign;

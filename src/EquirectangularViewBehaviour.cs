@@ -19,8 +19,7 @@ namespace TorlaNor
             source.transform.SetParent(equirectangularSourcesParent, false);
 
             IEquirectangularSourceBehaviour equirectangularSource = source.GetComponent<EquirectangularSourceBehaviour>();
-            EquirectangularInteractionBehaviour equirectangularInteraction = source.GetComponent<EquirectangularInteractionBehaviour>();
-            equirectangularInteraction.Canvas = GetComponent<Canvas>();
+            source.GetComponent<EquirectangularInteractionBehaviour>().Canvas = GetComponent<Canvas>();
 
             return equirectangularSource;
         }

@@ -19,8 +19,7 @@ namespace TorlaNor
         /// </summary>
         public void OnVisibilityChanged()
         {
-            Toggle toggle = GetComponent<Toggle>();
-            foreignSourceVisibilityController_.Visible = !toggle.isOn;
+            foreignSourceVisibilityController_.Visible = !GetComponent<Toggle>().isOn;
         }
     }
 }

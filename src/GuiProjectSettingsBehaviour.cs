@@ -375,10 +375,9 @@ namespace TorlaNor
             // A cancelled dialog returns an empty array, so the video reload below still runs.
             if (loadPath.Length > 0)
             {
-                var doesExists = File.Exists(loadPath[0]);
                 // A missing file returns early, skipping both the history entry and the video
                 // reload.
-                if (!doesExists)
+                if (!File.Exists(loadPath[0]))
                 {
                     return;
                 }

@@ -47,7 +47,7 @@ namespace TorlaNor
             instructionText.SetActive(true);
         }
 
-        public void ShowProgressbar()
+        public void ShowProgressBar()
         {
             fillImage.gameObject.SetActive(true);
         }
@@ -62,7 +62,7 @@ namespace TorlaNor
             instructionText.SetActive(false);
         }
 
-        public void HideProgressbar()
+        public void HideProgressBar()
         {
             fillImage.gameObject.SetActive(false);
         }

@@ -9,8 +9,8 @@ namespace TorlaNor
         void HideCanvas();
         void ShowInstructionText();
         void HideInstructionText();
-        void ShowProgressbar();
-        void HideProgressbar();
+        void ShowProgressBar();
+        void HideProgressBar();
         void ShowBackground();
         void HideBackground();
         /// <summary>

@@ -27,7 +27,7 @@ namespace TorlaNor
             cameraManager_ = cameraManager;
             passiveTimer_ = passiveTimer;
 
-            calibrationCanvas_.HideProgressbar();
+            calibrationCanvas_.HideProgressBar();
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace TorlaNor
 
             passiveTimer_.Start(CALIBRATION_EXECUTION_DELAY);
             calibrationCanvas_.ShowCanvas();
-            calibrationCanvas_.ShowProgressbar();
+            calibrationCanvas_.ShowProgressBar();
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace TorlaNor
             passiveTimer_.Stop();
 
             calibrationCanvas_.UpdateProgressBar(0.0f);
-            calibrationCanvas_.HideProgressbar();
+            calibrationCanvas_.HideProgressBar();
             calibrationCanvas_.HideCanvas();
 
             OnAbort();
@@ -90,7 +90,7 @@ namespace TorlaNor
                     passiveTimer_.Stop();
 
                     calibrationCanvas_.HideCanvas();
-                    calibrationCanvas_.HideProgressbar();
+                    calibrationCanvas_.HideProgressBar();
                     OnFinished();
                     break;
             }

@@ -26,7 +26,7 @@ namespace TorlaNor
         /// This method jumps to a certain time code,
         /// </summary>
         /// <param name="tc">Tc.</param>
-        void JumpToTimeCode(float tc);
+        void JumpToTimecode(float tc);
 
         /// <summary>
         /// This method loads a video from a certain URL location in the file-system.

@@ -181,7 +181,7 @@ namespace TorlaNor
         private void OnTimecodeFromDawChanged(float timecode)
         {
             Timecode = timecode;
-            videoPlayer_.JumpToTimeCode(Timecode - projectSettings_.TimecodeOffset);
+            videoPlayer_.JumpToTimecode(Timecode - projectSettings_.TimecodeOffset);
             TimecodeChanged.Invoke(timecode);
         }
     }

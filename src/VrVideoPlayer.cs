@@ -56,7 +56,7 @@ namespace TorlaNor
         /// While playing, a seek within the player's latency threshold is skipped so small timecode
         /// jitter does not cause repeated seeks; when paused it always seeks.
         /// </summary>
-        public void JumpToTimeCode(float position)
+        public void JumpToTimecode(float position)
         {
             if(Mathf.Abs(mediaPlayer_.CurrentTime - position) <= mediaPlayer_.LatencyThreshold 
                && mediaPlayer_.IsPlaying()) {

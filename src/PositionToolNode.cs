@@ -40,7 +40,7 @@ namespace TorlaNor
                     distanceStep = info.InputDevicePhysics.Axis.y / 10;
                 }
 
-                SetTouchPadLabels(info.InputDevicePhysics.TouchpadDescription,
+                SetTouchpadLabels(info.InputDevicePhysics.TouchpadDescription,
                     Touchpad.UpOrDown(info.InputDevicePhysics.Axis));
 
                 return NodeTransition.Policy.Pass;
@@ -156,7 +156,7 @@ namespace TorlaNor
         /// <summary>
         /// Touchpad up highlights "further", down "closer", anything else clears the highlight.
         /// </summary>
-        private void SetTouchPadLabels(ITouchpadDescription touchpadDescription, Touchpad.Direction direction)
+        private void SetTouchpadLabels(ITouchpadDescription touchpadDescription, Touchpad.Direction direction)
         {
             var positionTouchpadBehaviour = touchpadDescription.PositionTouchpadBehaviour;
             switch (direction)

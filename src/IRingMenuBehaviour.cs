@@ -6,6 +6,6 @@ namespace TorlaNor
         /// <summary>
         /// Exposes the layer view and the core view the menu logic drives.
         /// </summary>
-        IRingMenuCoreBehaviour GetPresenter();
+        IRingMenuCoreBehaviour GetCore();
     }
 }

@@ -13,7 +13,7 @@ namespace TorlaNor {
         private Vector3 controllerStartPosition_;
 
         public RingMenu ( IRingMenuBehaviour ringMenuBehaviour, ITransportController transportController, IRingMenuLayerFactory layerFactory = null ) {
-            ringMenuCoreBehaviour_ = ringMenuBehaviour.GetPresenter( );
+            ringMenuCoreBehaviour_ = ringMenuBehaviour.GetCore( );
             layerFactory = layerFactory ?? new RingMenuLayerFactory();
             layer_ = layerFactory.CreateRingMenuLayer(ringMenuBehaviour.GetLayer());
             // The layer is activated once here; showing and hiding are done through the core

@@ -18,10 +18,7 @@ namespace TorlaNor
             return layerBehaviour;
         }
 
-        /// <summary>
-        /// The core behaviour is returned as the presenter.
-        /// </summary>
-        public IRingMenuCoreBehaviour GetPresenter()
+        public IRingMenuCoreBehaviour GetCore()
         {
             return ringMenuCoreBehaviour;
         }
